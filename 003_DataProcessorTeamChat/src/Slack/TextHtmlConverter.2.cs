@@ -1,0 +1,72 @@
+using System;
+using System.Collections.Generic;
+using Data.Wrapper.SlackChat;
+using Util.SlackOfflineAPI.Objects;
+
+namespace Data.Processor.TeamChat.Slack
+{
+    /// <summary>
+    /// Picks an HTML converter by the text object's Type. One shared instance serves every caller.
+    /// </summary>
+    public class TextHtmlConverter : IHtmlConverter<TextBase>
+    {
+        private static SCService _service;
+
+        public static TextHtmlConverter Instance(SCService slackChatService)
+        {
+            _service = slackChatService;
+            return _lazy.Value;
+        }
+
+        /// <summary>
+        /// Key used when Type is null, empty or not registered.
+        /// </summary>
+        private const string Unknown = "||Unknown||";
+        /// <summary>
+        /// Case-insensitive, so "MRKDWN" and "mrkdwn" select the same converter.
+        /// </summary>
+        private Dictionary<string, IHtmlConverter<TextBase>> _textConverters = new Dictionary<string, IHtmlConverter<TextBase>>(StringComparer.OrdinalIgnoreCase);
+        /// <summary>
+        /// Thread-safe lazy creation: the constructor runs once, on the first Instance call.
+        /// </summary>
+        private static readonly Lazy<TextHtmlConverter> _lazy = new Lazy<TextHtmlConverter>(() => { return new TextHtmlConverter(); }, true);
+
+        private TextHtmlConverter()
+        {
+            _textConverters.Add("plain_text", new PlainTextConverter());
+            _textConverters.Add("mrkdwn", new MarkdownTextConverter() { SlackService = _service });
+            _textConverters.Add(Unknown, new UnsupportedTextConverter());
+        }
+
+        public HtmlTag Convert(TextBase obj)
+        {
+            if (obj == null)
+            {
+                return HtmlTag.Empty();
+            }
+
+            IHtmlConverter<TextBase> converter = null;
+            var key = string.IsNullOrEmpty(obj.Type) ? Unknown : obj.Type;
+            // Unregistered types also fall back to the Unknown converter rather than failing.
+            if (!_textConverters.TryGetValue(key, out converter))
+            {
+                converter = _textConverters[Unknown];
+            }
+            if (converter == null)
+            {
+                return null;
+            }
+
+            return converter.Convert(obj);
+        }
+    }
+
+    public static class TextHtmlExtension
+    {
+        public static string ToHtml(this TextBase element, SCService scService)
+        {
+            var raw = TextHtmlConverter.Instance(scService).Convert(element);
+            return raw.StartTag + raw.Value + raw.EndTag;
+        }
+    }
+}
