@@ -7,7 +7,6 @@ using RalmeNo.Adonis.PlatformRecovery.Interface;
 using RalmeNo.Adonis.PlatformRecovery.NetApp.DTO;
 
 using System.Collections.Concurrent;
-using RalmeNo.GCommon.Contract.Server.Core.Object;
 
 namespace RalmeNo.Adonis.PlatformRecovery.BLOB.DTO
 {

@@ -2,11 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using RalmeNo.GCommon.Contract.Storage.Entity;
-using RalmeNo.GCommon.Contract.AlwaysOn.Dto;
 using RalmeNo.Adonis.PlatformRecovery.Interface;
 using RalmeNo.Adonis.PlatformRecovery.Media.DTO;
 using RalmeNo.Adonis.PlatformRecovery.Restore.DTO;
-using RalmeNo.GCommon.Contract.Server.Core.Object;
 namespace RalmeNo.Adonis.PlatformRecovery.BLOB.DTO
 {
     /// <summary>

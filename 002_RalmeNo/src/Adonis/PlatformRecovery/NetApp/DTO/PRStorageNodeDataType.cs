@@ -3,7 +3,6 @@ using System.Runtime.Serialization;
 
 namespace RalmeNo.Adonis.PlatformRecovery.NetApp.DTO
 {
-    using RalmeNo.GCommon.Enum;
 
     /// <summary>
     /// Implicit values from NoData = 0; UnknownData sits last and is separate from NoData, so it is

@@ -1,7 +1,6 @@
 using RalmeNo.GCommon.Contract;
 using RalmeNo.GCommon.Contract.Server.Common;
 using RalmeNo.GCommon.Contract.Server.Job.Object;
-using RalmeNo.GCommon.Contract.Server.SystemVariable;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -130,14 +129,14 @@ namespace RalmeNo.Adonis.PlatformRecovery.NetApp.DTO
 
         /// <summary>
         /// Returns the destination slot at the same position as the first source ID that matches
-        /// exactly, case included. Because the lists run in parallel and one destination may map to
+        /// ignoring case, as the setter does. Because the lists run in parallel and one destination may map to
         /// several source IDs, a later duplicate ID is never reached here. Throws when the ID is
         /// absent.
         /// </summary>
         public PRStorageSimplyDeviceDto GetDestinationPhysicalDevice(string sourceDeviceId)
         {
             //当设置的相同Source字符串存在时，不会抛出异常。总是能获得第一个目标对应的DestinationPhysicalDeviceName.
-            int idx = this.SourcePhysicalDeviceIds.IndexOf(sourceDeviceId);
+            int idx = this.SourcePhysicalDeviceIds.FindIndex(id => id.Equals(sourceDeviceId, StringComparison.OrdinalIgnoreCase));
             if (idx != -1)
             {
                 return DestinationPhysicalDeviceList[idx];
@@ -1064,6 +1063,11 @@ namespace RalmeNo.Adonis.PlatformRecovery.NetApp.DTO
                 return true;
             }
             return false;
+        }
+
+        public override int GetHashCode()
+        {
+            return StringComparer.OrdinalIgnoreCase.GetHashCode(Key ?? string.Empty);
         }
     }
 

@@ -61,7 +61,7 @@ namespace RalmeNo.Adonis.PlatformRecovery.Restore.DTO
         {
             get
             {
-                int index = SourcePhysicalDeviceIds.IndexOf(sourceDeviceId);
+                int index = SourcePhysicalDeviceIds.FindIndex(id => id.Equals(sourceDeviceId, System.StringComparison.OrdinalIgnoreCase));
 
                 if (index != -1)
                 {
@@ -126,6 +126,7 @@ namespace RalmeNo.Adonis.PlatformRecovery.Restore.DTO
                     {
                         SourcePhysicalDeviceIds.Add(item.internalConnector.PhysicalDeviceDto.Id);
                         SourcePhysicalDeviceNames.Add(item.internalConnector.PhysicalDeviceDto.Name);
+                        DestinationPhysicalDeviceDtos.Add((PhysicalDeviceDto)null);
                     }
                 }
                 else if (item.internalExtender != null)

@@ -2,7 +2,6 @@ using RalmeNo.GCommon.Contract;
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using RalmeNo.Adonis.PlatformRecovery.VSS.Object;
 using RalmeNo.GCommon.Contract.Tree.Object;
 
 namespace RalmeNo.Adonis.PlatformRecovery.Tree.DTO

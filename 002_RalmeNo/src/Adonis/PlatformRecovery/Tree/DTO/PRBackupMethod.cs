@@ -2,7 +2,6 @@ using System;
 
 namespace RalmeNo.Adonis.PlatformRecovery.Tree.DTO
 {
-    using RalmeNo.GCommon.Enum;
     using System.Runtime.Serialization;
 
     /// <summary>

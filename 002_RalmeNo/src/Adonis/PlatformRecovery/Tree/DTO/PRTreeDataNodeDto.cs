@@ -1,8 +1,6 @@
 using RalmeNo.Adonis.PlatformRecovery.BLOB.DTO;
-using RalmeNo.Adonis.PlatformRecovery.VSS.Object;
 using RalmeNo.GCommon.Contract;
 using RalmeNo.GCommon.Contract.Media.Object;
-using RalmeNo.GCommon.Contract.PlatformRecovery.Object;
 using RalmeNo.GCommon.Contract.Tree.Object;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using RalmeNo.Adonis.PlatformRecovery.VSS.Object;
 
 namespace RalmeNo.Adonis.PlatformRecovery.Tree.DTO
 {

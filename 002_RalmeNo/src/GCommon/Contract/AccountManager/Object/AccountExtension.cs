@@ -1,4 +1,3 @@
-using BaseContract;
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;

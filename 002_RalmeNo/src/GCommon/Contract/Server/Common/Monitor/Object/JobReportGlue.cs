@@ -42,12 +42,12 @@ namespace RalmeNo.GCommon.Contract.Server.Common.Monitor.Object
                     var index = value.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
                     if (index != -1)
                     {
-                        // Substring from index keeps the separator in Key. Example: "C:\r\job1"
-                        // gives Key "\job1" and ParentFolder "C:\r".
-                        this.Key = value.Substring(index);
+                        // The separator belongs to neither part. Example: "C:\r\job1"
+                        // gives Key "job1" and ParentFolder "C:\r".
+                        this.Key = value.Substring(index + 1);
                         if (this.Key != null)
                         {
-                            this.ParentFolder = value.Substring(0, value.Length - this.Key.Length);
+                            this.ParentFolder = value.Substring(0, index);
                         }
                     }
                 }
@@ -96,7 +96,7 @@ namespace RalmeNo.GCommon.Contract.Server.Common.Monitor.Object
             // Folder is assigned before Key and ParentFolder, so the later direct assignments
             // overwrite what the Folder setter derived. Header and FixedWidth are shared with the
             // source, not copied.
-            return new JobReportGlue { FileType = this.FileType, FixedWidth = this.FixedWidth, Folder = this.Folder, Header = this.Header, JobType = this.JobType, Key = this.Key, ParentFolder = this.ParentFolder, Rule = this.Rule, FailedOnly = this.FailedOnly };
+            return new JobReportGlue { FileType = this.FileType, FixedWidth = this.FixedWidth, Folder = this.Folder, Header = this.Header, JobType = this.JobType, Key = this.Key, ParentFolder = this.ParentFolder, Rule = this.Rule, FailedOnly = this.FailedOnly, Setting = this.Setting, MappingIds = this.MappingIds };
         }
     }
 }

@@ -12,16 +12,19 @@ namespace RalmeNo.GCommon.Contract.Server.Common.Monitor.Object.Detail
         /// <summary>
         /// Represents that the detail data source type is job report.
         /// </summary>
+        [EnumMember]
         JobReport,
 
         /// <summary>
         /// Represents that the detail data source type is reporting database table.
         /// </summary>
+        [EnumMember]
         ReportingDb,
 
         /// <summary>
         /// Represents that the detail data source type is reporting report table.
         /// </summary>
+        [EnumMember]
         ReportingReport
     }
 }

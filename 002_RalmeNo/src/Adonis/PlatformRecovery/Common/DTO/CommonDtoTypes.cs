@@ -1,0 +1,10 @@
+namespace RalmeNo.Adonis.PlatformRecovery.Common.DTO
+{
+    public class PRStagingPolicyDto
+    {
+    }
+
+    public enum PathType
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace RalmeNo.Adonis.PlatformRecovery.Interface
+{
+    public class FolderInfo
+    {
+    }
+}

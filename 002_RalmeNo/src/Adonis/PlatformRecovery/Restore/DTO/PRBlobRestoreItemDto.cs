@@ -1,0 +1,6 @@
+namespace RalmeNo.Adonis.PlatformRecovery.Restore.DTO
+{
+    public class PRBlobRestoreItemDto
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace RalmeNo.Adonis.ReportCenter.Object
+{
+    public class DiskSpacePhysicalDeviceDefinition
+    {
+    }
+}

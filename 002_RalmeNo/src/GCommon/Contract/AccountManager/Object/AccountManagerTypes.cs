@@ -1,0 +1,10 @@
+namespace RalmeNo.GCommon.Contract.AccountManager.Object
+{
+    public enum Result
+    {
+    }
+
+    public enum AccountType
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace RalmeNo.GCommon.Contract.Agent.SharePointBrowser.Object
+{
+    public class SPUserInfo
+    {
+    }
+}

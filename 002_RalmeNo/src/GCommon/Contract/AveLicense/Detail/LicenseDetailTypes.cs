@@ -1,0 +1,10 @@
+namespace RalmeNo.GCommon.Contract.AveLicense.Detail
+{
+    public enum ModuleName
+    {
+    }
+
+    public class LicenseDataDetail
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace RalmeNo.GCommon.Contract.CentralAdmin.Object
+{
+    public class NameAndIdDto
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace RalmeNo.GCommon.Contract.Server
+{
+    public enum CheckResult
+    {
+    }
+}

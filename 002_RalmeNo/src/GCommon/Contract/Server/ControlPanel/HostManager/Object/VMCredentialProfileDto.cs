@@ -1,0 +1,10 @@
+namespace RalmeNo.GCommon.Contract.Server.ControlPanel.HostManager.Object
+{
+    public class VMCredentialProfileDto
+    {
+    }
+
+    public enum CredentialErrorCode
+    {
+    }
+}

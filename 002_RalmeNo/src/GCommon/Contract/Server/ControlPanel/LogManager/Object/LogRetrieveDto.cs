@@ -1,0 +1,6 @@
+namespace RalmeNo.GCommon.Contract.Server.ControlPanel.LogManager.Object
+{
+    public class LogRetrieveDto
+    {
+    }
+}
