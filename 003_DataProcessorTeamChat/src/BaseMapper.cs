@@ -499,6 +499,20 @@ namespace Data.Processor.TeamChat
             }
         }
 
+        /// <summary>
+        /// A message still bigger than 4 MiB after its images became links can't be posted, so it
+        /// is reported as unsupported.
+        /// </summary>
+        private Task<bool> UploadLargeMessageToSP(RootMessage message, DateTime threadLastModifiedTime)
+        {
+            if (message.GetSize() > 1024 * 4096)
+            {
+                logger.Warn("Current message of thread modified at {0} is bigger than 4 MB after convert:{1}.", threadLastModifiedTime, message.Body.Content);
+                return Task.FromResult(true);
+            }
+            return Task.FromResult(false);
+        }
+
         private static string GetPersonalPartUrl(string userPrincipalName)
         {
             var replaceUser = userPrincipalName.ToLower();

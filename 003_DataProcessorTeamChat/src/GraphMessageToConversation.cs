@@ -7,7 +7,6 @@ using Data.Wrapper.GoogleChat;
 using Data.Wrapper.SlackChat;
 using Data.Wrapper.TeamChat;
 using Data.Wrapper.Teams;
-using Data.Wrapper.Teams.Common;
 using HtmlAgilityPack;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

@@ -69,7 +69,7 @@ namespace Data.Processor.TeamChat
                     Provider = this.Message.DataSource.Provider,
                     Type = result2.Key,
                     TotalSize = 0,
-                    TotalCount = await result2.CountAsync()
+                    TotalCount = result2.Count()
                 };
 
                 yield return analyzeObjectTypeEntity;

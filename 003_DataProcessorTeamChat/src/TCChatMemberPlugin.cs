@@ -5,8 +5,7 @@ namespace Data.Processor.TeamChat
     using Data.Wrapper;
     using Data.Wrapper.Teams;
     using Data.Wrapper.TeamChat;
-    using Data.Wrapper.TeamChat.Log;
-    using Data.Wrapper.Teams.CommonCache;
+    using static Data.Wrapper.Teams.CommonCache;
     using System;
     using System.Diagnostics.CodeAnalysis;
     using System.Linq;

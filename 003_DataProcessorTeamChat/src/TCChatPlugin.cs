@@ -6,10 +6,7 @@ namespace Data.Processor.TeamChat
     using Data.Wrapper;
     using Data.Wrapper.Teams;
     using Data.Wrapper.TeamChat;
-    using Data.Wrapper.TeamChat.Log;
-    using Data.Wrapper.TeamChat.Mapping;
-    using Data.Wrapper.Teams.CommonCache;
-    using SAE.CommonAgent.Teams;
+    using static Data.Wrapper.Teams.CommonCache;
     using System;
     using System.Diagnostics.CodeAnalysis;
     using System.Linq;

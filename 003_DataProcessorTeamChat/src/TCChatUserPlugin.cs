@@ -6,12 +6,10 @@ using RalmeNo.GCommon.Utility.Cryptography;
 using RalmeNo.Migration.Contract.Contract.Object.SlackChat;
 using Data.Processor.Plugin;
 using Data.Wrapper;
-using Data.Wrapper.Slack.Chat;
 using Data.Wrapper.TeamChat;
 using Data.Wrapper.Teams;
 using Util.Graph;
 using Util.SlackOfflineAPI;
-using Util.SlackOfflineAPI.Entity;
 
 namespace Data.Processor.TeamChat
 {

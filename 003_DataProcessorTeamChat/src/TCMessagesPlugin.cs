@@ -4,10 +4,8 @@ using Data.Processor.Utility;
 using Data.Wrapper;
 using Data.Wrapper.TeamChat;
 using Data.Wrapper.Teams;
-using HSMAzureCommon;
 using System;
 using System.Collections.Generic;
-using Data.Wrapper.TeamChat.Graph;
 using Util.Graph;
 using xna = RalmeNo.Adonis.Migration.Contract;
 

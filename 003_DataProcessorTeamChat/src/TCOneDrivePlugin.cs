@@ -9,7 +9,6 @@ using Data.Processor.Plugin;
 using Data.Processor.Utility;
 using Data.Wrapper;
 using Data.Wrapper.TeamChat;
-using HSMAzureCommon;
 using Util.Graph;
 
 namespace Data.Processor.TeamChat

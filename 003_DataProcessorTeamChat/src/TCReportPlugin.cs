@@ -6,7 +6,6 @@ using Data.Wrapper.Resource;
 using Data.Wrapper.SlackChat;
 using Data.Wrapper.Teams;
 using Data.Wrapper.TeamChat;
-using Data.Wrapper.TeamChat.TeamChatItem;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

@@ -1,0 +1,148 @@
+// Stands in for Data.Wrapper.Teams.UserMappingHandler: maps source users to destination users by the policy's user and domain mappings and resolving rules, over the tenants' users.json.
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Linq;
+using Data.Wrapper.TeamChat;
+using Util.Graph;
+using Util.SlackOfflineAPI;
+
+namespace Data.Wrapper.Teams
+{
+    public class UserMappingHandler
+    {
+        private readonly ConcurrentDictionary<string, TeamUser> externalUsers = new ConcurrentDictionary<string, TeamUser>(StringComparer.OrdinalIgnoreCase);
+
+        protected List<UserProperty> UserResolvingRules { get; } = new List<UserProperty>();
+
+        protected Dictionary<string, string> UserMapping { get; set; } = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+
+        protected Dictionary<string, string> DomainMapping { get; set; } = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+
+        protected string DefaultUser { get; set; }
+
+        public GlobalCache SrcCache { get; private set; }
+
+        public GlobalCache DstCache { get; private set; }
+
+        public void SetUp(GlobalCache cache, DataRole role)
+        {
+            if (role == DataRole.Source)
+            {
+                SrcCache = cache;
+            }
+            else
+            {
+                DstCache = cache;
+            }
+        }
+
+        public virtual OperationResponse<User> GetTargetMappingUser<TErrorCode>(string srcId, bool isSecurity = false)
+        {
+            User source = SrcCache?.FindUser(srcId);
+            if (source == null)
+            {
+                return new OperationResponse<User>(new User { Id = srcId }, ErrorCodeCenter.SourceUserNotFound);
+            }
+            return MapUser(source.Id, new[] { source.UserPrincipalName, source.Mail, source.Id }, source.DisplayName, source.MailNickname);
+        }
+
+        public virtual OperationResponse<User> GetTargetMappingUserForExternalUser<TErrorCode>(string srcId, string upn)
+        {
+            return MapUser(srcId, new[] { upn, srcId }, null, null);
+        }
+
+        public OperationResponse<Tuple<User, string>> GetSCTargetMappingUser<TErrorCode>(SlackChatService scService, string sourceUserId, string sourceUserEmail = "", bool isSecurity = false)
+        {
+            Util.SlackOfflineAPI.Objects.User slackUser = string.IsNullOrEmpty(sourceUserId) ? null : scService.GetUserById(sourceUserId).GetAwaiter().GetResult();
+            string email = string.IsNullOrEmpty(sourceUserEmail) ? slackUser?.Profile?.Email : sourceUserEmail;
+            if (slackUser == null && string.IsNullOrEmpty(email))
+            {
+                return new OperationResponse<Tuple<User, string>>(Tuple.Create<User, string>(null, sourceUserId), ErrorCodeCenter.SourceUserNotFound);
+            }
+            OperationResponse<User> mapped = MapUser(sourceUserId, new[] { email, sourceUserId }, slackUser?.Profile?.RealName ?? slackUser?.RealName, slackUser?.Name);
+            OperationResponse<Tuple<User, string>> response = new OperationResponse<Tuple<User, string>>(Tuple.Create(mapped.Result == OperationResult.Success ? mapped.DataObject : null, sourceUserId));
+            if (mapped.Result != OperationResult.Success)
+            {
+                response = new OperationResponse<Tuple<User, string>>(response.DataObject, mapped.Error);
+            }
+            return response;
+        }
+
+        public OperationResponse<User> EnsureDestUser<TErrorCode>(string userPrincipalName, bool throwIfMultiple)
+        {
+            List<User> users = DstCache?.FindUsers(userPrincipalName, UserProperty.None) ?? new List<User>();
+            if (users.Count == 1)
+            {
+                return new OperationResponse<User>(users[0]);
+            }
+            return new OperationResponse<User>(new User(), users.Count > 1 ? ErrorCodeCenter.MatchMultipleUser : ErrorCodeCenter.UserOrGroupNotFound);
+        }
+
+        public void AddExternalUserCache(TeamUser member)
+        {
+            if (!string.IsNullOrEmpty(member?.UserId))
+            {
+                externalUsers[member.UserId] = member;
+            }
+        }
+
+        public TeamUser IsExternalUser(string userId)
+        {
+            return userId != null && externalUsers.TryGetValue(userId, out TeamUser member) ? member : null;
+        }
+
+        public bool InUserMapping(string email)
+        {
+            return !string.IsNullOrEmpty(email) && UserMapping != null && UserMapping.ContainsKey(email);
+        }
+
+        private OperationResponse<User> MapUser(string srcId, IEnumerable<string> names, string displayName, string mailNickname)
+        {
+            List<string> keys = names.Where(name => !string.IsNullOrEmpty(name)).ToList();
+            string mappedName = keys.Select(name => UserMapping != null && UserMapping.TryGetValue(name, out string target) ? target : null).FirstOrDefault(target => target != null);
+            if (mappedName != null)
+            {
+                return Single(srcId, DstCache.FindUsers(mappedName, UserProperty.None));
+            }
+            List<UserProperty> rules = UserResolvingRules.Count > 0 ? UserResolvingRules : new List<UserProperty> { UserProperty.Email };
+            foreach (UserProperty rule in rules)
+            {
+                List<User> found;
+                switch (rule)
+                {
+                    case UserProperty.DisplayName:
+                        found = DstCache.FindUsers(displayName, UserProperty.DisplayName);
+                        break;
+                    case UserProperty.MailNickName:
+                        found = DstCache.FindUsers(mailNickname ?? keys.FirstOrDefault()?.Split('@')[0], UserProperty.MailNickName);
+                        break;
+                    default:
+                        found = keys.Where(key => key.Contains('@')).Select(ReplaceMappedDomain).SelectMany(key => DstCache.FindUsers(key, UserProperty.Email)).Distinct().ToList();
+                        break;
+                }
+                if (found.Count > 0)
+                {
+                    return Single(srcId, found);
+                }
+            }
+            return new OperationResponse<User>(new User { Id = srcId }, ErrorCodeCenter.UserOrGroupNotFound);
+        }
+
+        private string ReplaceMappedDomain(string name)
+        {
+            int at = name.LastIndexOf('@');
+            string domain = name.Substring(at + 1);
+            return DomainMapping != null && DomainMapping.TryGetValue(domain, out string target) ? name.Substring(0, at + 1) + target : name;
+        }
+
+        private static OperationResponse<User> Single(string srcId, List<User> found)
+        {
+            if (found.Count == 1)
+            {
+                return new OperationResponse<User>(found[0]);
+            }
+            return new OperationResponse<User>(new User { Id = srcId }, found.Count > 1 ? ErrorCodeCenter.MatchMultipleUser : ErrorCodeCenter.UserOrGroupNotFound);
+        }
+    }
+}
