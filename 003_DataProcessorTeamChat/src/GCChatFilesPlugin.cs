@@ -12,7 +12,6 @@ using System.Text;
 using System.Threading.Tasks;
 using Util.Graph;
 using Data.Wrapper.TeamChat.SPMT;
-using Util.Logger;
 using Data.Wrapper.TeamChat;
 using Amib.Threading;
 using RalmeNo.GCommon.Utility;
@@ -20,14 +19,10 @@ using Util.ChatUtil;
 using HtmlAgilityPack;
 using Data.Wrapper.Resource;
 using RalmeNo.GCommon.Contract.ErrorCode;
-using RalmeNo.ADInfo;
-using RalmeNo.GCommon.DataProvider;
 using RalmeNo.Migration.Common;
 using RalmeNo.Migration.Common.Resources;
-using RalmeNo.SPD.SqlHelper;
 using RalmeNo.Wrapper.Common;
 using Data.Processor.Plugin;
-using HSMAzureCommon;
 
 namespace Data.Processor.TeamChat
 {
@@ -463,7 +458,7 @@ namespace Data.Processor.TeamChat
                             tcFile.ActionType = ActionType.Overwrite;
                             // Overwrite always migrates unless the destination copy is checked
                             // out. A checked-out copy is reported as failed, not skipped.
-                            if (existedFile.Level == SPFile.SPFileLevel.Checkout)
+                            if (existedFile.Level == (int)SPFile.SPFileLevel.Checkout)
                             {
                                 logger.Info("Current document existed at destination,but was checked out." +
                                  "Document name:" + tcFile.Name + ",source id:" + tcFile.OriginalObject.Id + ",destination id:" + tcFile.UniqueId);
@@ -483,7 +478,7 @@ namespace Data.Processor.TeamChat
                             if (dateTimeWithMicrosecond > existedFile.TimeModified || (migrateForce && dateTimeWithMicrosecond == existedFile.TimeModified))
                             {
                                 tcFile.ActionType = ActionType.Overwrite;
-                                if (existedFile.Level == SPFile.SPFileLevel.Checkout)
+                                if (existedFile.Level == (int)SPFile.SPFileLevel.Checkout)
                                 {
                                     logger.Info("Current document existed at destination,but was checked out." +
                                       "Document name:" + tcFile.Name + ",source id:" + tcFile.OriginalObject.Id + ",destination id:" + tcFile.UniqueId);

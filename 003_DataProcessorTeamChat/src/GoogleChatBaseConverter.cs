@@ -1,7 +1,6 @@
 using Data.Wrapper;
 using Data.Wrapper.GoogleChat;
 using Data.Wrapper.TeamChat;
-using GoogleMigrationCore.Engine;
 
 namespace Data.Processor.TeamChat
 {

@@ -1070,6 +1070,61 @@ namespace Data.Processor.TeamChat
         /// Sets the sender from the Slack user lookup. Without a Slack display name it keeps the
         /// message's From name, or the former-user name, and leaves PostedById unset.
         /// </summary>
+        /// <summary>
+        /// Sets the sender fields as HandleTabFromForSlack does, with the Teams user mapping: a
+        /// mapped internal user shows the destination name and id, any other sender keeps its
+        /// source name and id.
+        /// </summary>
+        public virtual void HandleTabFrom(GraphMessage conversation, ConversationTopic item)
+        {
+            var from = conversation.From?.UnNullObject;
+            if (from == null)
+            {
+                item.PostedBy = TCConstant.FormerUser;
+                return;
+            }
+
+            string displayName = from.DisplayName;
+            string userId = from.Id;
+            if (from is GraphMessageIdentityForUser)
+            {
+                try
+                {
+                    var mapResult = TCUserMappingHandler.Instance.GetTargetMappingUser<TCErrorCode>(from.Id, false);
+                    if (mapResult.Result == OperationResult.Success && !mapResult.DataObject.IsExternalUser(TCUserMappingHandler.Instance))
+                    {
+                        displayName = mapResult.DataObject.GetViewDisplayName(TCUserMappingHandler.Instance);
+                        userId = mapResult.DataObject.Id;
+                    }
+                }
+                catch (Exception ex)
+                {
+                    logger.Warn($"An error occurred while getting user mapping for user:{from.DisplayName},Detail:{ex}");
+                }
+            }
+
+            item.PostedBy = displayName.IsNullOrEmpty() ? TCConstant.FormerUser : displayName;
+            item.PostedById = userId;
+            item.PostByType = "aadUser";
+        }
+
+        /// <summary>
+        /// A forwarded part of a message can't be posted as a forward, so each node Teams marks as
+        /// forwarded becomes a quote of its content.
+        /// </summary>
+        public virtual void HandleForwardMessage(HtmlDocument htmlDoc)
+        {
+            var forwardNodes = htmlDoc.DocumentNode.SelectNodes("//*[@itemtype='http://schema.skype.com/Forward']");
+            if (forwardNodes == null)
+            {
+                return;
+            }
+            foreach (HtmlNode forwardNode in forwardNodes)
+            {
+                forwardNode.ParentNode.ReplaceChild(HtmlNode.CreateNode("<blockquote>" + forwardNode.InnerHtml + "</blockquote>"), forwardNode);
+            }
+        }
+
         public virtual void HandleTabFromForSlack(GraphMessage conversation, ConversationTopic item)
         {
             if (conversation.From == null) return;

@@ -1,7 +1,6 @@
 using Data.Wrapper;
 using Data.Wrapper.SlackChat;
 using Data.Wrapper.TeamChat;
-using GoogleMigrationCore.Engine;
 
 namespace Data.Processor.TeamChat
 {

@@ -4,6 +4,7 @@ namespace Data.Processor.TeamChat
     using Data.Processor.Message;
     using Data.Processor.Plugin;
     using Data.Wrapper;
+    using Data.Wrapper.Resource;
     using Data.Wrapper.Teams;
     using Data.Wrapper.TeamChat;
     using static Data.Wrapper.Teams.CommonCache;
@@ -62,6 +63,41 @@ namespace Data.Processor.TeamChat
                 pluginContext.IsTerminate = true;
                 return;
             }
+        }
+
+        /// <summary>
+        /// The same chat filters as the HTML pages: chats of unknown type, chats the user left and
+        /// app chats are skipped.
+        /// </summary>
+        private bool IsFilteredOut(TCPluginContext context)
+        {
+            TCChat chat = context.OriginalDataObject.ParseObject<TCChat>();
+            if (chat.Chat.ChatType == null || chat.Chat.ChatType == ChatType.UnknownFutureValue)
+            {
+                ReportCenter.Instance.RecordSkipReport(chat, null, Resources.TC_UnknownFutureValueChatFilteredOut, nameof(Resources.TC_UnknownFutureValueChatFilteredOut));
+                return true;
+            }
+
+            if (chat.IsLeaved)
+            {
+                ReportCenter.Instance.RecordSkipReport(chat, null, Resources.TC_LeaveChatFilteredOut, nameof(Resources.TC_LeaveChatFilteredOut));
+                return true;
+            }
+
+            var (result, failResult) = chat.IsChatWithApp();
+            if (result == true)
+            {
+                if (failResult != null)
+                {
+                    ReportCenter.Instance.RecordFailedReport(chat, null, failResult.Comment, failResult.CommentKey, null, failResult.Code);
+                }
+                else
+                {
+                    ReportCenter.Instance.RecordSkipReport(chat, null, Resources.TC_AppChatFilteredOut, nameof(Resources.TC_AppChatFilteredOut));
+                }
+                return true;
+            }
+            return false;
         }
 
         /// <summary>

@@ -485,6 +485,74 @@ namespace Data.Processor.TeamChat
             return true;
         }
 
+        /// <summary>
+        /// The chat user is the job's top level: its source and destination ids join the job-wide
+        /// mapping.
+        /// </summary>
+        private static object ProcessChatUser(DataObject dataObject)
+        {
+            ReportCenter.DestinationTopLevelId = dataObject.Id;
+            ReportCenter.SrcToDstIdMapping.AddOrUpdate(dataObject.OriginalObject.Id, dataObject.Id, (key, oldValue) => oldValue = dataObject.Id);
+            return true;
+        }
+
+        /// <summary>
+        /// One message mapping row per posted Teams message, with the source times in round-trip
+        /// format so that they sort as strings.
+        /// </summary>
+        private static void RecordMessageMapping(IEnumerable<TCMessage> messages, TCReportCenter chatReportCenter)
+        {
+            messages?.ForEach(message =>
+            {
+                if (!(message.OriginalObject is TCMessage sourceMessage))
+                {
+                    logger.Warn($"Skip message mapping, the source of {message?.Id} is not a Teams message.");
+                    return;
+                }
+                chatReportCenter.AddMapping(new ChatMessageMappingEntity
+                {
+                    SrcId = sourceMessage.Id,
+                    SrcChatId = sourceMessage.Chat?.Id,
+                    DestId = message.Id,
+                    DestChatId = message.Chat?.Id,
+                    SrcCreatedDateTime = sourceMessage.Message.CreateTime.ToString("o"),
+                    SrcModifiedDateTime = sourceMessage.Message.LastModifiedDateTime,
+                    SrcLastEditedDateTime = sourceMessage.Message.LastEditedDateTime,
+                    DstCreateDateTime = message.Message?.CreatedDateTime,
+                    DstModifiedDateTime = message.Message?.LastModifiedDateTime
+                });
+            });
+        }
+
+        /// <summary>
+        /// One message mapping row per Slack message, keyed by its timestamp. A reply folded into
+        /// its root message maps to the root's destination message.
+        /// </summary>
+        private static void RecordSlackMessageMapping(IEnumerable<TCMessage> messages, TCReportCenter chatReportCenter)
+        {
+            messages?.ForEach(message =>
+            {
+                if (!(message.OriginalObject is SCMessage sourceMessage))
+                {
+                    logger.Warn($"Skip message mapping, the source of {message?.Id} is not a Slack message.");
+                    return;
+                }
+                var editedTime = sourceMessage.Message.Editor == null ? null : sourceMessage.Message.Editor.EditedTime.ToString("o");
+                chatReportCenter.AddMapping(new ChatMessageMappingEntity
+                {
+                    SrcId = sourceMessage.Message.Timestamp,
+                    SrcChatId = sourceMessage.Chat?.Id,
+                    DestId = message.Message?.Id ?? message.Id,
+                    DestChatId = message.Chat?.Id,
+                    SrcCreatedDateTime = sourceMessage.Message.Time.ToString("o"),
+                    SrcModifiedDateTime = editedTime,
+                    SrcLastEditedDateTime = editedTime,
+                    DstCreateDateTime = message.Message?.CreatedDateTime,
+                    DstModifiedDateTime = message.Message?.LastModifiedDateTime
+                });
+            });
+        }
+
         public virtual void RecordReport(DataPluginContext pluginContext)
         {
             OperationResponse opResult = pluginContext.OriginalDataObject as OperationResponse;

@@ -5,9 +5,7 @@ using System.Reflection;
 using System.Text.RegularExpressions;
 using Data.Wrapper.TeamChat;
 using Util.SlackOfflineAPI.Objects;
-using Data.Processor.Message.IM;
 using Data.Processor.TeamChat.Slack;
-using Data.Wrapper.Resource.CustomizeParameter;
 
 namespace Data.Processor.TeamChat.GoogleChat
 {

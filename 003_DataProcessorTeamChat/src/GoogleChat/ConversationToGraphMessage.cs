@@ -1,6 +1,5 @@
 using RalmeNo.GCommon;
 using Data.Wrapper.Teams;
-using Data.Wrapper.Teams.TeamChat;
 using Data.Wrapper.TeamChat;
 using System;
 using System.Reflection;

@@ -10,7 +10,6 @@ using System.Text;
 using System.Threading.Tasks;
 using RalmeNo.GCommon;
 using RalmeNo.Wrapper.Common;
-using RalmeNo.Migration.Wrapper.Restore;
 using Data.Wrapper;
 using Data.Wrapper.SlackChat;
 using Data.Wrapper.GoogleChat;
@@ -19,7 +18,6 @@ using HtmlAgilityPack;
 using Newtonsoft.Json;
 using Util.ChatUtil;
 using Util.Graph;
-using static RalmeNo.Wrapper.Restore.HSMMigrationWrapper;
 #endregion
 
 namespace Data.Processor.TeamChat.GoogleChat
@@ -124,7 +122,7 @@ namespace Data.Processor.TeamChat.GoogleChat
             CheckBreakMergeState(messages);
             // The threshold is configured in KB and passed on in bytes, for example 28 becomes
             // 28,672. Which neighbours group together is decided by CanMerge.
-            var batchResult = messages.BatchGroup(tcService.TCServiceDescriptor.MergeMessageThresHold * 1024,
+            var batchResult = messages.BatchGroup((long)(tcService.TCServiceDescriptor.MergeMessageThresHold * 1024),
                 (a, b) => a.CanMerge(b));
             foreach (var batchMessages in batchResult)
             {
@@ -338,6 +336,18 @@ namespace Data.Processor.TeamChat.GoogleChat
             }
         }
 
+
+        /// <summary>
+        /// Only logs when the message is still bigger than 4 MiB after its images became links.
+        /// </summary>
+        private Task UploadLargeMessageToSP(RootMessage message)
+        {
+            if (message.GetSize() > 1024 * 4096)
+            {
+                logger.Warn("Current message after convert size is bigger than 4 MB:{0}.", message.Body.Content);
+            }
+            return Task.CompletedTask;
+        }
 
         private RootMessage VerifyRootMessage(ConversationItem topic, GCMessage originalMessage
             , GoogleMessageToConversation converter)

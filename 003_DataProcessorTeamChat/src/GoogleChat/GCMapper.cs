@@ -4,7 +4,6 @@ using Data.Wrapper.GoogleChat;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Data.Wrapper.Teams.TeamChat;
 using Util.Graph;
 using Data.Wrapper.Teams;
 
@@ -90,6 +89,41 @@ namespace Data.Processor.TeamChat.GoogleChat
                 Attachments = new List<GraphMessageAttachment>(conversation.Attachments.Values),
                 HostedContents = hostedContents,
                 Importance = !string.IsNullOrEmpty(conversation.Important) ? conversation.Important : "normal",
+            };
+        }
+
+        public override RootMessage GenerateReplyRootMessage(ConversationItem replyMessage)
+        {
+            string content = replyMessage.IsDeleted ? TCConstant.DeletedTopicMessageFormat : replyMessage.ToChatString("<span style=\"font-size: 1.2rem;\"><b>{0}</b><span style=\"margin-left: 1rem;\">{1}</span></span><br/>", true, true);
+            return new RootMessage
+            {
+                Body = new MessageBody
+                {
+                    ContentType = "html",
+                    Content = content,
+                },
+                Mentions = new List<GraphMention>(replyMessage.Mentions),
+                Attachments = new List<GraphMessageAttachment>(replyMessage.Attachments.Values),
+                HostedContents = new List<GraphHostedContent>(replyMessage.HostedContents),
+                Importance = !string.IsNullOrEmpty(replyMessage.Important) ? replyMessage.Important : "normal",
+            };
+        }
+
+        public override GraphMessage GenerateReplyGraphMessage(ConversationItem replyMessage)
+        {
+            string content = replyMessage.IsDeleted ? TCConstant.DeletedTopicMessageFormat : replyMessage.ToChatString("<span style=\"font-size: 1.2rem;\"><b>{0}</b><span style=\"margin-left: 1rem;\">{1}</span></span><br/>", true, true);
+            return new GraphMessage
+            {
+                Body = new GraphMessageBody
+                {
+                    ContentType = "html",
+                    Content = content,
+                },
+                Mentions = new List<GraphMention>(replyMessage.Mentions),
+                Attachments = new List<GraphMessageAttachment>(replyMessage.Attachments.Values),
+                Importance = string.IsNullOrEmpty(replyMessage.Important) ? MessageImportance.Normal : MessageImportance.High,
+                CreatedDateTime = replyMessage.PostedTime,
+                LastEditedDateTime = replyMessage.ModifiedTime
             };
         }
     }

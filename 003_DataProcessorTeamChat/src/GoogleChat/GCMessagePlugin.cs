@@ -20,7 +20,7 @@ namespace Data.Processor.TeamChat.GoogleChat
             var context = pluginContext.ParseObject<TCPluginContext>();
 
             // Only thread messages are converted here. Other data types pass through untouched.
-            if (context.TCDataType != DataType.THREADMESSAGE) return;
+            if (context.TCDataType != TCDataType.Message) return;
 
             if (!(context.OriginalDataObject is IEnumerable<DataItem>)) return;
 

@@ -2,13 +2,10 @@ using RalmeNo.GCommon;
 using RalmeNo.GCommon.Utility;
 using RalmeNo.GoogleMigration.GSuite.Admin;
 using Data.Wrapper;
-using Data.Wrapper.Basic.ErrorCode;
 using Data.Wrapper.GoogleChat;
 using Data.Wrapper.Teams;
-using Data.Wrapper.Teams.Common;
 using Data.Wrapper.TeamChat;
 using HtmlAgilityPack;
-using MicrosoftData.Wrapper.Common;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -257,6 +254,59 @@ namespace Data.Processor.TeamChat.GoogleChat
             }
 
             return body;
+        }
+
+        /// <summary>
+        /// Each mention of a mapped internal user becomes a numbered &lt;at&gt; tag with a matching
+        /// Graph mention. Former users, failed mappings and external users keep their name as
+        /// plain text, as in HandleMentionUsersInReply.
+        /// </summary>
+        private void HandleMentionUsers(GCMessage msg, ConversationTopic item)
+        {
+            if (msg.Mentions.IsNullOrEmpty())
+            {
+                return;
+            }
+            foreach (var mention in msg.Mentions)
+            {
+                try
+                {
+                    if (mention.User != null)
+                    {
+                        var mappingResult = UserMappingHandler.SrcUserMappingInstance.GetTargetMappingUser<TCErrorCode>(mention.User.Id);
+                        if (mappingResult.Result != OperationResult.Failed && !mappingResult.DataObject.IsExternalUser((UserMappingHandler)TCUserMappingHandler.Instance))
+                        {
+                            var mentionName = mappingResult.DataObject.GetViewDisplayName((UserMappingHandler)TCUserMappingHandler.Instance);
+                            if (!string.IsNullOrEmpty(mentionName))
+                            {
+                                item.Body = item.Body.ReplaceFirst(mention.OriginMentionTextWithDisplayName, $"<at id=\"{this.index}\">{HttpUtility.HtmlEncode(mentionName)}</at>");
+                                item.Mentions.Add(new GraphMention
+                                {
+                                    Id = this.index,
+                                    MentionText = mentionName,
+                                    Mentioned = new GraphIdentitySet
+                                    {
+                                        User = new GraphMessageIdentityForUser
+                                        {
+                                            Id = mappingResult.DataObject.Id,
+                                            DisplayName = mentionName,
+                                            UserIdentityType = "aadUser"
+                                        }
+                                    }
+                                });
+                                this.index++;
+                                continue;
+                            }
+                        }
+                    }
+
+                    item.Body = item.Body.ReplaceFirst(mention.OriginMentionTextWithDisplayName, mention.OriginMentionTextWithoutAt);
+                }
+                catch (Exception ex)
+                {
+                    logger.Warn($"An error occurred while setting the mention user:{mention.User?.DisplayName} in msg {msg.UniqueId},Detail:{ex}");
+                }
+            }
         }
 
         /// <summary>
@@ -578,6 +628,22 @@ namespace Data.Processor.TeamChat.GoogleChat
             // '+', which a path would not read as a space, so "a b.txt" becomes "a%20b.txt".
             url = url.Substring(0, url.LastIndexOf('/')).Trim('/') + "/" + HttpUtility.UrlEncode(finalName).Replace("+", "%20");
             return url;
+        }
+
+        /// <summary>
+        /// An attachment lives in the archived chat files folder of its sender's OneDrive, whose
+        /// address takes the destination user's domain. The second value is the URL measured
+        /// against the length limit.
+        /// </summary>
+        private (string, string) GetAttachmentSPURL(OperationResponse<User> userResult, string sourceMail, string attachmentName)
+        {
+            var url = targetService.Cache.ChatUser.UserDrive.WebUrl + "/" + TCConstant.ArchivedChatFileFolder + "/" + attachmentName;
+            var destinationUpn = userResult?.DataObject?.UserPrincipalName;
+            if (userResult.Result != OperationResult.Failed && !string.IsNullOrEmpty(sourceMail) && !string.IsNullOrEmpty(destinationUpn))
+            {
+                url = GenerateOneDrive(url, sourceMail, destinationUpn.Substring(destinationUpn.IndexOf('@') + 1));
+            }
+            return (url, url);
         }
 
         private string GenerateOneDrive(string url, string userPrincipalName, string finalDomain)

@@ -10,6 +10,7 @@ using System.Collections.Generic;
 using System.Web;
 using Util.Graph;
 using Util.SlackOfflineAPI.Objects;
+using User = Util.Graph.User;
 
 namespace Data.Processor.TeamChat.GoogleChat
 {

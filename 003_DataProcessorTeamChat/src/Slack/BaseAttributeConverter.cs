@@ -9,7 +9,7 @@ namespace Data.Processor.TeamChat.Slack
 
         public virtual string GetDestDisplayName(string sourceUserId)
         {
-            SlackUserInfo slackUser = new SlackUserUtility(SlackService).GetUser(sourceUserId);
+            SlackUserInfo slackUser = new SlackUserUtility(SlackService).GetUser(sourceUserId, null);
             string displayName = slackUser.DisplayName;
             Data.Wrapper.OperationResponse<Util.Graph.User> destUser = TCUserMappingHandler.Instance.GetSCMappedUser<Data.Wrapper.TeamChat.TCErrorCode>(SlackService.SlackChatService, slackUser.UserId);
             if (destUser.Result != Data.Wrapper.OperationResult.Fail

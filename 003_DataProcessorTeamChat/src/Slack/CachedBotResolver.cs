@@ -1,8 +1,6 @@
 using RalmeNo.GCommon;
-using Data.Processor.TeamChat.Properties;
 using Util.SlackOfflineAPI.Objects;
 using RalmeNo.GCommon.Utility;
-using MigrationContract;
 
 namespace Data.Processor.TeamChat.Slack
 {

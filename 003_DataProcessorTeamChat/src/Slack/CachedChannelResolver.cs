@@ -1,5 +1,4 @@
 using Util.SlackOfflineAPI.Objects;
-using MigrationContract;
 
 namespace Data.Processor.TeamChat.Slack
 {

@@ -3,7 +3,6 @@ using RalmeNo.GCommon.Utility;
 using System.IO;
 using System.Xml.Serialization;
 using Util.SlackOfflineAPI.Objects;
-using MigrationContract;
 
 namespace Data.Processor.TeamChat.Slack
 {

@@ -3,7 +3,6 @@ using RalmeNo.GCommon.Utility;
 using System;
 using System.Reflection;
 using Util.SlackOfflineAPI.Objects;
-using MigrationContract;
 
 namespace Data.Processor.TeamChat.Slack
 {

@@ -1,5 +1,4 @@
 using System;
-using Util.MailLoadContact;
 
 namespace Data.Processor.TeamChat.Slack
 {
@@ -8,7 +7,7 @@ namespace Data.Processor.TeamChat.Slack
         /// <summary>
         /// Thin dispatch helpers, so call sites can choose a converter inline.
         /// </summary>
-        public static T2 Convert<T1, T2>(T1 source, IConvert<T1, T2> converter)
+        public static T2 Convert<T1, T2>(this T1 source, IConvert<T1, T2> converter)
         {
             return converter.Convert(source);
         }

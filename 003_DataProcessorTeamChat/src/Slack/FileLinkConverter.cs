@@ -9,11 +9,13 @@ using Newtonsoft.Json;
 using Util.ChatUtil;
 using Util.Graph;
 using Util.SlackOfflineAPI.Objects;
-using SlackFile = Util.SlackOfflineAPI.Objects.File;
+using Data.Wrapper;
+using Data.Wrapper.TeamChat;
+using File = Util.SlackOfflineAPI.Objects.File;
 
 namespace Data.Processor.TeamChat.Slack
 {
-    public class FileLinkConverter : SlackBaseConverter, IConvert<SlackFile, IResult>
+    public class FileLinkConverter : SlackBaseConverter, IConvert<File, IResult>
     {
         protected static readonly AveLogger logger = new AveLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
@@ -35,11 +37,35 @@ namespace Data.Processor.TeamChat.Slack
         }
 
         /// <summary>
+        /// Where a Slack file lands: the archived chat files folder of its owner's OneDrive. The
+        /// result holds that URL and the full URL before any long-name escaping; a file that can't
+        /// be downloaded keeps its Slack URL.
+        /// </summary>
+        public IResult Convert(File file)
+        {
+            if (file?.UrlPrivateDownload == null || !file.UrlPrivateDownload.ToLower().Contains("?t=xoxe-"))
+            {
+                return new CommonResult { Status = Status.Skipped, Extention = new Tuple<string, string>(file?.UrlPrivate, file?.UrlPrivate) };
+            }
+
+            string folderUrl = TCService.Cache.ChatUser.UserDrive.WebUrl + "/" + TCConstant.ArchivedChatFileFolder;
+            string url = folderUrl + "/" + RenameFile(folderUrl + "/" + file.FormatName, file.FormatName, file);
+            var owner = TCUserMappingHandler.Instance.GetSCMappedUser<TCErrorCode>(SCService.SlackChatService, file.User);
+            if (owner.Result == OperationResult.Success && !string.IsNullOrEmpty(owner.DataObject.UserPrincipalName))
+            {
+                string userPrincipalName = owner.DataObject.UserPrincipalName;
+                url = GenerateOneDrive(url, userPrincipalName, userPrincipalName.Substring(userPrincipalName.IndexOf('@') + 1));
+            }
+
+            return new CommonResult { Status = Status.Success, Extention = new Tuple<string, string>(url, url) };
+        }
+
+        /// <summary>
         /// Precedence: a cached list item found by the hashed TeamID+Id key wins. Next, a URL
         /// already in the collection or a forced rename gets the id suffix. Otherwise the name is
         /// kept.
         /// </summary>
-        private string RenameFile(string fileUrl, string name, SlackFile file, bool needRenameBySource = false)
+        private string RenameFile(string fileUrl, string name, File file, bool needRenameBySource = false)
         {
             string refName = name;
             var requestId = HashCodeHelper.StringHash(file?.TeamID + file?.Id).ToString("D");

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Text.RegularExpressions;
-using Data.Utility;
-using Data.Utility.Log;
 using Data.Wrapper;
 using Data.Wrapper.SlackChat;
 using Data.Wrapper.TeamChat;

@@ -2,7 +2,6 @@ using RalmeNo.GCommon.Utility;
 using Data.Wrapper;
 using Data.Wrapper.SlackChat;
 using Data.Wrapper.Teams;
-using Data.Wrapper.Teams.Common;
 using Data.Wrapper.TeamChat;
 using HtmlAgilityPack;
 using System.Collections.Generic;
@@ -240,7 +239,7 @@ namespace Data.Processor.TeamChat.Slack
             List<GraphMention> graphMentions = new List<GraphMention>();
             foreach (var idStr in StringExtention.GetUserID(messageText))
             {
-                var slackUser = new SlackUserUtility(this.sourceService).GetUser(idStr);
+                var slackUser = new SlackUserUtility(this.sourceService).GetUser(idStr, null);
                 var userResult = TCUserMappingHandler.Instance.GetSCMappedUser<Data.Wrapper.TeamChat.TCErrorCode>(this.sourceService.SlackChatService, slackUser.UserId);
                 var name = slackUser.DisplayName;
                 // The mapped display name is preferred. Guest users get a " (Guest)" suffix, and
@@ -323,20 +322,20 @@ namespace Data.Processor.TeamChat.Slack
                 // total image in messages can not be larger than 2M
                 if (imagesSize > 2097152)
                 {
-                    this.logger.Debug("RootMessage:" + item.Body + " total size is bigger than 2M.");
+                    logger.Debug("RootMessage:" + item.Body + " total size is bigger than 2M.");
                     // Once the total is over the limit, every image is replaced by a thumbnail,
                     // not just the largest ones.
                     foreach (var graphHostedContent in graphHostedContents)
                     {
                         Image image = Wrapper.Teams.Common.ImageHelper.Base64StringToImage(graphHostedContent.ContentBytes);
-                        this.logger.Debug($"Graph hosted content {graphHostedContent?.TemporaryId}. Original image width:{image.Width}, height:{image.Height}");
+                        logger.Debug($"Graph hosted content {graphHostedContent?.TemporaryId}. Original image width:{image.Width}, height:{image.Height}");
                         graphHostedContent.ContentBytes = ImageHelper.GetThumbnailBase64String(image, graphHostedContent.ContentType.Replace("image/", ""));
                     }
                 }
             }
             catch (System.Exception ex)
             {
-                this.logger.Error($"Failed to shrink hosted content, Error: {ex}");
+                logger.Error($"Failed to shrink hosted content, Error: {ex}");
                 throw;
             }
         }
@@ -369,7 +368,7 @@ namespace Data.Processor.TeamChat.Slack
             }
 
             var suu = new SlackUserUtility(this.sourceService);
-            var slackUser = suu.GetUser(msg.UserId);
+            var slackUser = suu.GetUser(msg.UserId, null);
             if (string.IsNullOrWhiteSpace(slackUser?.DisplayName))
             {
                 if (string.IsNullOrWhiteSpace(item.PostedBy))

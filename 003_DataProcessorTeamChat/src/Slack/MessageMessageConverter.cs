@@ -7,7 +7,6 @@ using Data.Wrapper.SlackChat;
 using Data.Wrapper.Teams.Common;
 using Data.Wrapper.TeamChat;
 using Util.Graph;
-using Util.MailLoadContact;
 using Util.SlackOfflineAPI;
 using Util.SlackOfflineAPI.Objects;
 using File = Util.SlackOfflineAPI.Objects.File;

@@ -1,9 +1,7 @@
 using RalmeNo.GCommon;
 using RalmeNo.GCommon.Utility;
 using Data.Wrapper;
-using Data.Wrapper.Mail;
 using Data.Wrapper.SlackChat;
-using Data.Wrapper.Teams.Common;
 using Data.Wrapper.TeamChat;
 using HtmlAgilityPack;
 using System;
@@ -14,7 +12,6 @@ using System.Text;
 using System.Text.RegularExpressions;
 using Util.ChatUtil;
 using Util.Graph;
-using Util.SlackOfflineAPI.Log;
 using Util.SlackOfflineAPI.Objects;
 using static Data.Wrapper.TeamChat.TCConstant;
 

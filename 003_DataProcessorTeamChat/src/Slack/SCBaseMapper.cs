@@ -1,8 +1,6 @@
 using RalmeNo.GCommon;
 using RalmeNo.GCommon.Utility;
-using RalmeNo.Migration.Wrapper.Restore;
 using RalmeNo.Wrapper.Common;
-using RalmeNo.Wrapper.Restore.HSMMigrationWrapper;
 using Data.Wrapper;
 using Data.Wrapper.SlackChat;
 using Data.Wrapper.Teams;
@@ -266,7 +264,7 @@ namespace Data.Processor.TeamChat.Slack
                     string mappingTableName = typeof(ChatMessageMappingEntity).GetTableAttribute().Name;
                     // When several mappings share the parent's SrcId, sorting by creation time
                     // makes the earliest one win.
-                    var mappingInfos = Teams.TMSingleBase<TCMessageCache>.Instance.ChatMessageMappingDBCache.Where(x => x.SrcChatId.EqualsIgnoreCase(message.Chat.Id)).OrderBy(sub => sub.SrcCreatedDateTime).ToList();
+                    var mappingInfos = TMSingleBase<TCMessageCache>.Instance.ChatMessageMappingDBCache.Where(x => x.SrcChatId.EqualsIgnoreCase(message.Chat.Id)).OrderBy(sub => sub.SrcCreatedDateTime).ToList();
                     if (mappingInfos.Any())
                     {
                         var parentMapping = mappingInfos.Where(m => m.SrcId == message.Message.ThreadTimestamp).FirstOrDefault();
@@ -341,7 +339,7 @@ namespace Data.Processor.TeamChat.Slack
             CheckBreakMergeState(messages);
 
             //convertedMessage must be messages order by created time
-            foreach (var item in messages.BatchGroup(tcService.TCServiceDescriptor.MergeMessageThresHold * 1024, mergeCondition))
+            foreach (var item in messages.BatchGroup((long)(tcService.TCServiceDescriptor.MergeMessageThresHold * 1024), mergeCondition))
             {
                 if (item.Count() == 1)
                 {
@@ -725,7 +723,7 @@ namespace Data.Processor.TeamChat.Slack
                 {
                     try
                     {
-                        var repplyMessage = Teams.TMSingleBase<SCMessageCache>.Instance.GetMessage(originalMessage.Chat, reply.SlackMessageId);
+                        var repplyMessage = TMSingleBase<SCMessageCache>.Instance.GetMessage(originalMessage.Chat, reply.SlackMessageId);
                         if (repplyMessage is not null)
                         {
                             previewMessage = TCConstant.SlackReplyMessage;
@@ -762,7 +760,7 @@ namespace Data.Processor.TeamChat.Slack
             //Get prview message.
             try
             {
-                var repplyMessage = Teams.TMSingleBase<SCMessageCache>.Instance.GetMessage(chat, messageId);
+                var repplyMessage = TMSingleBase<SCMessageCache>.Instance.GetMessage(chat, messageId);
                 if (repplyMessage is not null)
                 {
                     previewMessage = repplyMessage.Text.IsNullOrEmpty() ? previewMessage : repplyMessage.Text;

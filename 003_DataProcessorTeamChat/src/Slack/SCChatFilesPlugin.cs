@@ -23,7 +23,6 @@ using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
-using RalmeNo.Common.O365APIWrapper;
 using RalmeNo.Common.O365APIWrapper.Group;
 using Data.Wrapper.Resource;
 
@@ -231,7 +230,7 @@ namespace Data.Processor.TeamChat.Slack
         {
             SlackChatService service = chatFile.SCService.SlackChatService;
             var syncUserUlitity = new SlackUserUtility(chatFile.SCService);
-            var user = syncUserUlitity.GetUser(chatFile.Owner);
+            var user = syncUserUlitity.GetUser(chatFile.Owner, null);
             var response = TCUserMappingHandler.Instance.GetSecurityUser<TCErrorCode>(service,user.UserId, user.Email, true);
 
             // If the owner cannot be mapped, Creator stays unset. The modifier fallbacks below
@@ -254,7 +253,7 @@ namespace Data.Processor.TeamChat.Slack
                 tcFile.Modifier = tcFile.Creator;
                 return;
             }
-            var modifierSlackUserInfo = syncUserUlitity.GetUser(chatFile.SlackFile.LastEditor);
+            var modifierSlackUserInfo = syncUserUlitity.GetUser(chatFile.SlackFile.LastEditor, null);
             response = TCUserMappingHandler.Instance.GetSecurityUser<TCErrorCode>(service,
                 modifierSlackUserInfo.UserId, modifierSlackUserInfo.Email, true);
 
@@ -316,7 +315,7 @@ namespace Data.Processor.TeamChat.Slack
             Dictionary<string, string> failedUserCache = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
             foreach (AveRoleAssignmentInfo member in slackRoleAssignments)
             {
-                var user = syncUserUlitity.GetUser(member.MemberLoginName); ;
+                var user = syncUserUlitity.GetUser(member.MemberLoginName, null); ;
                 var response = TCUserMappingHandler.Instance.GetSecurityUser<TCErrorCode>(service,user.UserId, user.Email); ;
                 if (response.Result != OperationResult.Failed)
                 {

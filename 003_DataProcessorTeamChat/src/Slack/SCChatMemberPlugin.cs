@@ -5,7 +5,6 @@ using Data.Wrapper.Resource;
 using Data.Wrapper.TeamChat;
 using Data.Wrapper.SlackChat;
 using Data.Wrapper.Teams;
-using Data.Wrapper.Teams.Utility;
 using System;
 using System.Collections.Generic;
 using System.Linq;

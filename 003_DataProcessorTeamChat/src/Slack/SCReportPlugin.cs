@@ -1,5 +1,4 @@
 using Data.Wrapper;
-using Data.Wrapper.SlackChat.Objects;
 using Data.Wrapper.TeamChat;
 
 namespace Data.Processor.TeamChat.Slack

@@ -1,6 +1,5 @@
 using RalmeNo.GCommon;
 using RalmeNo.GCommon.Utility;
-using RalmeNo.GCommon.AzureBlob;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,9 +1,9 @@
+using RalmeNo.GCommon.Utility;
 using Data.Wrapper.SlackChat;
 using Data.Wrapper.TeamChat;
 using System;
 using System.Text;
 using Util.Graph;
-using Util.MailLoadContact;
 using Util.SlackOfflineAPI.Objects;
 using Markdown = Util.SlackOfflineAPI.Objects.Markdown;
 

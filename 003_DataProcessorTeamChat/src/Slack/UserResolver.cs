@@ -1,5 +1,4 @@
 using RalmeNo.GCommon;
-using Data.Processor.TeamChat.Properties;
 using Util.SlackOfflineAPI.Objects;
 
 namespace Data.Processor.TeamChat.Slack

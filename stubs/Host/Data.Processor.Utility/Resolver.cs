@@ -1,7 +1,6 @@
-// Stand-in for the job engine's service locator, stop switch and secret keys (Resolver, StopController, CommonContract).
+// Stand-in for the job engine's service locator and secret keys (Resolver, CommonContract).
 using System;
 using System.Collections.Concurrent;
-using System.IO;
 using System.Linq;
 
 namespace Data.Processor.Utility
@@ -30,19 +29,6 @@ namespace Data.Processor.Utility
                 return (T)assignable;
             }
             throw new InvalidOperationException("No instance of " + typeof(T).FullName + " is registered.");
-        }
-    }
-
-    public static class StopController
-    {
-        private static volatile bool needStopJob;
-
-        public static string StopFile { get; set; }
-
-        public static bool NeedStopJob
-        {
-            get { return needStopJob || (!string.IsNullOrEmpty(StopFile) && File.Exists(StopFile)); }
-            set { needStopJob = value; }
         }
     }
 

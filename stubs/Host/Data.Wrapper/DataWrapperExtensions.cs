@@ -1,5 +1,7 @@
-// Stand-in for the wrapper core's extension methods (Data.Wrapper extensions on strings, objects, exceptions and enums).
+// Stand-in for the wrapper core's extension methods (Data.Wrapper extensions on strings, objects, exceptions and enums) and its AveJsonConvert.
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Globalization;
 using System.Reflection;
@@ -36,9 +38,29 @@ namespace Data.Wrapper
             return !string.IsNullOrEmpty(value);
         }
 
+        public static bool IsNullOrEmpty<T>(this IEnumerable<T> values)
+        {
+            return values == null || !values.Any();
+        }
+
+        public static bool IsNotNullOrEmpty<T>(this IEnumerable<T> values)
+        {
+            return values != null && values.Any();
+        }
+
         public static bool EqualsIgnoreCase(this string value, string other)
         {
             return string.Equals(value, other, StringComparison.OrdinalIgnoreCase);
+        }
+
+        public static bool EndWithIgnoreCase(this string value, string other)
+        {
+            return value != null && other != null && value.EndsWith(other, StringComparison.OrdinalIgnoreCase);
+        }
+
+        public static bool IsUri(this string value)
+        {
+            return Uri.TryCreate(value, UriKind.Absolute, out Uri uri) && (uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps);
         }
 
         public static bool ContainsIgnoreCase(this string value, string other)
@@ -105,6 +127,14 @@ namespace Data.Wrapper
         public static string GetResource(this SyncStatus syncStatus, CultureInfo cultureInfo)
         {
             return Resources.GetString("SyncStatus_" + syncStatus, cultureInfo) ?? syncStatus.ToString();
+        }
+    }
+
+    public static class AveJsonConvert
+    {
+        public static T Deserialize<T>(object value)
+        {
+            return AveObjectUtility.ConvertObject<T>(value);
         }
     }
 }

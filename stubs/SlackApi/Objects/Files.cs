@@ -79,6 +79,13 @@ namespace Util.SlackOfflineAPI.Objects
         [JsonProperty("user")]
         public string UserId { get; set; }
 
+        [JsonIgnore]
+        public string User
+        {
+            get { return this.UserId; }
+            set { this.UserId = value; }
+        }
+
         [JsonProperty("username")]
         public string Username { get; set; }
 

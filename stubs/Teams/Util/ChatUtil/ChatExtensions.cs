@@ -1,14 +1,13 @@
-// Stands in for the Util.ChatUtil extensions (ChatExtensions): batching, parallel loops, string compares and user helpers of the chat utilities.
+// Stands in for the Util.ChatUtil extensions (ChatExtensions): batching, parallel loops and string helpers of the chat utilities.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using Data.Wrapper.TeamChat;
-using Data.Wrapper.Teams;
 using Newtonsoft.Json;
-using Util.Graph;
 
 namespace Util.ChatUtil
 {
@@ -38,7 +37,7 @@ namespace Util.ChatUtil
 
         public static Task ParallelExecute<T>(this IEnumerable<T> source, Func<T, Task> body)
         {
-            return Parallel.ForEachAsync(source, new ParallelOptions { MaxDegreeOfParallelism = Environment.ProcessorCount }, (item, cancellationToken) => new ValueTask(body(item)));
+            return RalmeNo.GCommon.Utility.ParallelExtension.ParallelExecute(source, body, Environment.ProcessorCount);
         }
 
         public static void ForEachChat<T>(this IEnumerable<T> source, Action<T> action)
@@ -58,11 +57,6 @@ namespace Util.ChatUtil
             return string.Equals(value, other, StringComparison.OrdinalIgnoreCase);
         }
 
-        public static bool EndWithIgnoreCase(this string value, string other)
-        {
-            return value != null && other != null && value.EndsWith(other, StringComparison.OrdinalIgnoreCase);
-        }
-
         public static string ReplaceDomain(this string userPrincipalName, string finalDomain)
         {
             if (string.IsNullOrEmpty(userPrincipalName) || string.IsNullOrEmpty(finalDomain) || !userPrincipalName.Contains('@'))
@@ -72,28 +66,15 @@ namespace Util.ChatUtil
             return userPrincipalName.Substring(0, userPrincipalName.LastIndexOf('@') + 1) + finalDomain.TrimStart('@');
         }
 
-        public static TeamUser ConvertToTeamUser(this User user)
+        public static string ReplaceFirst(this string text, string oldValue, string newValue)
         {
-            return new TeamUser
-            {
-                UserId = user.Id,
-                DisplayName = user.DisplayName,
-                Email = user.Mail ?? user.UserPrincipalName,
-                UserPrincipalName = user.UserPrincipalName,
-                UserDatBinding = string.Format(TCConstant.UserGraphEndpoint, user.Id),
-                Roles = new List<string> { "owner" }
-            };
+            int index = string.IsNullOrEmpty(text) || string.IsNullOrEmpty(oldValue) ? -1 : text.IndexOf(oldValue, StringComparison.Ordinal);
+            return index < 0 ? text : text.Substring(0, index) + newValue + text.Substring(index + oldValue.Length);
         }
 
-        public static bool IsExternalUser(this User user, UserMappingHandler handler)
+        public static string FormatWithV1(this string format, params object[] args)
         {
-            return user?.Id != null && handler.IsExternalUser(user.Id) != null;
-        }
-
-        public static string GetViewDisplayName(this User user, UserMappingHandler handler)
-        {
-            string name = user.DisplayName ?? user.UserPrincipalName ?? TCConstant.FormerUser;
-            return user.IsGuestUser() || user.IsExternalUser(handler) ? name + " (Guest)" : name;
+            return string.Format(CultureInfo.InvariantCulture, format, args);
         }
 
         private static long SizeOf<T>(T item)

@@ -23,12 +23,6 @@ namespace Util.ChatUtil
             return "<span style=\"color:#6264A7;font-weight:600;\">" + text + "</span>";
         }
 
-        public static string ReplaceHtmlCharsChat(this string text, bool encodeSpaces)
-        {
-            string encoded = WebUtility.HtmlEncode(text ?? string.Empty);
-            return encodeSpaces ? encoded.Replace(" ", "&nbsp;") : encoded;
-        }
-
         public static void ReplaceEmoji(this HtmlNode node, int size, bool changeFormat)
         {
             string alt = node.GetAttributeValue("alt", string.Empty);

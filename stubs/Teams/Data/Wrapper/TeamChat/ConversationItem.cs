@@ -1,4 +1,4 @@
-// Stands in for the Teams wrapper's converted-message model (Data.Wrapper.TeamChat.ConversationItem, ConversationTopic, ConversationReply, ConversationHtml, ReplyToInfo, FileTabEntity, IMessageConvert, ConversationFormatCommon, TCPluginContextExtension).
+// Stands in for the Teams wrapper's converted-message model (Data.Wrapper.TeamChat.ConversationItem, ConversationTopic, ConversationReply, ConversationHtml, FileTabEntity, IMessageConvert, ConversationFormatCommon, TCPluginContextExtension).
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -9,6 +9,7 @@ using System.Net;
 using Data.Processor;
 using Newtonsoft.Json;
 using Util.Graph;
+using Util.SlackOfflineAPI.Objects;
 
 namespace Data.Wrapper.TeamChat
 {
@@ -25,11 +26,6 @@ namespace Data.Wrapper.TeamChat
     public class TCPluginContextExtension : ContextExtension
     {
         public TCObjectLevel CurrentItemsType { get; set; }
-    }
-
-    public class ReplyToInfo
-    {
-        public string SlackMessageId { get; set; }
     }
 
     public class FileTabEntity
@@ -49,16 +45,21 @@ namespace Data.Wrapper.TeamChat
 
     public class ConversationItem : IDisposable
     {
-        private readonly string timeZone;
+        private readonly TimeZoneInfo timeZone;
 
         private readonly string dateTimeFormat;
 
-        public ConversationItem(string timeZone, string dateTimeFormat)
+        private List<GraphHostedContent> hostedContents = new List<GraphHostedContent>();
+
+        private List<ConversationItem> replies = new List<ConversationItem>();
+
+        public ConversationItem(TimeZoneInfo timeZone, string dateTimeFormat)
         {
-            this.timeZone = timeZone;
+            this.timeZone = timeZone ?? TimeZoneInfo.Utc;
             this.dateTimeFormat = dateTimeFormat;
         }
 
+        // For a descriptor that still holds the zone's id: an unknown id falls back to UTC.
         public string Id { get; set; }
 
         public string Body { get; set; }
@@ -99,15 +100,37 @@ namespace Data.Wrapper.TeamChat
 
         public ConcurrentDictionary<string, GraphMessageAttachment> Attachments { get; } = new ConcurrentDictionary<string, GraphMessageAttachment>();
 
-        public List<GraphHostedContent> HostedContents { get; } = new List<GraphHostedContent>();
+        public List<GraphHostedContent> HostedContents
+        {
+            get
+            {
+                return hostedContents;
+            }
+            set
+            {
+                hostedContents = value ?? new List<GraphHostedContent>();
+            }
+        }
 
         public List<GraphMention> Mentions { get; set; } = new List<GraphMention>();
 
         public List<string> ReplaceIds { get; } = new List<string>();
 
-        public List<ConversationItem> Replies { get; } = new List<ConversationItem>();
+        public List<INeedReplacedObject> ReplacedObjects { get; } = new List<INeedReplacedObject>();
 
-        public ReplyToInfo ReplyToId { get; set; }
+        public List<ConversationItem> Replies
+        {
+            get
+            {
+                return replies;
+            }
+            set
+            {
+                replies = value ?? new List<ConversationItem>();
+            }
+        }
+
+        public ReplyDto ReplyToId { get; set; }
 
         public string ToChatString(string headerFormat, bool withBody, bool isReply)
         {
@@ -132,12 +155,7 @@ namespace Data.Wrapper.TeamChat
                 return string.Empty;
             }
             DateTime utc = time.ToUniversalTime();
-            TimeZoneInfo zone = TimeZoneInfo.Utc;
-            if (!string.IsNullOrEmpty(timeZone) && !TimeZoneInfo.TryFindSystemTimeZoneById(timeZone, out zone))
-            {
-                zone = TimeZoneInfo.Utc;
-            }
-            return TimeZoneInfo.ConvertTimeFromUtc(DateTime.SpecifyKind(utc, DateTimeKind.Utc), zone).ToString(string.IsNullOrEmpty(dateTimeFormat) ? "yyyy-MM-dd HH:mm" : dateTimeFormat, CultureInfo.InvariantCulture);
+            return TimeZoneInfo.ConvertTimeFromUtc(DateTime.SpecifyKind(utc, DateTimeKind.Utc), timeZone).ToString(string.IsNullOrEmpty(dateTimeFormat) ? "yyyy-MM-dd HH:mm" : dateTimeFormat, CultureInfo.InvariantCulture);
         }
 
         public void Dispose()
@@ -149,16 +167,18 @@ namespace Data.Wrapper.TeamChat
 
     public class ConversationTopic : ConversationItem
     {
-        public ConversationTopic(string timeZone, string dateTimeFormat) : base(timeZone, dateTimeFormat)
+        public ConversationTopic(TimeZoneInfo timeZone, string dateTimeFormat) : base(timeZone, dateTimeFormat)
         {
         }
 
         public string Subject { get; set; }
+
+        public bool IsReply { get; set; }
     }
 
     public class ConversationReply : ConversationTopic
     {
-        public ConversationReply(string timeZone, string dateTimeFormat) : base(timeZone, dateTimeFormat)
+        public ConversationReply(TimeZoneInfo timeZone, string dateTimeFormat) : base(timeZone, dateTimeFormat)
         {
         }
 
@@ -167,7 +187,7 @@ namespace Data.Wrapper.TeamChat
 
     public class ConversationHtml : ConversationTopic
     {
-        public ConversationHtml(string timeZone, string dateTimeFormat) : base(timeZone, dateTimeFormat)
+        public ConversationHtml(TimeZoneInfo timeZone, string dateTimeFormat) : base(timeZone, dateTimeFormat)
         {
         }
 

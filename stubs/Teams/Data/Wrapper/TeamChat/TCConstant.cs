@@ -1,4 +1,7 @@
 // Stands in for Data.Wrapper.TeamChat.TCConstant, TCErrorCode and TCSettingSchema: constants, error codes and setting keys of the Teams wrapper.
+using System;
+using System.Collections.Generic;
+
 namespace Data.Wrapper.TeamChat
 {
     public static class TCConstant
@@ -19,8 +22,33 @@ namespace Data.Wrapper.TeamChat
         public const string TeamTabRemoveUrl = "https://teams.microsoft.com/l/entity/{0}/remove";
         public const string UserGraphEndpoint = "https://graph.microsoft.com/v1.0/users('{0}')";
         public const string VisibleHistoryStartDateTimeMinTime = "0001-01-01T00:00:00Z";
-        public const string SlackReplyMessage = "<blockquote>{0}</blockquote>";
-        public const string SlackReplyVirtualMessage = "<blockquote><i>{0}</i></blockquote>";
+        public const string SlackReplyMessage = "Replied in a thread";
+        public const string SlackReplyVirtualMessage = "Replied in a thread whose first message is not available";
+        public const string MessageLinkFormat = "https://teams.microsoft.com/l/message/{0}/{1}";
+        public const string SlackReplyVirtualRootId = "0";
+        public const string GoogleReplyMessage = "Quoted a message";
+        public const string GoogleReplyVirtualMessage = "The quoted message is not available.";
+        public const string FormerApp = "Former App";
+        public const string ArchivedChatFileFolder = "Archived Chat Files";
+        public const int MaxOneDriveUrlLength = 400;
+
+        public static class ConversationPostFormat
+        {
+            public const string LinkFormat = "<a href=\"{0}\" title=\"{0}\" target=\"_blank\" rel=\"noreferrer noopener\">{1}</a>";
+            public const string GifFormat = "<div><img src=\"{0}\" alt=\"GIF\" style=\"max-width:300px\"/></div>";
+            public const string ImageBodyFormat = "<img src=\"../hostedContents/{0}/$value\" height=\"{1}\" width=\"{2}\" alt=\"{3}\" style=\"vertical-align:bottom\"/>";
+            public const string FileInReplyFormat = "[File: {0}]";
+            public const string GifInReplyFormat = "[GIF]";
+            public const string MentionPlaceHolderFormat = "@{0}";
+            public const string DefaultPreviewImageContentType = "image/png";
+            public static readonly IReadOnlyCollection<string> PreviewAbleImageContentTypes = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "image/png", "image/jpeg", "image/jpg", "image/gif", "image/bmp" };
+
+            public static class Google
+            {
+                public const string CardTitleFormat = "<div><b>{0}</b></div>";
+                public const string CardSubTitleFormat = "<div>{0}</div>";
+            }
+        }
     }
 
     public class TCErrorCode : ErrorCodeCenter

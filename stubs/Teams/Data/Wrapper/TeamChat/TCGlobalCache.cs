@@ -9,7 +9,7 @@ using Util.Graph;
 
 namespace Data.Wrapper.TeamChat
 {
-    public class TCGlobalCache : GlobalCache
+    public partial class TCGlobalCache : GlobalCache
     {
         private readonly TCService service;
 

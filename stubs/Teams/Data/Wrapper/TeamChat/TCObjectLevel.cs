@@ -49,6 +49,10 @@ namespace Data.Wrapper.TeamChat
         NoMessages = 0,
         Partial = 1,
         Completed = 2,
-        Complete = Completed
+        Complete = Completed,
+        Success = Completed,
+        // Every message was handled, but some could not be posted.
+        PartialSuccess = 3,
+        HaveInvalidPost = PartialSuccess
     }
 }

@@ -4,7 +4,10 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
+using Data.Wrapper.TeamChat.SPMT;
 using Newtonsoft.Json;
+using RalmeNo.GCommon.Utility;
+using RalmeNo.Wrapper.Common;
 using Util.Graph;
 
 namespace Data.Wrapper.TeamChat
@@ -200,6 +203,12 @@ namespace Data.Wrapper.TeamChat
             VisibleHistoryStartDateTime = member.VisibleHistoryStartDateTime.ToUniversalTime();
         }
 
+        public TCMember(TeamUser member, TCService service, TCChat parent, string userPrincipalName) : this(member, service, parent)
+        {
+            member.UserPrincipalName = userPrincipalName;
+            Name = userPrincipalName ?? Name;
+        }
+
         public TeamUser Member { get; set; }
 
         [JsonIgnore]
@@ -273,6 +282,8 @@ namespace Data.Wrapper.TeamChat
         public DateTime CurrentThreadLastedModifiedTime { get; set; }
 
         public List<string> ReplaceIds { get; set; }
+
+        public List<INeedReplacedObject> NeedReplacedObjects { get; set; } = new List<INeedReplacedObject>();
 
         [JsonIgnore]
         public IEnumerable<TCMessage> MergedMessages { get; set; }
@@ -349,22 +360,77 @@ namespace Data.Wrapper.TeamChat
 
     public class TCChatFile : TCItem
     {
-        public TCChatFile(string name, string fullPath, TCService service)
+        public TCChatFile(TCService service, string name)
         {
             TCService = service;
             DataService = service;
-            Id = fullPath;
-            UniqueId = fullPath;
             Name = name;
-            FullPath = fullPath;
+            DisplayName = name;
             DataType = (int)TCObjectLevel.ChatFile;
         }
+
+        // A Slack file: its unique id is the hash of its team and file id, the id that message attachments reference.
+        public TCChatFile(TCService service, Util.SlackOfflineAPI.Objects.File slackFile, string name) : this(service, name)
+        {
+            SlackFile = slackFile;
+            Id = HashCodeHelper.StringHash(slackFile.TeamID + slackFile.Id).ToString("D");
+            UniqueId = Id;
+            Size = slackFile.Size;
+            Created = new DateTimeOffset(DateTime.SpecifyKind(slackFile.CreatedTime, DateTimeKind.Utc));
+            DateTime? updated = Util.SlackOfflineAPI.Utils.ToDateTime(slackFile.Updated);
+            Modified = updated == null ? Created : new DateTimeOffset(DateTime.SpecifyKind(updated.Value, DateTimeKind.Utc));
+        }
+
+        public Util.SlackOfflineAPI.Objects.File SlackFile { get; }
 
         public string WebUrl { get; set; }
 
         public long Size { get; set; }
+
+        public DateTimeOffset? Created { get; set; }
+
+        public DateTimeOffset? Modified { get; set; }
+
+        // The content file name in a migration package.
+        public string FileValue { get; set; }
+
+        public string SecurityHashString { get; set; }
+
+        public bool HasRenamed { get; set; }
+
+        public ChangedEx ChangedEx { get; set; }
+
+        // The local file holding the downloaded content.
+        public string DownloadURL { get; set; }
+
+        public AzureUserInfo Creator { get; set; }
+
+        public AzureUserInfo Modifier { get; set; }
+
+        public List<AzureUserInfo> MembersInfor { get; set; } = new List<AzureUserInfo>();
+
+        public string FailedUserComment { get; set; }
+
+        public List<AveRoleAssignmentInfo> RoleAssignments { get; set; }
+
+        public List<AveRoleInfo> RoleInfos { get; set; }
+
+        // The destination copy's permissions stay: its principals that the new set does not name keep their roles.
+        public void MergePermissionsFromExistedFile(List<AveRoleAssignmentInfo> existedRoleAssignments)
+        {
+            if (existedRoleAssignments == null || existedRoleAssignments.Count == 0)
+            {
+                return;
+            }
+            RoleAssignments = RoleAssignments ?? new List<AveRoleAssignmentInfo>();
+            HashSet<int> principals = new HashSet<int>(RoleAssignments.Select(assignment => assignment.PrincipalId));
+            RoleAssignments.AddRange(existedRoleAssignments.Where(assignment => !principals.Contains(assignment.PrincipalId)));
+        }
     }
 
+    // One HTML page of a chat's history. A chat has one page, so the page takes its chat's id: the sync token
+    // (ChatMigrationHistories) and the id mappings are keyed by chat. Source side: the chat's messages; destination
+    // side: the page's Content in the chat's htmlPages folder.
     public class TCMessageHtml : TCItem
     {
         public TCMessageHtml(string name, TCService service, TCChat chat)
@@ -372,9 +438,10 @@ namespace Data.Wrapper.TeamChat
             TCService = service;
             DataService = service;
             Chat = chat;
-            Id = (chat?.Id ?? string.Empty) + "/" + name;
-            UniqueId = Id;
+            Id = chat?.Id;
+            UniqueId = chat?.Id;
             Name = name;
+            DisplayName = name;
             FullPath = (chat?.FullPath ?? string.Empty) + "\\" + name;
             DataType = (int)TCObjectLevel.MessageHtml;
         }
@@ -384,11 +451,37 @@ namespace Data.Wrapper.TeamChat
 
         public string Content { get; set; }
 
-        public DateTime LastModifiedTime { get; set; }
+        // The chat's messages posted or edited after lastMessageTime (all of them when it is empty), oldest first.
+        public List<GraphMessage> GetMessages(string lastMessageTime)
+        {
+            DateTime since = lastMessageTime.ToUniversalTime();
+            return ReadMessages().Where(message => LastTime(message) > since).OrderBy(message => message.CreateTime).ToList();
+        }
 
+        // The time of the chat's last post or edit: the page's sync token.
         public DateTime GetLastModiedTime()
         {
-            return LastModifiedTime;
+            return ReadMessages().Select(LastTime).DefaultIfEmpty(DateTime.MinValue).Max();
+        }
+
+        private List<GraphMessage> ReadMessages()
+        {
+            return TCService.Store.GetMessages(Chat.Id)
+                .Where(message => message.Body != null)
+                .Select(message =>
+                {
+                    message.ChatId = Chat.Id;
+                    message.Attachments = message.Attachments ?? new List<GraphMessageAttachment>();
+                    message.Mentions = message.Mentions ?? new List<GraphMention>();
+                    return message;
+                })
+                .ToList();
+        }
+
+        private static DateTime LastTime(GraphMessage message)
+        {
+            DateTime edited = message.LastEditedDateTime.ToUniversalTime();
+            return edited > message.CreateTime ? edited : message.CreateTime;
         }
     }
 

@@ -9,9 +9,14 @@ using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
+using Data.Wrapper.TeamChat.SPMT;
 using Data.Wrapper.Teams;
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using RalmeNo.GCommon;
+using RalmeNo.GCommon.Utility;
+using RalmeNo.GCommon.Utility.Cryptography.Encryption;
+using RalmeNo.Migration.Common;
 using RalmeNo.Wrapper.Common;
 using Util.Graph;
 
@@ -37,7 +42,8 @@ namespace Data.Wrapper.TeamChat
 
         public bool IsMigrateExternalChatMember { get; set; }
 
-        public string TimeZone { get; set; } = "UTC";
+        [JsonConverter(typeof(TimeZoneIdConverter))]
+        public TimeZoneInfo TimeZone { get; set; } = TimeZoneInfo.Utc;
 
         public string DateTimeFormat { get; set; } = "yyyy-MM-dd HH:mm";
 
@@ -48,6 +54,14 @@ namespace Data.Wrapper.TeamChat
         public string FinalDomain { get; set; }
 
         public string MigrationWave { get; set; }
+
+        public int FileParallelCount { get; set; } = 4;
+
+        public bool UsePlaceHolder { get; set; }
+
+        public ConflictResolution FileConflictResolution { get; set; } = ConflictResolution.New;
+
+        public bool TruncateLongFileName { get; set; }
     }
 
     public class TCExceptionEventArgs : ExceptionEventArgs
@@ -61,6 +75,20 @@ namespace Data.Wrapper.TeamChat
         public OperationResponse GetOperationResponse()
         {
             return new OperationResponse<DataObject>(Container, Error ?? new ErrorCodeCenter(ErrorCodeCenter.UnexpectedError.Code, Exception?.Message, ErrorCodeCenter.UnexpectedError.CommentKey));
+        }
+    }
+
+    public class TimeZoneIdConverter : JsonConverter<TimeZoneInfo>
+    {
+        public override TimeZoneInfo ReadJson(JsonReader reader, Type objectType, TimeZoneInfo existingValue, bool hasExistingValue, JsonSerializer serializer)
+        {
+            string id = reader.Value as string;
+            return string.IsNullOrEmpty(id) ? TimeZoneInfo.Utc : TimeZoneInfo.FindSystemTimeZoneById(id);
+        }
+
+        public override void WriteJson(JsonWriter writer, TimeZoneInfo value, JsonSerializer serializer)
+        {
+            writer.WriteValue(value?.Id);
         }
     }
 
@@ -82,6 +110,10 @@ namespace Data.Wrapper.TeamChat
         private static readonly AveLogger logger = new AveLogger(typeof(TCService));
 
         public static readonly object lockObj = new object();
+
+        private static readonly string[] builtInRoles = { "Full Control", "Design", "Edit", "Contribute", "Read", "View Only" };
+
+        private readonly object fileWriteLock = new object();
 
         public TCService(TCServiceDescriptor descriptor)
         {
@@ -216,6 +248,14 @@ namespace Data.Wrapper.TeamChat
             return chat.PinnedMessages.Value;
         }
 
+        // The chat's HTML history page (one per chat, named after the chat), with the Content written before, if any.
+        public TCMessageHtml GetMessageHtml(TCChat chat, string name = null)
+        {
+            TCMessageHtml page = new TCMessageHtml(name ?? chat.Name + ".html", this, chat);
+            page.Content = Store.ReadMessageHtml(chat.Id, page.Name);
+            return page;
+        }
+
         public Task<OperationResponse> Write(DataObject item)
         {
             try
@@ -263,6 +303,10 @@ namespace Data.Wrapper.TeamChat
                     return new TCPinnedMessage(pin.MessageID, this, pin.Chat) { IsPinned = pinned, LastModifiedTime = DateTime.UtcNow };
                 case TCChatFile file:
                     return WriteFile(file);
+                case TCMessageHtml page:
+                    // The plug-in builds the whole page, so an Update replaces the page written before.
+                    Store.SaveMessageHtml(page.Chat.Id, page.Name, page.Content);
+                    return GetMessageHtml(page.Chat, page.Name);
                 default:
                     throw new OperationResponseException(new OperationResponse(TCErrorCode.UnsupportedWrite));
             }
@@ -286,6 +330,7 @@ namespace Data.Wrapper.TeamChat
         private TCMessage WriteMessage(TCMessage message)
         {
             string chatId = message.Chat?.Id ?? message.Message?.ChatId;
+            message.NeedReplacedObjects?.ForEach(replaced => message.RootMessage.Body.Content = replaced.Replace(message.RootMessage.Body.Content));
             GraphMessage posted = Store.PostMessage(chatId, message.RootMessage, Cache.ServiceAccount);
             TCMessage result = new TCMessage(posted, this, message.Chat)
             {
@@ -299,15 +344,116 @@ namespace Data.Wrapper.TeamChat
             return result;
         }
 
+        // Puts the downloaded content into the archived chat files folder of the chat user's drive, with the file's times,
+        // author, editor and permissions in its side-car. A new file whose name another item holds gets the plugins' "name(id).ext".
         private TCChatFile WriteFile(TCChatFile file)
         {
-            TCChatFile source = file.OriginalObject as TCChatFile;
-            string localPath = source?.FullPath ?? file.FullPath;
-            using (FileStream stream = File.OpenRead(localPath))
+            LocalWeb web = Cache.UserSite as LocalWeb ?? throw new InvalidOperationException("The chat user's drive is not known before the destination is validated.");
+            if (string.IsNullOrEmpty(file.DownloadURL) || !File.Exists(file.DownloadURL))
             {
-                IAveFile uploaded = SPService.UploadFileStream(Cache.UserSite, stream, new Uri(Cache.ChatUser.UserDrive.WebUrl).AbsolutePath + "/" + TCConstant.ChatFilesFolder, file.Name).GetAwaiter().GetResult();
-                return new TCChatFile(uploaded.Name, uploaded.Url, this) { WebUrl = Cache.UserSite.Url + "/" + uploaded.Url };
+                throw new FileNotFoundException("The downloaded content of " + file.Name + " is not found.", file.DownloadURL);
             }
+            Guid uniqueId = Guid.TryParse(file.UniqueId, out Guid parsed) ? parsed : HashCodeHelper.StringHash(file.UniqueId ?? file.Name);
+            string folderUrl = Cache.PackageData.ReturnRelativeUrl();
+            lock (fileWriteLock)
+            {
+                string name = file.Name;
+                string path = web.LocalPath(folderUrl + "/" + name);
+                if (IsNewAction(file.ActionType) && File.Exists(path) && new LocalFile(web, path).UniqueId != uniqueId)
+                {
+                    name = RenamedFileName(name, file.OriginalObject?.Id ?? file.Id);
+                    path = web.LocalPath(folderUrl + "/" + name);
+                    if (File.Exists(path) && new LocalFile(web, path).UniqueId != uniqueId)
+                    {
+                        throw new IOException("Another file already holds " + folderUrl + "/" + name + ".");
+                    }
+                }
+                string replacedUrl = null;
+                if (Cache.AllListItmes.TryGetValue(uniqueId.ToString("D").ToLower(), out SPFileStub previous) && !string.Equals(web.LocalPath(previous.FullUrl), path, StringComparison.Ordinal))
+                {
+                    LocalItemMetadata.Delete(web.LocalPath(previous.FullUrl));
+                    replacedUrl = previous.FullUrl;
+                }
+                Directory.CreateDirectory(Path.GetDirectoryName(path));
+                using (Stream content = OpenDownloadedContent(file))
+                using (FileStream output = File.Create(path))
+                {
+                    content.CopyTo(output);
+                }
+                DateTime created = LocalItemMetadata.ToWholeSeconds(file.Created?.UtcDateTime ?? DateTime.UtcNow);
+                DateTime modified = LocalItemMetadata.ToWholeSeconds(file.Modified?.UtcDateTime ?? created);
+                File.SetLastWriteTimeUtc(path, modified);
+                List<string> failedUsers = string.IsNullOrEmpty(file.FailedUserComment) ? new List<string>() : new List<string> { file.FailedUserComment };
+                List<AveRoleAssignmentInfo> roleAssignments = ValidRoleAssignments(file, failedUsers);
+                new LocalItemMetadata
+                {
+                    UniqueId = uniqueId,
+                    TimeCreated = created,
+                    TimeLastModified = modified,
+                    Level = (int)SPFile.SPFileLevel.Published,
+                    CreatedBy = file.Creator,
+                    ModifiedBy = file.Modifier ?? file.Creator,
+                    RoleAssignments = roleAssignments,
+                    RoleDefinitions = file.RoleInfos,
+                    Members = file.MembersInfor
+                }.Write(path);
+                LocalFile uploaded = new LocalFile(web, path);
+                Cache.RecordListItem(uploaded, replacedUrl);
+                string failedUserComment = string.Join(",", failedUsers);
+                return new TCChatFile(this, uploaded.Name)
+                {
+                    Id = uniqueId.ToString("D"),
+                    UniqueId = uniqueId.ToString("D"),
+                    FullPath = web.Url + "/" + uploaded.Url,
+                    WebUrl = web.Url + "/" + uploaded.Url,
+                    Size = new FileInfo(path).Length,
+                    Created = new DateTimeOffset(created),
+                    Modified = new DateTimeOffset(modified),
+                    SecurityHashString = file.SecurityHashString,
+                    HasRenamed = file.HasRenamed || name != file.Name,
+                    ChangedEx = name != file.Name ? file.ChangedEx | ChangedEx.ChangedName : file.ChangedEx,
+                    Creator = file.Creator,
+                    Modifier = file.Modifier ?? file.Creator,
+                    MembersInfor = file.MembersInfor,
+                    RoleAssignments = roleAssignments,
+                    RoleInfos = file.RoleInfos,
+                    FailedUserComment = failedUserComment,
+                    Status = (int)(failedUserComment.Length == 0 ? MigrationStatus.Finished : MigrationStatus.SecurityFailed)
+                };
+            }
+        }
+
+        // Slack downloads are kept encrypted with the job's key; other downloads are plain.
+        private static Stream OpenDownloadedContent(TCChatFile file)
+        {
+            FileStream stream = File.OpenRead(file.DownloadURL);
+            return file.SlackFile == null ? stream : new EncryptionStream(stream, TCGlobalCache.EncryptionKey, false);
+        }
+
+        // An assignment keeps a role the file's role definitions or the site's built-in roles hold; the others are reported by login.
+        private static List<AveRoleAssignmentInfo> ValidRoleAssignments(TCChatFile file, List<string> failedUsers)
+        {
+            HashSet<string> roles = new HashSet<string>(builtInRoles, StringComparer.OrdinalIgnoreCase);
+            roles.UnionWith((file.RoleInfos ?? new List<AveRoleInfo>()).Select(role => role.Name).Where(role => role != null));
+            List<AveRoleAssignmentInfo> valid = new List<AveRoleAssignmentInfo>();
+            foreach (AveRoleAssignmentInfo assignment in file.RoleAssignments ?? new List<AveRoleAssignmentInfo>())
+            {
+                string login = assignment.MemberLoginName ?? file.MembersInfor?.FirstOrDefault(member => member.Id == assignment.PrincipalId)?.Login;
+                if (assignment.RoleName == null || !roles.Contains(assignment.RoleName))
+                {
+                    logger.Warn("The role {0} of {1} on {2} is not defined in the site.", assignment.RoleName, login ?? assignment.PrincipalId.ToString(), file.Name);
+                    failedUsers.Add(login ?? assignment.PrincipalId.ToString());
+                    continue;
+                }
+                valid.Add(new AveRoleAssignmentInfo { PrincipalId = assignment.PrincipalId, MemberLoginName = login, RoleName = assignment.RoleName });
+            }
+            return valid;
+        }
+
+        private static string RenamedFileName(string name, string id)
+        {
+            int extension = name.LastIndexOf('.');
+            return extension < 0 ? name + "(" + id + ")" : name.Substring(0, extension) + "(" + id + ")" + name.Substring(extension);
         }
 
         private static bool IsNewAction(ActionType actionType)

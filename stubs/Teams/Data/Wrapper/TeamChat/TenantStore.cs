@@ -231,6 +231,27 @@ namespace Data.Wrapper.TeamChat
             }
         }
 
+        // A chat's HTML history pages: chats/<chat id>/htmlPages/<name>, null when the page was not written.
+        public string ReadMessageHtml(string chatId, string name)
+        {
+            lock (writeLock)
+            {
+                string file = ChatFile(chatId, Path.Combine("htmlPages", SafeName(name)));
+                return File.Exists(file) ? File.ReadAllText(file) : null;
+            }
+        }
+
+        public void SaveMessageHtml(string chatId, string name, string content)
+        {
+            lock (writeLock)
+            {
+                GetChatLocked(chatId);
+                string file = ChatFile(chatId, Path.Combine("htmlPages", SafeName(name)));
+                Directory.CreateDirectory(Path.GetDirectoryName(file));
+                File.WriteAllText(file, content ?? string.Empty);
+            }
+        }
+
         public bool SetPinned(string chatId, string messageId, bool pinned)
         {
             lock (writeLock)

@@ -1,9 +1,13 @@
-// Stands in for Data.Wrapper.Teams.UserMappingHandler: maps source users to destination users by the policy's user and domain mappings and resolving rules, over the tenants' users.json.
+// Stands in for Data.Wrapper.Teams.UserMappingHandler and its user extensions: maps source users to destination users by the policy's user and domain mappings and resolving rules, over the tenants' users.json.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
+using Data.Processor.Message;
+using Data.Processor.Utility;
 using Data.Wrapper.TeamChat;
+using RalmeNo.Adonis.Migration.Contract.Object;
+using RalmeNo.GCommon.Utility;
 using Util.Graph;
 using Util.SlackOfflineAPI;
 
@@ -11,7 +15,20 @@ namespace Data.Wrapper.Teams
 {
     public class UserMappingHandler
     {
+        private static readonly Lazy<UserMappingHandler> srcUserMappingInstance = new Lazy<UserMappingHandler>(CreateFromJobPolicy);
+
         private readonly ConcurrentDictionary<string, TeamUser> externalUsers = new ConcurrentDictionary<string, TeamUser>(StringComparer.OrdinalIgnoreCase);
+
+        private readonly ConcurrentDictionary<string, TeamUser> placeholderUsers = new ConcurrentDictionary<string, TeamUser>(StringComparer.OrdinalIgnoreCase);
+
+        // The job-wide handler the Google Chat plug-ins use, built from the copy policy of the running job.
+        public static UserMappingHandler SrcUserMappingInstance
+        {
+            get
+            {
+                return srcUserMappingInstance.Value;
+            }
+        }
 
         protected List<UserProperty> UserResolvingRules { get; } = new List<UserProperty>();
 
@@ -69,7 +86,7 @@ namespace Data.Wrapper.Teams
             return response;
         }
 
-        public OperationResponse<User> EnsureDestUser<TErrorCode>(string userPrincipalName, bool throwIfMultiple)
+        public OperationResponse<User> EnsureDestUser<TErrorCode>(string userPrincipalName, bool throwIfMultiple = false)
         {
             List<User> users = DstCache?.FindUsers(userPrincipalName, UserProperty.None) ?? new List<User>();
             if (users.Count == 1)
@@ -77,6 +94,30 @@ namespace Data.Wrapper.Teams
                 return new OperationResponse<User>(users[0]);
             }
             return new OperationResponse<User>(new User(), users.Count > 1 ? ErrorCodeCenter.MatchMultipleUser : ErrorCodeCenter.UserOrGroupNotFound);
+        }
+
+        // The policy's default user, for a source user that maps to no one.
+        public OperationResponse<User> EnsureDefaultUser(string srcId)
+        {
+            if (string.IsNullOrEmpty(DefaultUser))
+            {
+                return new OperationResponse<User>(new User { Id = srcId }, ErrorCodeCenter.UserOrGroupNotFound);
+            }
+            return EnsureDestUser<ErrorCodeCenter>(DefaultUser);
+        }
+
+        // One placeholder per source principal name: a null placeholder only looks the name up, otherwise the first one cached wins.
+        public TeamUser AddOrGetPlaceHolderFromCache(string userPrincipalName, TeamUser placeholder)
+        {
+            if (string.IsNullOrEmpty(userPrincipalName))
+            {
+                return placeholder;
+            }
+            if (placeholder == null)
+            {
+                return placeholderUsers.TryGetValue(userPrincipalName, out TeamUser cached) ? cached : null;
+            }
+            return placeholderUsers.GetOrAdd(userPrincipalName, placeholder);
         }
 
         public void AddExternalUserCache(TeamUser member)
@@ -95,6 +136,12 @@ namespace Data.Wrapper.Teams
         public bool InUserMapping(string email)
         {
             return !string.IsNullOrEmpty(email) && UserMapping != null && UserMapping.ContainsKey(email);
+        }
+
+        public bool IsInUsermapping(string sourceUserId)
+        {
+            User source = SrcCache?.FindUser(sourceUserId);
+            return new[] { sourceUserId, source?.UserPrincipalName, source?.Mail }.Any(InUserMapping);
         }
 
         private OperationResponse<User> MapUser(string srcId, IEnumerable<string> names, string displayName, string mailNickname)
@@ -136,6 +183,27 @@ namespace Data.Wrapper.Teams
             return DomainMapping != null && DomainMapping.TryGetValue(domain, out string target) ? name.Substring(0, at + 1) + target : name;
         }
 
+        private static UserMappingHandler CreateFromJobPolicy()
+        {
+            CopyPolicy policy = Resolver.Default.Resolve<MigrationMessage>().sassMassage.ParseObject<CopyRequestMessage>().Policy;
+            UserMappingHandler handler = new UserMappingHandler();
+            handler.UserResolvingRules.AddRange(policy.UserResolvingRules.Select(rule => rule == UserResolvingRule.MatchingBySourceUpn ? UserProperty.Email : (rule == UserResolvingRule.MatchingBySourceDisplayName ? UserProperty.DisplayName : UserProperty.MailNickName)));
+            handler.UserMapping = ToDictionary(policy.UserMapping);
+            handler.DomainMapping = ToDictionary(policy.DomainMapping);
+            handler.DefaultUser = policy.UserMapping?.DefaultUser;
+            return handler;
+        }
+
+        private static Dictionary<string, string> ToDictionary(MappingList mapping)
+        {
+            Dictionary<string, string> items = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+            foreach (MappingItem item in mapping?.Items ?? new List<MappingItem>())
+            {
+                items[item.SourceValue] = item.DestinationValue;
+            }
+            return items;
+        }
+
         private static OperationResponse<User> Single(string srcId, List<User> found)
         {
             if (found.Count == 1)
@@ -143,6 +211,33 @@ namespace Data.Wrapper.Teams
                 return new OperationResponse<User>(found[0]);
             }
             return new OperationResponse<User>(new User { Id = srcId }, found.Count > 1 ? ErrorCodeCenter.MatchMultipleUser : ErrorCodeCenter.UserOrGroupNotFound);
+        }
+    }
+
+    public static class UserExtensions
+    {
+        public static TeamUser ConvertToTeamUser(this User user)
+        {
+            return new TeamUser
+            {
+                UserId = user.Id,
+                DisplayName = user.DisplayName,
+                Email = user.Mail ?? user.UserPrincipalName,
+                UserPrincipalName = user.UserPrincipalName,
+                UserDatBinding = string.Format(TCConstant.UserGraphEndpoint, user.Id),
+                Roles = new List<string> { "owner" }
+            };
+        }
+
+        public static bool IsExternalUser(this User user, UserMappingHandler handler)
+        {
+            return user?.Id != null && handler.IsExternalUser(user.Id) != null;
+        }
+
+        public static string GetViewDisplayName(this User user, UserMappingHandler handler)
+        {
+            string name = user.DisplayName ?? user.UserPrincipalName ?? TCConstant.FormerUser;
+            return user.IsGuestUser() || user.IsExternalUser(handler) ? name + " (Guest)" : name;
         }
     }
 }

@@ -17,13 +17,13 @@ namespace RalmeNo.GCommon.Utility
 
     public static class HashCodeHelper
     {
-        public static string ToMD5HashCode(string input)
+        public static string ToMD5HashCode(this string input)
         {
             byte[] hash = MD5.HashData(Encoding.UTF8.GetBytes(input ?? string.Empty));
             return Convert.ToHexString(hash).ToLowerInvariant();
         }
 
-        public static Guid StringHash(string input)
+        public static Guid StringHash(this string input)
         {
             return new Guid(MD5.HashData(Encoding.UTF8.GetBytes(input ?? string.Empty)));
         }

@@ -1,5 +1,4 @@
-// Stands in for RalmeNo.GCommon.Utility.ImageHelper and its Image: image sizes and thumbnails, on SkiaSharp instead of System.Drawing (Windows only).
-using System;
+// Stands in for RalmeNo.GCommon.Utility's Image and ImageHelper: the image type, and the helper and the string extension IsImageFile under the name the callers importing RalmeNo.GCommon.Utility use (both forward to Data.Wrapper.Teams.Common.ImageHelper).
 using SkiaSharp;
 
 namespace RalmeNo.GCommon.Utility
@@ -32,37 +31,24 @@ namespace RalmeNo.GCommon.Utility
 
     public static class ImageHelper
     {
-        private const int MaxThumbnailSide = 400;
+        public static bool IsImageFile(this string fileName)
+        {
+            return Data.Wrapper.Teams.Common.ImageHelper.IsImageFile(fileName);
+        }
 
         public static Image Base64StringToImage(string base64)
         {
-            SKBitmap bitmap = SKBitmap.Decode(Convert.FromBase64String(base64));
-            if (bitmap == null)
-            {
-                throw new ArgumentException("The content is not an image that can be decoded.");
-            }
-            return new Image(bitmap);
+            return Data.Wrapper.Teams.Common.ImageHelper.Base64StringToImage(base64);
         }
 
         public static (double, double) GetSuitableSize(int width, int height)
         {
-            if (width <= 0 || height <= 0)
-            {
-                return (MaxThumbnailSide, MaxThumbnailSide);
-            }
-            double scale = Math.Min(1.0, (double)MaxThumbnailSide / Math.Max(width, height));
-            return (Math.Round(width * scale), Math.Round(height * scale));
+            return Data.Wrapper.Teams.Common.ImageHelper.GetSuitableSize(width, height);
         }
 
         public static string GetThumbnailBase64String(Image image, string format)
         {
-            (double width, double height) = GetSuitableSize(image.Width, image.Height);
-            SKEncodedImageFormat encoding = string.Equals(format, "jpeg", StringComparison.OrdinalIgnoreCase) || string.Equals(format, "jpg", StringComparison.OrdinalIgnoreCase) ? SKEncodedImageFormat.Jpeg : SKEncodedImageFormat.Png;
-            using (SKBitmap resized = image.Bitmap.Resize(new SKImageInfo((int)width, (int)height), new SKSamplingOptions(SKFilterMode.Linear, SKMipmapMode.None)))
-            using (SKData data = resized.Encode(encoding, 80))
-            {
-                return Convert.ToBase64String(data.ToArray());
-            }
+            return Data.Wrapper.Teams.Common.ImageHelper.GetThumbnailBase64String(image, format);
         }
     }
 }
