@@ -152,6 +152,11 @@ namespace Data.Wrapper.TeamChat
         {
             bool isSource = DataRole == DataRole.Source;
             string scopeUser = TCServiceDescriptor.ScopeUser ?? (isSource ? TCGlobalCache.SourceUserId : TCGlobalCache.DestinationUserId);
+            if (string.IsNullOrEmpty(scopeUser))
+            {
+                // A tenant-wide pass, such as an analysis, has no scope user.
+                return Task.FromResult(new OperationResponse { Result = OperationResult.Success });
+            }
             User user = Cache.FindUser(scopeUser);
             if (user == null)
             {
@@ -181,8 +186,11 @@ namespace Data.Wrapper.TeamChat
             {
                 yield break;
             }
-            yield return Cache.ChatUser;
-            foreach (TCChat chat in GetChats())
+            if (Cache.ChatUser != null)
+            {
+                yield return Cache.ChatUser;
+            }
+            foreach (TCChat chat in Cache.ChatUser == null ? Store.GetChats().Select(chat => new TCChat(chat, this)).ToList() : GetChats())
             {
                 yield return chat;
                 foreach (DataItem item in GetMembers(chat).Cast<DataItem>().Concat(GetMessages(chat)).Concat(GetChatTabs(chat)).Concat(GetPinnedMessages(chat)))
