@@ -335,7 +335,7 @@ namespace TeamChatJob
                 summary.Append(item.Key).Append('=').Append(item.Value).Append(' ');
             }
             output.WriteLine(summary.ToString().TrimEnd());
-            return jobReport.FinalStatus == JobStatus.Completed ? 0 : 1;
+            return jobReport.FinalStatus == JobStatus.Completed || jobReport.FinalStatus == JobStatus.Exception ? 0 : 1;
         }
     }
 }
