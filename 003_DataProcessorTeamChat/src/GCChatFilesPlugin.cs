@@ -52,7 +52,7 @@ namespace Data.Processor.TeamChat
 
         public override void BeforeWrite(DataPluginContext pluginContext)
         {
-            // Only message-type contexts with an enumerable original object are handled. Anything
+            // Only file-type contexts with an enumerable original object are handled. Anything
             // else leaves AfterDataObject untouched.
             if (pluginContext.IsTerminate)
             {
@@ -65,7 +65,7 @@ namespace Data.Processor.TeamChat
                 return;
             }
 
-            if (context.TCDataType != TCDataType.Message)
+            if (context.TCDataType != TCDataType.ChatFile)
             {
                 return;
             }

@@ -14,6 +14,37 @@ namespace Data.Processor.TeamChat
     public class GCChatPlugin : DataPlugin
     {
         /// <summary>
+        /// A source space is written as its mapped destination chat, or as a new group chat when no
+        /// mapping exists yet. A failed mapping lookup has already terminated the context.
+        /// </summary>
+        public override void BeforeWrite(DataPluginContext pluginContext)
+        {
+            if (pluginContext.IsTerminate || !(pluginContext is TCPluginContext context) || !(context.OriginalDataObject is GCSpace srcSpace))
+            {
+                return;
+            }
+
+            var destChat = GetDestinationChat(srcSpace, context);
+            if (context.IsTerminate)
+            {
+                return;
+            }
+
+            if (destChat == null)
+            {
+                destChat = CreatNewDestChat(context.TCService, srcSpace);
+            }
+            else
+            {
+                destChat.OriginalObject = srcSpace;
+                destChat.ActionType     = ActionType.Update;
+                logger.Info($"{srcSpace}, action: [Update].");
+            }
+            InitDestinationMembers(srcSpace, destChat);
+            context.AfterDataObject = destChat;
+        }
+
+        /// <summary>
         /// Builds the Add action for a source space as a group chat owned by the three service-side
         /// accounts.
         /// </summary>

@@ -29,8 +29,13 @@ namespace Data.Processor.TeamChat
             var service = pluginContext.DataService;
             var tcService = service as TCService;
             var cache = tcService?.Cache;
-            // The mapping instance is set up with this cache before the lookup below uses it.
-            UserMappingHandler.SrcUserMappingInstance.SetUp(tcPluginCtx.TCService.Cache, DataRole.Src);
+            // The mapping instance is set up with this pass's cache; only the destination pass,
+            // with both caches set up, checks the top-level mapping.
+            UserMappingHandler.SrcUserMappingInstance.SetUp(tcPluginCtx.TCService.Cache, pluginContext.DataService.DataRole);
+            if (pluginContext.DataService.DataRole != DataRole.Destination)
+            {
+                return;
+            }
 
             var mappedUser =
                 UserMappingHandler.SrcUserMappingInstance.GetTargetMappingUser<TCErrorCode>(ReportCenter

@@ -2,11 +2,14 @@ namespace Data.Processor.TeamChat
 {
     using RalmeNo.GCommon.Utility;
     using Data.Processor.Message;
+    using Data.Processor.Plugin;
     using Data.Wrapper;
+    using Data.Wrapper.Resource;
     using Data.Wrapper.Teams;
     using Data.Wrapper.TeamChat;
     using static Data.Wrapper.Teams.CommonCache;
     using System;
+    using System.Collections.Generic;
     using System.Diagnostics.CodeAnalysis;
     using System.Linq;
     using Util.ChatUtil;
@@ -19,6 +22,78 @@ namespace Data.Processor.TeamChat
     public class TCChatMemberPlugin : DataPlugin
     {
         #region
+        /// <summary>
+        /// Swaps each source member for its mapped destination member with its visible history
+        /// start. Members whose history is not migrated yet are held until the chat's messages are.
+        /// </summary>
+        public override void BeforeWrite(DataPluginContext pluginContext)
+        {
+            if (pluginContext.IsTerminate || TCService.TopLevelFailed || !(pluginContext is TCPluginContext context) || context.TCDataType != TCObjectLevel.Member)
+            {
+                return;
+            }
+
+            var tcService = context.TCService;
+            var isMigrateExternalUser = tcService.TCServiceDescriptor.IsMigrateExternalChatMember;
+            var destMembers = new List<TCMember>();
+            foreach (var srcMember in context.OriginalDataObject.ParseObject<IEnumerable<DataItem>>().OfType<TCMember>())
+            {
+                if (!TCMappingCache.Instance.DstChatMapping.TryGetValue(srcMember.ParentUniqueId, out TCChat destChat))
+                {
+                    logger.Error($"user's {srcMember} parent chat is failed to be migrated, Terminate current plugin.");
+                    pluginContext.IsTerminate = true;
+                    continue;
+                }
+
+                var failedMember = new TCMember(new TeamUser(), tcService, destChat) { OriginalObject = srcMember };
+                if (srcMember.IsExternalUser && !isMigrateExternalUser)
+                {
+                    ReportCenter.Instance.RecordSkipReport(srcMember, failedMember, Resources.TC_ChatMemberFilteredOut, nameof(Resources.TC_ChatMemberFilteredOut));
+                    continue;
+                }
+
+                try
+                {
+                    var visibleHistoryStartDateTime = this.ReCalculateVisibleHistoryStartDateTime(context, srcMember);
+                    if (visibleHistoryStartDateTime == null)
+                    {
+                        tcService.ChatMembersCache.GetOrAdd(srcMember.ParentUniqueId, key => new List<DataItem>()).Add(srcMember);
+                        continue;
+                    }
+
+                    var destUser = srcMember.IsExternalUser ? TCUserMappingHandler.Instance.GetTargetMappingUserForExternalUser<TCErrorCode>(srcMember.Id, srcMember.Member.Email)
+                        : TCUserMappingHandler.Instance.GetTargetMappingUser<TCErrorCode>(srcMember.Id, false);
+                    if (destUser.Result != OperationResult.Success)
+                    {
+                        logger.Error($"Failed to find the mapped user for user:{srcMember}");
+                        ReportCenter.Instance.RecordFailedReport(new OperationResponse<TCMember>(failedMember, destUser.Error));
+                        continue;
+                    }
+
+                    var destMember = new TCMember(new TeamUser
+                    {
+                        UserId = destUser.DataObject.Id,
+                        DisplayName = destUser.DataObject.DisplayName,
+                        Email = destUser.DataObject.Mail,
+                        TenantId = tcService.Cache.TenantId,
+                        Roles = srcMember.Member.Roles,
+                        VisibleHistoryStartDateTime = visibleHistoryStartDateTime
+                    }, tcService, destChat, destUser.DataObject.UserPrincipalName);
+                    destMember.OriginalObject = srcMember;
+                    destMember.ActionType = destChat.Members.Any(sub => sub.UserId.EqualsIgnoreCase(destUser.DataObject.Id)) ? ActionType.Update : ActionType.Add;
+                    logger.Info($"{destMember}, action:[{destMember.ActionType}].");
+                    destMembers.Add(destMember);
+                }
+                catch (Exception e)
+                {
+                    logger.Error($"An error occurred while migrating chat member:{srcMember}, Detail:{e}");
+                    ReportCenter.Instance.RecordFailedReport(e.GetOperationResponse<DataItem, TCErrorCode>(srcMember));
+                }
+            }
+
+            context.AfterDataObject = destMembers;
+        }
+
         /// <summary>
         /// Recalculate the start date time for the member VisibleHistoryStartDateTime.
         /// </summary>

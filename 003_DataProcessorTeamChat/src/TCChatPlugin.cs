@@ -66,6 +66,53 @@ namespace Data.Processor.TeamChat
         }
 
         /// <summary>
+        /// Hands the destination chat to the writer: the mapped chat the chat user is in is reused,
+        /// any other chat is created with the mapped members.
+        /// </summary>
+        /// <param name="pluginContext"> The plugin context with parameter. </param>
+        public override void BeforeWrite(DataPluginContext pluginContext)
+        {
+            if (pluginContext.IsTerminate || !(pluginContext.OriginalDataObject is TCChat) || TCService.TopLevelFailed)
+            {
+                return;
+            }
+
+            TCPluginContext context = pluginContext.ParseObject<TCPluginContext>();
+            TCChat srcChat = context.OriginalDataObject as TCChat;
+            TCChat destChat;
+            if (this.IsInDestChat(context))
+            {
+                destChat = this.GetDestinationChat(srcChat, context);
+                if (destChat == null)
+                {
+                    return;
+                }
+                destChat.ActionType = ActionType.Update;
+            }
+            else
+            {
+                destChat = TCChatFactory.CreateChat(new Chat { ChatType = srcChat.Chat.ChatType, Topic = srcChat.Chat.Topic.IsNullOrEmpty() ? null : srcChat.Chat.Topic }, context.TCService);
+                this.InitDestinationMembers(srcChat, destChat, this.IsMigrateExternalUser(context));
+                destChat.Members = destChat.MembersForReport;
+                destChat.ActionType = ActionType.Add;
+                // A one-on-one chat cannot be created without its other member: the chat fails with
+                // the reason its member's mapping gave.
+                if (srcChat.Chat.ChatType == ChatType.OneOnOne && destChat.Members.Count < 2)
+                {
+                    var unmapped = srcChat.Members.Select(member => TCUserMappingHandler.Instance.GetTargetMappingUser<TCErrorCode>(member.UserId, false)).FirstOrDefault(mapped => mapped.Result != OperationResult.Success);
+                    ReportCenter.Instance.RecordFailedReport(new OperationResponse<DataItem>(srcChat, unmapped?.Error ?? ErrorCodeCenter.UserOrGroupNotFound));
+                    TMSingleBase<LockManager>.Instance.ReleaseLock(srcChat.Id);
+                    context.IsTerminate = true;
+                    return;
+                }
+            }
+
+            destChat.OriginalObject = srcChat;
+            logger.Info($"{srcChat}, action: [{destChat.ActionType}].");
+            context.AfterDataObject = destChat;
+        }
+
+        /// <summary>
         /// The same chat filters as the HTML pages: chats of unknown type, chats the user left and
         /// app chats are skipped.
         /// </summary>

@@ -497,13 +497,29 @@ namespace Data.Processor.TeamChat
         }
 
         /// <summary>
-        /// One message mapping row per posted Teams message, with the source times in round-trip
-        /// format so that they sort as strings.
+        /// One message mapping row per posted Teams or Google Chat message, with the source times
+        /// in round-trip format so that they sort as strings.
         /// </summary>
         private static void RecordMessageMapping(IEnumerable<TCMessage> messages, TCReportCenter chatReportCenter)
         {
             messages?.ForEach(message =>
             {
+                if (message.OriginalObject is GCMessage googleMessage)
+                {
+                    chatReportCenter.AddMapping(new ChatMessageMappingEntity
+                    {
+                        SrcId = googleMessage.Id,
+                        SrcChatId = googleMessage.Space.Id,
+                        DestId = message.Id,
+                        DestChatId = message.Chat?.Id,
+                        SrcCreatedDateTime = googleMessage.ChatLastPostTime.ToString("o"),
+                        SrcModifiedDateTime = googleMessage.ChatLastEditTime.ToString("o"),
+                        SrcLastEditedDateTime = googleMessage.ChatLastEditTime.ToString("o"),
+                        DstCreateDateTime = message.Message?.CreatedDateTime,
+                        DstModifiedDateTime = message.Message?.LastModifiedDateTime
+                    });
+                    return;
+                }
                 if (!(message.OriginalObject is TCMessage sourceMessage))
                 {
                     logger.Warn($"Skip message mapping, the source of {message?.Id} is not a Teams message.");

@@ -57,6 +57,8 @@ namespace TeamChatJob
 
         private Dictionary<string, object> operateParams;
 
+        private DataObject sourceChatUser;
+
         public JobRunner(TextWriter output)
         {
             this.output = output;
@@ -94,7 +96,7 @@ namespace TeamChatJob
                 SourceProvider = new ProviderInfo { Provider = providerType.ToString() },
                 Policy = policy
             };
-            Resolver.Default.Register<MigrationMessage>(new TeamChatMigrationMessage { sassMassage = copyRequest, RunSetting = new TeamChatRunSetting { JobId = copyRequest.JobId } });
+            Resolver.Default.Register<MigrationMessage>(new TeamChatMigrationMessage { sassMassage = copyRequest, RunSetting = new TeamChatRunSetting { JobId = copyRequest.JobId }, MappingDtos = { new TeamChatUserMappingDto() } });
 
             ReportCenter.Instance.Database = new DatabaseHelper(Path.Combine(options.JobFolder, "job.db"), "", false);
             TCAnalyzeReportCenter jobReport = new TCAnalyzeReportCenter { JobId = copyRequest.JobId, ReportFolder = options.JobFolder };
@@ -127,7 +129,7 @@ namespace TeamChatJob
 
             List<DataContainer> chats = ReadChats(source).ToList();
             jobReport.SetTotalCountForJobProgress(chats.Count);
-            DataPluginContext userContext = Context(destination, null, source.Cache.ChatUser);
+            DataPluginContext userContext = Context(destination, null, sourceChatUser ?? source.Cache.ChatUser);
             plugins.ForEach(plugin => plugin.BeforeWrite(userContext));
             Write(destination, null, userContext);
 
@@ -163,6 +165,8 @@ namespace TeamChatJob
             if (service.DataRole == DataRole.Source)
             {
                 ReportCenter.SourceTopLevelId = TCGlobalCache.SourceUserId;
+                // The chat user is the source's own user object that its validation resolved.
+                sourceChatUser = response.GetData() as DataObject;
             }
             return null;
         }
@@ -191,6 +195,11 @@ namespace TeamChatJob
             if (destination.ChatMembersCache.TryRemove(chat.Id, out List<DataItem> heldMembers))
             {
                 WriteBatch(destination, chat, heldMembers);
+            }
+            // Pins seen once are held by the plugin and handed over again once the chat's messages are posted.
+            if (destination.PinnedMessageCache.TryGetValue(chat.Id, out List<TCPinnedMessage> heldPins))
+            {
+                WriteBatch(destination, chat, heldPins.Cast<DataItem>().ToList());
             }
         }
 

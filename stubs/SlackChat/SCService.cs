@@ -167,12 +167,13 @@ namespace Data.Wrapper.SlackChat
             return messages;
         }
 
-        // Each file once, by id, as the newest message of the chat shows it.
+        // The files the scope user shared in the chat, each once, by id, as the newest message of the chat shows it: they go to
+        // the scope user's OneDrive, where the messages link them; another member's files go to that member's OneDrive in their own job.
         public List<SCChatFile> GetChatFiles(SCChat chat)
         {
             return SlackChatService.GetMessages(chat.Id)
                 .SelectMany(message => (message.Files ?? new List<File>()).Concat((message.Attachments ?? new List<Attachment>()).SelectMany(attachment => attachment.Files ?? new List<File>())))
-                .Where(file => !string.IsNullOrEmpty(file.Id) && !file.IsDeleted())
+                .Where(file => !string.IsNullOrEmpty(file.Id) && !file.IsDeleted() && string.Equals(file.UserId, Cache.ChatUser?.Id, StringComparison.OrdinalIgnoreCase))
                 .GroupBy(file => file.Id, StringComparer.OrdinalIgnoreCase)
                 .Select(group => new SCChatFile(group.Last(), this, chat))
                 .ToList();

@@ -6,6 +6,7 @@ using Data.Wrapper.TeamChat;
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 
 namespace Data.Processor.TeamChat.GoogleChat
 {
@@ -30,7 +31,13 @@ namespace Data.Processor.TeamChat.GoogleChat
                 var mapper = new MapperFactory().Create(context.TCService, context.Parent as GCSpace);
                 // Result blocks until mapping ends, and a mapping exception surfaces here to the
                 // catch.
-                context.AfterDataObject = mapper.Map(context.OriginalDataObject as IEnumerable<DataItem>).Result;
+                var messages = mapper.Map(context.OriginalDataObject as IEnumerable<DataItem>).Result;
+                context.AfterDataObject = messages;
+                // With nothing left to post, the space's messages are already complete.
+                if (!messages.Any() && context.Parent is GCSpace space)
+                {
+                    space.ExtendProperty = MessagesCompleteType.Success.ToString();
+                }
             }
             catch (Exception e)
             {
@@ -42,6 +49,26 @@ namespace Data.Processor.TeamChat.GoogleChat
                 pluginContext.IsTerminate = true;
             }
             logger.Debug("End to process plugin for chat message, chat name:" + context.Parent?.Name);
+        }
+
+        /// <summary>
+        /// The parent space's messages count as finished once one of them is posted, or partly
+        /// finished when a post fails first, so that its held members can be added.
+        /// </summary>
+        public override void AfterWrite(DataPluginContext pluginContext)
+        {
+            if (pluginContext.IsTerminate || !(pluginContext is TCPluginContext context)) return;
+
+            if (!(context.OriginalDataObject is OperationResponse response) || !(response.GetData() is TCMessage) || !(context.Parent is GCSpace space)) return;
+
+            if (response.Result == OperationResult.Success)
+            {
+                space.ExtendProperty = MessagesCompleteType.Success.ToString();
+            }
+            else if (space.ExtendProperty != MessagesCompleteType.Success.ToString())
+            {
+                space.ExtendProperty = MessagesCompleteType.PartialSuccess.ToString();
+            }
         }
     }
 }

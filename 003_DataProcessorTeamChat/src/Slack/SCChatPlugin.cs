@@ -19,6 +19,29 @@ namespace Data.Processor.TeamChat.Slack
     public class SCChatPlugin : DataPlugin
     {
         /// <summary>
+        /// The source chat goes to its mapped destination chat when the chat user is in it, otherwise
+        /// to a new chat; the mapped source members are listed on it for the report.
+        /// </summary>
+        public override void BeforeWrite(DataPluginContext pluginContext)
+        {
+            if (pluginContext.IsTerminate || !(pluginContext.OriginalDataObject is SCChat srcChat))
+            {
+                return;
+            }
+
+            var context = pluginContext.ParseObject<TCPluginContext>();
+            var destChat = IsInDestChat(context) ? GetDestinationChat(srcChat, context) : CreatNewDestChat(context.TCService, srcChat);
+            if (destChat == null)
+            {
+                return;
+            }
+
+            destChat.OriginalObject = srcChat;
+            InitDestinationMembers(srcChat, destChat);
+            context.AfterDataObject = destChat;
+        }
+
+        /// <summary>
         /// True only when a mapped destination chat exists and contains the migration chat user.
         /// The id is matched by suffix, ignoring case.
         /// </summary>

@@ -187,9 +187,15 @@ namespace Data.Wrapper.GoogleChat
             return space.Members.Select(member => new GCMember(member, space)).ToList();
         }
 
+        // A space with no messages has nothing to post: its members need not wait for it.
         public List<GCMessage> GetMessages(GCSpace space)
         {
-            return CacheManager.GetMessages(space);
+            List<GCMessage> messages = CacheManager.GetMessages(space);
+            if (messages.Count == 0)
+            {
+                space.ExtendProperty = MessagesCompleteType.Success.ToString();
+            }
+            return messages;
         }
 
         public List<GCChatFile> GetChatFiles(GCSpace space)

@@ -1,8 +1,5 @@
 // Stand-in for the job engine's request messages and their policy (CopyRequestMessage, AnalyzeRequestMessage); Newtonsoft fills them from a policy file.
-using System;
 using System.Collections.Generic;
-using System.Linq;
-using Data.Wrapper;
 using RalmeNo.Adonis.Migration.Contract.Object;
 
 namespace Data.Processor.Message
@@ -28,26 +25,6 @@ namespace Data.Processor.Message
         public string DefaultUser { get; set; }
     }
 
-    public class FilterPolicy
-    {
-        public List<int> ExcludedDataTypes { get; set; } = new List<int>();
-
-        public List<string> ExcludedIds { get; set; } = new List<string>();
-
-        public bool Excludes(DataObject item)
-        {
-            if (item == null)
-            {
-                return false;
-            }
-            if (ExcludedDataTypes != null && ExcludedDataTypes.Contains(item.DataType))
-            {
-                return true;
-            }
-            return ExcludedIds != null && item.Id != null && ExcludedIds.Any(id => string.Equals(id, item.Id, StringComparison.OrdinalIgnoreCase));
-        }
-    }
-
     public class CopyPolicy
     {
         public MappingList UserMapping { get; set; } = new MappingList();
@@ -57,8 +34,6 @@ namespace Data.Processor.Message
         public MappingList UrlMapping { get; set; } = new MappingList();
 
         public List<UserResolvingRule> UserResolvingRules { get; set; } = new List<UserResolvingRule>();
-
-        public FilterPolicy Filter { get; set; }
 
         public Dictionary<string, object> Properties { get; set; } = new Dictionary<string, object>();
     }

@@ -1,10 +1,6 @@
 // Stand-in for the job engine's plug-in base and hook context (DataPlugin, DataPluginContext, ContextExtension).
 using System.Collections.Generic;
-using System.Linq;
-using Data.Processor.Message;
-using Data.Processor.Utility;
 using Data.Wrapper;
-using RalmeNo.Adonis.Migration.Contract.Object;
 using RalmeNo.GCommon;
 
 namespace Data.Processor
@@ -66,31 +62,6 @@ namespace Data.Processor
 
         public virtual void Completed(DataPluginContext pluginContext)
         {
-        }
-
-        public bool IsFilteredOut(DataPluginContext pluginContext)
-        {
-            MigrationMessage migrationMessage = Resolver.Default.Resolve<MigrationMessage>();
-            CopyRequestMessage copyRequest = migrationMessage?.sassMassage as CopyRequestMessage;
-            FilterPolicy filter = copyRequest?.Policy?.Filter;
-            if (filter == null || pluginContext == null)
-            {
-                return false;
-            }
-            IEnumerable<DataObject> items;
-            if (pluginContext.OriginalDataObject is DataObject)
-            {
-                items = new[] { (DataObject)pluginContext.OriginalDataObject };
-            }
-            else if (pluginContext.OriginalDataObject is IEnumerable<DataObject>)
-            {
-                items = (IEnumerable<DataObject>)pluginContext.OriginalDataObject;
-            }
-            else
-            {
-                return false;
-            }
-            return items.Any(item => filter.Excludes(item));
         }
     }
 }

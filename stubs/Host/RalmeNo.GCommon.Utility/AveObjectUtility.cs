@@ -13,18 +13,11 @@ namespace RalmeNo.GCommon.Utility
             return ConvertObject<T>(value);
         }
 
+        // A type check: callers ask "is this a T?" (SlackMarkdown picks its StyleRule among the rules this way).
         public static bool TryParseObject<T>(this object value, out T result)
         {
-            try
-            {
-                result = ConvertObject<T>(value);
-                return result != null;
-            }
-            catch (Exception)
-            {
-                result = default(T);
-                return false;
-            }
+            result = value is T typed ? typed : default(T);
+            return value is T;
         }
 
         public static void ForEach<T>(this IEnumerable<T> source, Action<T> action)

@@ -306,7 +306,8 @@ namespace Data.Wrapper.TeamChat
                     TeamsTab savedTab = Store.SaveTab(tab.ParentUniqueId, tabId, tab.CreationInfo);
                     return new TCChatTab(savedTab, this, tab.Parent as TCChat);
                 case TCPinnedMessage pin:
-                    bool pinned = item.ActionType != ActionType.Recovery && pin.IsPinned;
+                    // The plug-in pins by Add, Update or Replace and unpins by Recovery.
+                    bool pinned = item.ActionType != ActionType.Recovery;
                     Store.SetPinned(pin.Chat.Id, pin.MessageID, pinned);
                     return new TCPinnedMessage(pin.MessageID, this, pin.Chat) { IsPinned = pinned, LastModifiedTime = DateTime.UtcNow };
                 case TCChatFile file:
@@ -339,7 +340,41 @@ namespace Data.Wrapper.TeamChat
         {
             string chatId = message.Chat?.Id ?? message.Message?.ChatId;
             message.NeedReplacedObjects?.ForEach(replaced => message.RootMessage.Body.Content = replaced.Replace(message.RootMessage.Body.Content));
+            // A quoted message is referenced by its posted copy, as Graph takes only a message of the same chat.
+            foreach (string sourceId in (message.ReplaceIds ?? new List<string>()).Where(TCMappingCache.Instance.MessageMapping.ContainsKey))
+            {
+                string destId = TCMappingCache.Instance.MessageMapping[sourceId];
+                message.RootMessage.Body.Content = message.RootMessage.Body.Content.Replace("<attachment id=\"" + sourceId + "\">", "<attachment id=\"" + destId + "\">");
+                foreach (GraphMessageAttachment attachment in (message.RootMessage.Attachments ?? new List<GraphMessageAttachment>()).Where(attachment => attachment.Id == sourceId))
+                {
+                    attachment.Id = destId;
+                    attachment.Content = attachment.Content?.Replace("\"messageId\":\"" + sourceId + "\"", "\"messageId\":\"" + destId + "\"");
+                }
+            }
             GraphMessage posted = Store.PostMessage(chatId, message.RootMessage, Cache.ServiceAccount);
+            // The posted message joins the message cache for each Teams message it carries, so later steps of the chat find it.
+            foreach (TCMessage source in (message.MergedMessages ?? new[] { message }).Where(item => item.OriginalObject is TCMessage))
+            {
+                GraphMessage sourceMessage = ((TCMessage)source.OriginalObject).Message;
+                TMSingleBase<TCMessageCache>.Instance.AddMessageMapping(new TCMessageMappingInfo
+                {
+                    SrcId = sourceMessage.Id,
+                    SrcChatId = ((TCMessage)source.OriginalObject).Chat?.Id,
+                    DestId = posted.Id,
+                    DestChatId = chatId,
+                    SrcCreatedDateTime = sourceMessage.CreateTime.ToString("o"),
+                    SrcModifiedDateTime = sourceMessage.LastModifiedDateTime,
+                    SrcLastEditedDateTime = sourceMessage.LastEditedDateTime,
+                    DstCreateDateTime = posted.CreatedDateTime,
+                    DstModifiedDateTime = posted.LastModifiedDateTime
+                });
+            }
+            // Each message merged into the post now stands for the posted message, whose id and times the mappings take.
+            foreach (TCMessage merged in message.MergedMessages ?? Enumerable.Empty<TCMessage>())
+            {
+                merged.Id = posted.Id;
+                merged.Message = posted;
+            }
             TCMessage result = new TCMessage(posted, this, message.Chat)
             {
                 RootMessage = message.RootMessage,

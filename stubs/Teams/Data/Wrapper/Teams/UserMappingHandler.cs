@@ -61,7 +61,22 @@ namespace Data.Wrapper.Teams
             {
                 return new OperationResponse<User>(new User { Id = srcId }, ErrorCodeCenter.SourceUserNotFound);
             }
-            return MapUser(source.Id, new[] { source.UserPrincipalName, source.Mail, source.Id }, source.DisplayName, source.MailNickname);
+            OperationResponse<User> mapped = MapUser(source.Id, new[] { source.UserPrincipalName, source.Mail, source.Id }, source.DisplayName, source.MailNickname);
+            if (mapped.Result == OperationResult.Success)
+            {
+                EnsureSiteUser(mapped.DataObject);
+            }
+            return mapped;
+        }
+
+        // As SharePoint's EnsureUser gives a site user: the claims login and a principal id that stays the same between runs; the file plug-ins set authors and permissions from them.
+        private static void EnsureSiteUser(User user)
+        {
+            if (string.IsNullOrEmpty(user.LoginName))
+            {
+                user.LoginName = "i:0#.f|membership|" + user.UserPrincipalName;
+                user.SID = BitConverter.ToInt32(System.Security.Cryptography.MD5.HashData(System.Text.Encoding.UTF8.GetBytes(user.LoginName.ToLowerInvariant())), 0) & int.MaxValue;
+            }
         }
 
         public virtual OperationResponse<User> GetTargetMappingUserForExternalUser<TErrorCode>(string srcId, string upn)
@@ -75,10 +90,15 @@ namespace Data.Wrapper.Teams
             string email = string.IsNullOrEmpty(sourceUserEmail) ? slackUser?.Profile?.Email : sourceUserEmail;
             if (slackUser == null && string.IsNullOrEmpty(email))
             {
-                return new OperationResponse<Tuple<User, string>>(Tuple.Create<User, string>(null, sourceUserId), ErrorCodeCenter.SourceUserNotFound);
+                return new OperationResponse<Tuple<User, string>>(Tuple.Create(new User(), sourceUserId), ErrorCodeCenter.SourceUserNotFound);
             }
             OperationResponse<User> mapped = MapUser(sourceUserId, new[] { email, sourceUserId }, slackUser?.Profile?.RealName ?? slackUser?.RealName, slackUser?.Name);
-            OperationResponse<Tuple<User, string>> response = new OperationResponse<Tuple<User, string>>(Tuple.Create(mapped.Result == OperationResult.Success ? mapped.DataObject : null, sourceUserId));
+            if (isSecurity && mapped.Result == OperationResult.Success)
+            {
+                EnsureSiteUser(mapped.DataObject);
+            }
+            // A user that maps to no one comes back as a user without an id, as callers read Item1.Id before the result.
+            OperationResponse<Tuple<User, string>> response = new OperationResponse<Tuple<User, string>>(Tuple.Create(mapped.Result == OperationResult.Success ? mapped.DataObject : new User(), sourceUserId));
             if (mapped.Result != OperationResult.Success)
             {
                 response = new OperationResponse<Tuple<User, string>>(response.DataObject, mapped.Error);
