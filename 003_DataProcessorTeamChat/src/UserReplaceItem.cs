@@ -39,6 +39,12 @@ namespace Data.Processor.TeamChat
 
         public ReplaceLevel ReplaceLevel => ReplaceLevel.Node;
 
+        /// <summary>
+        /// The user's OneDrive URL: what ReplaceManager swaps between a source and a destination
+        /// user.
+        /// </summary>
+        public string ReplaceValue => GenerateOneDrive();
+
         private static string GetPersonalPartUrl(string userPrincipalName)
         {
             var replaceUser = userPrincipalName.ToLower();

@@ -18,13 +18,7 @@ namespace Data.Wrapper.Teams
     {
         ReplaceLevel ReplaceLevel { get; }
 
-        T ReplaceValue
-        {
-            get
-            {
-                return default(T);
-            }
-        }
+        T ReplaceValue { get; }
     }
 
     public class UrlReplaceItem : IReplaceableProvider<string>
