@@ -162,86 +162,39 @@ namespace Data.Processor.TeamChat
         /// </summary>
         private List<DataItem> GetMappingMessageHtml(TCPluginContext context)
         {
-            const string pageStart = "<!DOCTYPE html><html><head><meta charset=\"utf-8\"/><title>{0}</title><style>body{{font-family:'Segoe UI',sans-serif;font-size:14px;}}.message{{padding:8px 0;border-bottom:1px solid #edebe9;}}.time{{color:#616161;margin-left:1rem;}}.quote{{border-left:3px solid #c8c6c4;margin:4px 0;padding-left:8px;color:#424242;}}</style></head><body>";
-            const string pageEnd = "</body></html>";
-            const string messageHeader = "<div class=\"header\"><b>{0}</b><span class=\"time\">{1}</span></div>";
             const string quoteHeader = "<span style=\"font-size: 1.2rem;\"><b>{0}</b><span style=\"margin-left: 1rem;\">{1}</span></span><br/>";
-            var result = new List<DataItem>();
             var srcChat = context.Parent as TCChat;
-            var service = context.TCService;
-            var dstChat = service.Cache.GetMappedChatAsync(srcChat.Id).Result;
-            foreach (var messageHtml in ((IEnumerable<DataItem>)context.OriginalDataObject).OfType<TCMessageHtml>())
+            return MessageHtmlPage.Build<TCMessageHtml>(context, srcChat, (messageHtml, dstChat, lastMessageTime, since, body) =>
             {
-                if (dstChat == null)
+                var messages = messageHtml.GetMessages(since).Where(message => !message.IsDeleted).ToList();
+                if (messages.Count == 0)
                 {
-                    logger.Error($"Can not get the destination chat of {srcChat.Id} for message html:{messageHtml.Name}.");
-                    ReportCenter.Instance.RecordFailedReport(new OperationResponse<DataItem>(messageHtml, TCErrorCode.ChatNotFound));
-                    continue;
+                    return false;
                 }
 
-                try
+                var converter = new GraphMessageToHtmlItem(srcChat, context.TCService, dstChat.Id);
+                var replaceMapping = new Dictionary<string, string>();
+                foreach (var message in messages.OrderBy(message => GetPostTime(message, lastMessageTime)))
                 {
-                    // Written before: the earlier page gets the messages that are new since its sync token.
-                    var earlierPage = service.GetMessageHtml(dstChat, messageHtml.Name);
-                    var isWritten = CommonCache.ChatMigrationHistories.TryGetValue(messageHtml.UniqueId, out ChatMigrationHistory history) && earlierPage.Content != null;
-                    var lastMessageTime = isWritten ? history.LastHtmlMigrateDateTime : DateTime.MinValue;
-                    var messages = messageHtml.GetMessages(isWritten ? lastMessageTime.ToString("o") : null).Where(message => !message.IsDeleted).ToList();
-                    if (messages.Count == 0)
+                    var replyTo = GetMessageReplyTo(srcChat, message);
+                    using (var item = converter.Convert(message, replaceMapping, false, true))
                     {
-                        logger.Info($"No new message for message html:{messageHtml.Name}.");
-                        continue;
-                    }
-
-                    var converter = new GraphMessageToHtmlItem(srcChat, service, dstChat.Id);
-                    var replaceMapping = new Dictionary<string, string>();
-                    var body = new StringBuilder();
-                    foreach (var message in messages.OrderBy(message => GetPostTime(message, lastMessageTime)))
-                    {
-                        var replyTo = GetMessageReplyTo(srcChat, message);
-                        using (var item = converter.Convert(message, replaceMapping, false, true))
+                        var content = item.Body;
+                        foreach (var reply in replyTo)
                         {
-                            var content = item.Body;
-                            foreach (var reply in replyTo)
+                            using (var quoted = converter.Convert(reply, replaceMapping, true, true))
                             {
-                                using (var quoted = converter.Convert(reply, replaceMapping, true, true))
-                                {
-                                    var quote = "<div class=\"quote\">" + quoted.ToChatString(quoteHeader, true, true) + "</div>";
-                                    var placeholder = $"<attachment id=\"{reply.Id}\"></attachment>";
-                                    content = content.Contains(placeholder) ? content.Replace(placeholder, quote) : quote + content;
-                                }
+                                var quote = MessageHtmlPage.Quote(quoted.ToChatString(quoteHeader, true, true));
+                                var placeholder = $"<attachment id=\"{reply.Id}\"></attachment>";
+                                content = content.Contains(placeholder) ? content.Replace(placeholder, quote) : quote + content;
                             }
-                            foreach (var link in (item as ConversationHtml)?.AttachmentLink ?? new Dictionary<string, string>())
-                            {
-                                var placeholder = $"<attachment id=\"{link.Key}\"></attachment>";
-                                content = content.Contains(placeholder) ? content.Replace(placeholder, link.Value) : content + link.Value;
-                            }
-                            // The page is one file, so hosted images are inlined.
-                            item.HostedContents.ForEach(hosted => content = content.Replace($"../hostedContents/{hosted.TemporaryId}/$value", $"data:{hosted.ContentType};base64,{hosted.ContentBytes}"));
-                            var subject = (item as ConversationTopic)?.Subject;
-                            body.Append("<div class=\"message\">").Append(item.ToChatString(messageHeader, false, false));
-                            body.Append(string.IsNullOrEmpty(subject) ? string.Empty : "<div class=\"subject\"><b>" + WebUtility.HtmlEncode(subject) + "</b></div>");
-                            body.Append(message.Importance == MessageImportance.Normal ? string.Empty : "<div class=\"important\"><b>" + (message.Importance == MessageImportance.Urgent ? "URGENT!" : "IMPORTANT!") + "</b></div>");
-                            body.Append(content).Append("</div>");
                         }
+                        var importance = message.Importance == MessageImportance.Normal ? null : "<div class=\"important\"><b>" + (message.Importance == MessageImportance.Urgent ? "URGENT!" : "IMPORTANT!") + "</b></div>";
+                        MessageHtmlPage.AppendMessage(body, item, content, (item as ConversationTopic)?.Subject, importance);
                     }
-
-                    var endIndex = isWritten ? earlierPage.Content.LastIndexOf("</body>", StringComparison.OrdinalIgnoreCase) : -1;
-                    result.Add(new TCMessageHtml(messageHtml.Name, service, dstChat)
-                    {
-                        Content = !isWritten ? string.Format(pageStart, WebUtility.HtmlEncode(srcChat.Name)) + body + pageEnd
-                            : endIndex < 0 ? earlierPage.Content + body : earlierPage.Content.Insert(endIndex, body.ToString()),
-                        OriginalObject = messageHtml,
-                        ActionType = isWritten ? ActionType.Update : ActionType.Add
-                    });
                 }
-                catch (Exception e)
-                {
-                    logger.Error($"Failed to convert message html:{messageHtml.Name}, Detail:{e}");
-                    ReportCenter.Instance.RecordFailedReport(e.GetOperationResponse<DataItem, TCErrorCode>(messageHtml));
-                }
-            }
-
-            return result;
+                return true;
+            });
         }
 
         private List<GraphMessage> GetMessageReplyTo(TCChat chat, GraphMessage item)

@@ -188,7 +188,7 @@ namespace TeamChatJob
             }
             destination.ReportCenter.RecordReport?.Invoke(destination, new DataEventArgs<DataContainer> { SourceDataObject = chat });
 
-            foreach (List<DataItem> batch in ReadChildren(source, chat))
+            foreach (List<DataItem> batch in source.TCServiceDescriptor.IsMigrateChatAsHtml ? ReadHtmlChildren(source, chat) : ReadChildren(source, chat))
             {
                 WriteBatch(destination, chat, batch);
             }
@@ -311,6 +311,26 @@ namespace TeamChatJob
         }
 
         /// <summary>
+        /// In the HTML mode, a chat's HTML chat (its destination chat's tab), then its page, once the page passes AfterRead.
+        /// </summary>
+        private IEnumerable<List<DataItem>> ReadHtmlChildren(TCService source, DataContainer chat)
+        {
+            (DataItem htmlChat, DataItem page) = source switch
+            {
+                SCService slack => ((DataItem)new SCHtmlChat((SCChat)chat), (DataItem)slack.GetMessageHtml((SCChat)chat)),
+                GCService google => (new GCHtmlChat((GCSpace)chat), google.GetMessageHtml((GCSpace)chat)),
+                _ => (new TCHtmlChat((TCChat)chat, source), source.GetMessageHtml((TCChat)chat))
+            };
+            DataPluginContext readContext = Context(source, chat, page);
+            plugins.ForEach(plugin => plugin.AfterRead(readContext));
+            if (!readContext.IsTerminate)
+            {
+                yield return new List<DataItem> { htmlChat };
+                yield return new List<DataItem> { page };
+            }
+        }
+
+        /// <summary>
         /// The job report counts records by a type character: chats, the chat user, members,
         /// messages, files and tabs.
         /// </summary>
@@ -318,6 +338,7 @@ namespace TeamChatJob
         {
             switch (level)
             {
+                case TCObjectLevel.Tenant:
                 case TCObjectLevel.ChatUser:
                     return TCLevel.TopLevelOwner;
                 case TCObjectLevel.Member:

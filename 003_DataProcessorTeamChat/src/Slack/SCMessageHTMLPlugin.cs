@@ -62,80 +62,34 @@ namespace Data.Processor.TeamChat.Slack
         /// </summary>
         private List<DataItem> GetMappingMessageHtml(TCPluginContext context)
         {
-            const string pageStart = "<!DOCTYPE html><html><head><meta charset=\"utf-8\"/><title>{0}</title><style>body{{font-family:'Segoe UI',sans-serif;font-size:14px;}}.message{{padding:8px 0;border-bottom:1px solid #edebe9;}}.time{{color:#616161;margin-left:1rem;}}.quote{{border-left:3px solid #c8c6c4;margin:4px 0;padding-left:8px;color:#424242;}}</style></head><body>";
-            const string pageEnd = "</body></html>";
-            const string messageHeader = "<div class=\"header\"><b>{0}</b><span class=\"time\">{1}</span></div>";
-            var result = new List<DataItem>();
             var srcChat = context.Parent as SCChat;
-            var service = context.TCService;
-            var dstChat = service.Cache.GetMappedChatAsync(srcChat.Id).Result;
-            foreach (var messageHtml in ((IEnumerable<DataItem>)context.OriginalDataObject).OfType<SCMessageHtml>())
+            return MessageHtmlPage.Build<SCMessageHtml>(context, srcChat, (messageHtml, dstChat, lastMessageTime, since, body) =>
             {
-                if (dstChat == null)
+                var messages = GetNeedPostMessages(messageHtml, since);
+                if (messages.Count == 0)
                 {
-                    DataPlugin.logger.Error($"Can not get the destination chat of {srcChat.Id} for message html:{messageHtml.Name}.");
-                    ReportCenter.Instance.RecordFailedReport(new OperationResponse<DataItem>(messageHtml, TCErrorCode.ChatNotFound));
-                    continue;
+                    return false;
                 }
 
-                try
+                var converter = new MessageBaseToConversation(srcChat, context.TCService, true);
+                var htmlConverter = new GraphMessageToHtmlItem(srcChat, context.TCService, dstChat.Id);
+                var items = messages.Select(message => htmlConverter.ConvertForSlack(converter.Convert(message, message.IsReply), message.IsReply, true)).ToList();
+                foreach (var item in items.OrderBy(item => GetPostTime(item, lastMessageTime)))
                 {
-                    // Written before: the earlier page gets the messages that are new since its sync token.
-                    var earlierPage = service.GetMessageHtml(dstChat, messageHtml.Name);
-                    var isWritten = CommonCache.ChatMigrationHistories.TryGetValue(messageHtml.UniqueId, out ChatMigrationHistory history) && earlierPage.Content != null;
-                    var lastMessageTime = isWritten ? history.LastHtmlMigrateDateTime : DateTime.MinValue;
-                    var messages = GetNeedPostMessages(messageHtml, isWritten ? lastMessageTime.ToString("o") : null);
-                    if (messages.Count == 0)
+                    using (item)
                     {
-                        DataPlugin.logger.Info($"No new message for message html:{messageHtml.Name}.");
-                        continue;
-                    }
-
-                    var converter = new MessageBaseToConversation(srcChat, service, true);
-                    var htmlConverter = new GraphMessageToHtmlItem(srcChat, service, dstChat.Id);
-                    var items = messages.Select(message => htmlConverter.ConvertForSlack(converter.Convert(message, message.IsReply), message.IsReply, true)).ToList();
-                    var body = new StringBuilder();
-                    foreach (var item in items.OrderBy(item => GetPostTime(item, lastMessageTime)))
-                    {
-                        using (item)
+                        var graphMessage = GenerateGraphMessage(item);
+                        var content = graphMessage.Body.Content;
+                        // A reply posted apart from its thread shows the thread's first message as a quote.
+                        foreach (var quoted in (item as ConversationReply)?.ReplyToMessage ?? new List<ConversationItem>())
                         {
-                            var graphMessage = GenerateGraphMessage(item);
-                            var content = graphMessage.Body.Content;
-                            // A reply posted apart from its thread shows the thread's first message as a quote.
-                            foreach (var quoted in (item as ConversationReply)?.ReplyToMessage ?? new List<ConversationItem>())
-                            {
-                                content = "<div class=\"quote\">" + GenerateReplyGraphMessage(quoted).Body.Content + "</div>" + content;
-                            }
-                            foreach (var link in (item as ConversationHtml)?.AttachmentLink ?? new Dictionary<string, string>())
-                            {
-                                var placeholder = $"<attachment id=\"{link.Key}\"></attachment>";
-                                content = content.Contains(placeholder) ? content.Replace(placeholder, link.Value) : content + link.Value;
-                            }
-                            // The page is one file, so hosted images are inlined.
-                            item.HostedContents.ForEach(hosted => content = content.Replace($"../hostedContents/{hosted.TemporaryId}/$value", $"data:{hosted.ContentType};base64,{hosted.ContentBytes}"));
-                            body.Append("<div class=\"message\">").Append(item.ToChatString(messageHeader, false, false));
-                            body.Append(string.IsNullOrEmpty(graphMessage.Subject) ? string.Empty : "<div class=\"subject\"><b>" + WebUtility.HtmlEncode(graphMessage.Subject) + "</b></div>");
-                            body.Append(content).Append("</div>");
+                            content = MessageHtmlPage.Quote(GenerateReplyGraphMessage(quoted).Body.Content) + content;
                         }
+                        MessageHtmlPage.AppendMessage(body, item, content, graphMessage.Subject);
                     }
-
-                    var endIndex = isWritten ? earlierPage.Content.LastIndexOf("</body>", StringComparison.OrdinalIgnoreCase) : -1;
-                    result.Add(new TCMessageHtml(messageHtml.Name, service, dstChat)
-                    {
-                        Content = !isWritten ? string.Format(pageStart, WebUtility.HtmlEncode(srcChat.Name)) + body + pageEnd
-                            : endIndex < 0 ? earlierPage.Content + body : earlierPage.Content.Insert(endIndex, body.ToString()),
-                        OriginalObject = messageHtml,
-                        ActionType = isWritten ? ActionType.Update : ActionType.Add
-                    });
                 }
-                catch (Exception e)
-                {
-                    DataPlugin.logger.Error($"Failed to convert message html:{messageHtml.Name}, Detail:{e}");
-                    ReportCenter.Instance.RecordFailedReport(e.GetOperationResponse<DataItem, TCErrorCode>(messageHtml));
-                }
-            }
-
-            return result;
+                return true;
+            });
         }
 
 

@@ -408,7 +408,8 @@ namespace Data.Wrapper.GoogleChat
             this.messages = messages ?? new List<GCMessage>();
             Id = space.Id + "/messages.html";
             UniqueId = Id;
-            Name = GoogleChatStore.LastSegment(space.Id) + ".html";
+            // A space's page is named after its HTML chat, which names the page in the chat's tab.
+            Name = (space.Name ?? GoogleChatStore.LastSegment(space.Id)) + ".html";
             FullPath = space.FullPath + "/" + Name;
             GCService = space.GCService;
             DataService = space.GCService;
@@ -440,7 +441,7 @@ namespace Data.Wrapper.GoogleChat
             Space = space ?? throw new ArgumentNullException(nameof(space));
             Id = space.Id;
             UniqueId = space.Id;
-            Name = space.Name;
+            Name = space.Name ?? GoogleChatStore.LastSegment(space.Id);
             FullPath = space.FullPath;
             GCService = space.GCService;
             DataService = space.GCService;

@@ -62,6 +62,10 @@ namespace Data.Wrapper.TeamChat
         public ConflictResolution FileConflictResolution { get; set; } = ConflictResolution.New;
 
         public bool TruncateLongFileName { get; set; }
+
+        // The policy Properties key of the HTML mode: each source chat's history goes as an HTML page into a tab of its
+        // destination chat, instead of its members, messages, pins, tabs and files.
+        public bool IsMigrateChatAsHtml { get; set; }
     }
 
     public class TCExceptionEventArgs : ExceptionEventArgs
@@ -264,6 +268,12 @@ namespace Data.Wrapper.TeamChat
             return page;
         }
 
+        // Where the page of a destination chat is read from: its file in the tenant folder.
+        public string GetMessageHtmlUrl(TCChat chat, string name)
+        {
+            return Store.MessageHtmlUrl(chat.Id, name);
+        }
+
         public Task<OperationResponse> Write(DataObject item)
         {
             try
@@ -316,6 +326,8 @@ namespace Data.Wrapper.TeamChat
                     // The plug-in builds the whole page, so an Update replaces the page written before.
                     Store.SaveMessageHtml(page.Chat.Id, page.Name, page.Content);
                     return GetMessageHtml(page.Chat, page.Name);
+                case TCHtmlChat htmlChat:
+                    return WriteHtmlChat(htmlChat);
                 default:
                     throw new OperationResponseException(new OperationResponse(TCErrorCode.UnsupportedWrite));
             }
@@ -334,6 +346,15 @@ namespace Data.Wrapper.TeamChat
             }
             Chat updated = Store.UpdateChatTopic(chat.Id, chat.Chat.Topic);
             return new TCChat(updated, this);
+        }
+
+        // The chat must exist; its HTML tab is added, or updated in place.
+        private TCHtmlChat WriteHtmlChat(TCHtmlChat htmlChat)
+        {
+            Chat chat = Store.FindChat(htmlChat.Chat.Id) ?? throw new OperationResponseException(new OperationResponse(TCErrorCode.ChatNotFound));
+            TeamsTab tab = htmlChat.HtmlChatTab;
+            TeamTabCreationInfo request = new TeamTabCreationInfo { DisplayName = tab.DisplayName, TeamsAppId = string.Format(TCConstant.TeamTabAppUrl, tab.TeamsAppId ?? tab.TeamsApp?.Id), Configuration = tab.Configuration };
+            return new TCHtmlChat(new TCChat(chat, this), this) { HtmlChatTab = Store.SaveTab(chat.Id, htmlChat.ActionType == ActionType.Add ? null : tab.Id, request) };
         }
 
         private TCMessage WriteMessage(TCMessage message)

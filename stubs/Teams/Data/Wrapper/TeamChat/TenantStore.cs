@@ -241,6 +241,11 @@ namespace Data.Wrapper.TeamChat
             }
         }
 
+        public string MessageHtmlUrl(string chatId, string name)
+        {
+            return new Uri(ChatFile(chatId, Path.Combine("htmlPages", SafeName(name)))).AbsoluteUri;
+        }
+
         public void SaveMessageHtml(string chatId, string name, string content)
         {
             lock (writeLock)
