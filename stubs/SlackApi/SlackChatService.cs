@@ -82,16 +82,6 @@ namespace Util.SlackOfflineAPI
                 && string.Equals(user.Profile?.Email, email, StringComparison.OrdinalIgnoreCase)));
         }
 
-        public List<Conversation> GetChannels()
-        {
-            return this.channels.Value;
-        }
-
-        public List<Conversation> GetGroups()
-        {
-            return this.groups.Value;
-        }
-
         public List<Conversation> GetMultiPartyDirectMessages()
         {
             return this.multiPartyDirectMessages.Value;

@@ -46,8 +46,6 @@ namespace Data.Processor.Message
 
         public ProviderInfo SourceProvider { get; set; } = new ProviderInfo();
 
-        public ProviderInfo DestinationProvider { get; set; } = new ProviderInfo();
-
         public CopyPolicy Policy { get; set; } = new CopyPolicy();
     }
 

@@ -26,8 +26,6 @@ namespace Data.Wrapper
     public class DataEventArgs<T> : EventArgs
     {
         public T SourceDataObject { get; set; }
-
-        public T DestinationDataObject { get; set; }
     }
 
     public class DataReportCenter

@@ -13,7 +13,6 @@ namespace Data.Wrapper.TeamChat
         public const string DeletedTopicMessageFormat = "<i>This message has been deleted.</i>";
         public const string FormerUser = "Former User";
         public const string HostedContentFolder = "Microsoft Teams Chat Hosted Contents";
-        public const string ChatFilesFolder = "Microsoft Teams Chat Files";
         public const string FileLinkFormat = "<a href=\"{0}\" title=\"{1}\">{1}</a>";
         public const string HtmlFilePreview = "<div class=\"file\"><img src=\"IconUrl\" width=\"20\" height=\"20\"/><a href=\"fileUrl\">fileName</a><br/><img src=\"fileUrl\" style=\"max-width:400px\"/></div>";
         public const string HtmlFileLink = "<div class=\"file\"><img src=\"IconUrl\" width=\"20\" height=\"20\"/><a href=\"fileUrl\">fileName</a></div>";
@@ -59,7 +58,6 @@ namespace Data.Wrapper.TeamChat
         public static readonly ErrorCodeCenter SCExportDataFormatInvalid = new ErrorCodeCenter("TC-1004", "The Slack export folder has no users or conversations file.", "SC_ExportDataFormatInvalid");
         public static readonly ErrorCodeCenter FileCannotDownload = new ErrorCodeCenter("TC-1005", "The file cannot be downloaded.", "TC_FileCannotDownload");
         public static readonly ErrorCodeCenter ChatNotFound = new ErrorCodeCenter("TC-1006", "The chat is not found in the tenant.", "TC_ChatNotFound");
-        public static readonly ErrorCodeCenter TenantFolderNotFound = new ErrorCodeCenter("TC-1007", "The tenant folder is not found.", "TC_TenantFolderNotFound");
         public static readonly ErrorCodeCenter UnsupportedWrite = new ErrorCodeCenter("TC-1008", "This object cannot be written to a tenant.", "TC_UnsupportedWrite");
     }
 
