@@ -117,13 +117,7 @@ namespace Data.Wrapper.SlackChat
 
         private DateTime LastMigrated(Func<TCMessageMappingInfo, string> time)
         {
-            return TMSingleBase<TCMessageCache>.Instance.ChatMessageMappingDBCache
-                .Where(mapping => string.Equals(mapping.SrcChatId, Id, StringComparison.OrdinalIgnoreCase))
-                .Select(mapping => Utils.ToDateTime(time(mapping)))
-                .Where(value => value.HasValue)
-                .Select(value => value.Value)
-                .DefaultIfEmpty(DateTime.MinValue)
-                .Max();
+            return TCMessageCache.Instance.LastMigrated(Id, mapping => Utils.ToDateTime(time(mapping)) ?? DateTime.MinValue);
         }
     }
 

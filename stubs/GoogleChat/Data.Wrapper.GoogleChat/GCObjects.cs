@@ -88,11 +88,7 @@ namespace Data.Wrapper.GoogleChat
 
         private DateTime LastMigrated(Func<TCMessageMappingInfo, string> time)
         {
-            return TMSingleBase<TCMessageCache>.Instance.ChatMessageMappingDBCache
-                .Where(mapping => string.Equals(mapping.SrcChatId, Id, StringComparison.OrdinalIgnoreCase))
-                .Select(mapping => time(mapping).ToUniversalTime())
-                .DefaultIfEmpty(DateTime.MinValue)
-                .Max();
+            return TCMessageCache.Instance.LastMigrated(Id, mapping => time(mapping).ToUniversalTime());
         }
     }
 

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Linq;
 using Data.Wrapper.Teams;
 
 namespace Data.Wrapper.TeamChat
@@ -34,6 +35,16 @@ namespace Data.Wrapper.TeamChat
         public void AddMessageMapping(TCMessageMappingInfo mapping)
         {
             mappings[mapping.SrcId + "|" + mapping.DestId] = mapping;
+        }
+
+        // The newest source time already migrated into a chat (earlier runs and this one), as time reads it from a mapping.
+        public DateTime LastMigrated(string chatId, Func<TCMessageMappingInfo, DateTime> time)
+        {
+            return mappings.Values
+                .Where(mapping => string.Equals(mapping.SrcChatId, chatId, StringComparison.OrdinalIgnoreCase))
+                .Select(time)
+                .DefaultIfEmpty(DateTime.MinValue)
+                .Max();
         }
     }
 }

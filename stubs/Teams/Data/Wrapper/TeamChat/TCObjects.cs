@@ -159,11 +159,7 @@ namespace Data.Wrapper.TeamChat
 
         private DateTime LastMigrated(Func<TCMessageMappingInfo, string> time)
         {
-            return Teams.TMSingleBase<TCMessageCache>.Instance.ChatMessageMappingDBCache
-                .Where(mapping => string.Equals(mapping.SrcChatId, Id, StringComparison.OrdinalIgnoreCase))
-                .Select(mapping => time(mapping).ToUniversalTime())
-                .DefaultIfEmpty(DateTime.MinValue)
-                .Max();
+            return TCMessageCache.Instance.LastMigrated(Id, mapping => time(mapping).ToUniversalTime());
         }
 
         private bool IsMember(string userId)
