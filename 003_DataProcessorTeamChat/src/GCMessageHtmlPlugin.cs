@@ -69,19 +69,7 @@ namespace Data.Processor.TeamChat
 
                 var converter = new GoogleMessageToHTMLItem(srcSpace, context.TCService);
                 var items = messages.Select(message => converter.Convert(message, !string.IsNullOrEmpty(message.QuotedMessageId))).ToList();
-                foreach (var item in items.OrderBy(item => GetPostTime(item, lastMessageTime)))
-                {
-                    using (item)
-                    {
-                        var graphMessage = GenerateGraphMessage(item);
-                        var content = graphMessage.Body.Content;
-                        foreach (var quoted in (item as ConversationReply)?.ReplyToMessage ?? new List<ConversationItem>())
-                        {
-                            content = MessageHtmlPage.Quote(GenerateReplyGraphMessage(quoted).Body.Content) + content;
-                        }
-                        MessageHtmlPage.AppendMessage(body, item, content, graphMessage.Subject);
-                    }
-                }
+                MessageHtmlPage.AppendConversations(body, items.OrderBy(item => GetPostTime(item, lastMessageTime)), GenerateGraphMessage, GenerateReplyGraphMessage);
                 return true;
             });
         }

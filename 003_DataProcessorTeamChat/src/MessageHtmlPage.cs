@@ -9,6 +9,7 @@ using Data.Processor.Plugin;
 using Data.Wrapper;
 using Data.Wrapper.TeamChat;
 using Data.Wrapper.Teams;
+using Util.Graph;
 
 namespace Data.Processor.TeamChat
 {
@@ -90,6 +91,27 @@ namespace Data.Processor.TeamChat
             body.Append(string.IsNullOrEmpty(subject) ? string.Empty : "<div class=\"subject\"><b>" + WebUtility.HtmlEncode(subject) + "</b></div>");
             body.Append(importance ?? string.Empty);
             body.Append(content).Append("</div>");
+        }
+
+        /// <summary>
+        /// Appends converted items in the given order, each rendered through generate; a reply posted apart from its
+        /// thread shows the messages it replies to, rendered through generateReply, as quotes.
+        /// </summary>
+        internal static void AppendConversations(StringBuilder body, IEnumerable<ConversationItem> items, Func<ConversationItem, GraphMessage> generate, Func<ConversationItem, GraphMessage> generateReply)
+        {
+            foreach (var item in items)
+            {
+                using (item)
+                {
+                    var graphMessage = generate(item);
+                    var content = graphMessage.Body.Content;
+                    foreach (var quoted in (item as ConversationReply)?.ReplyToMessage ?? new List<ConversationItem>())
+                    {
+                        content = Quote(generateReply(quoted).Body.Content) + content;
+                    }
+                    AppendMessage(body, item, content, graphMessage.Subject);
+                }
+            }
         }
 
         internal static string Quote(string html)

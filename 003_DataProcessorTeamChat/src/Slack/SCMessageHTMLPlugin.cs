@@ -74,20 +74,7 @@ namespace Data.Processor.TeamChat.Slack
                 var converter = new MessageBaseToConversation(srcChat, context.TCService, true);
                 var htmlConverter = new GraphMessageToHtmlItem(srcChat, context.TCService, dstChat.Id);
                 var items = messages.Select(message => htmlConverter.ConvertForSlack(converter.Convert(message, message.IsReply), message.IsReply, true)).ToList();
-                foreach (var item in items.OrderBy(item => GetPostTime(item, lastMessageTime)))
-                {
-                    using (item)
-                    {
-                        var graphMessage = GenerateGraphMessage(item);
-                        var content = graphMessage.Body.Content;
-                        // A reply posted apart from its thread shows the thread's first message as a quote.
-                        foreach (var quoted in (item as ConversationReply)?.ReplyToMessage ?? new List<ConversationItem>())
-                        {
-                            content = MessageHtmlPage.Quote(GenerateReplyGraphMessage(quoted).Body.Content) + content;
-                        }
-                        MessageHtmlPage.AppendMessage(body, item, content, graphMessage.Subject);
-                    }
-                }
+                MessageHtmlPage.AppendConversations(body, items.OrderBy(item => GetPostTime(item, lastMessageTime)), GenerateGraphMessage, GenerateReplyGraphMessage);
                 return true;
             });
         }
