@@ -119,6 +119,22 @@ namespace TeamChat.Tests
             Assert.Contains(expected, JsonConvert.DeserializeObject<MessageBase>(json).ToHtml(null));
         }
 
+        [Fact]
+        public void SlackJob_WithMergedMessages_ReportsTheThreadReply()
+        {
+            string root = JobProcess.NewFolder();
+            string export = Export(Path.Combine(root, "export"), true);
+            string tenant = JobProcess.Tenant(Path.Combine(root, "tenant"), "tid-1", "contoso.com", Alice, Bob);
+            string policy = Path.Combine(root, "policy.json");
+            JobProcess.WriteJson(policy, new { DomainMapping = new { Items = new[] { new { SourceValue = "example.com", DestinationValue = "contoso.com" } } }, Properties = new { IsMergeMessages = true } });
+
+            (int exitCode, string output) = JobProcess.Run("migrate", "--provider", "Slack", "--source", export, "--source-user", "alice@example.com", "--destination", tenant, "--destination-user", "alice@contoso.com", "--job", Path.Combine(root, "job"), "--policy", policy);
+
+            Assert.True(exitCode == 0, output);
+            Assert.Contains("Successful SlackMessage 1700000005.000200", output);
+            Assert.Contains("TotalMessagesCount=6 SuccessfulChatMessagesCount=6", output);
+        }
+
         /// <summary>
         /// A Slack export: Alice and Bob in a DM with a formatted thread, Alice's file with its
         /// bytes, and a group DM with Dave (whom the destination lacks), his join message and an

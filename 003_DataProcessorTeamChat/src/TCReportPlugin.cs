@@ -634,7 +634,7 @@ namespace Data.Processor.TeamChat
                     // message gets its own report line against the same destination message.
                     dataObject.OriginalObject = m.OriginalObject;
                     Record(mergedMessage, result);
-                    mergedMessage.RelyMessages?.ForEach(reply =>
+                    m.RelyMessages?.ForEach(reply =>
                     {
                         // The reply's Message.Id is overwritten with the parent's UniqueId before
                         // its response is built, which ties the reply to its destination parent.
@@ -648,6 +648,7 @@ namespace Data.Processor.TeamChat
                             MessageKey = result.MessageKey,
                             MessageArgs = result.MessageArgs
                         };
+                        Record(reply, replyResult);
                     });
                 });
             }
