@@ -152,8 +152,7 @@ namespace RalmeNo.Adonis.PlatformRecovery.Tree.DTO
                 DateTime utcStartTime = DateTime.MinValue;
                 if (!string.IsNullOrEmpty(BackupStartedTime))
                 {
-                    DateTime.TryParse(BackupStartedTime, out utcStartTime);
-                    utcStartTime = utcStartTime.ToUniversalTime();
+                    utcStartTime = DateTime.TryParse(BackupStartedTime, out utcStartTime) ? utcStartTime.ToUniversalTime() : DateTime.MinValue;
                 }
                 return utcStartTime;
             }
@@ -169,8 +168,7 @@ namespace RalmeNo.Adonis.PlatformRecovery.Tree.DTO
                 DateTime utcEndTime = DateTime.MinValue;
                 if (!string.IsNullOrEmpty(BackupCompletedTime))
                 {
-                    DateTime.TryParse(BackupCompletedTime, out utcEndTime);
-                    utcEndTime = utcEndTime.ToUniversalTime();
+                    utcEndTime = DateTime.TryParse(BackupCompletedTime, out utcEndTime) ? utcEndTime.ToUniversalTime() : DateTime.MinValue;
                 }
                 return utcEndTime;
             }
