@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net;
-using System.Text;
 using RalmeNo.GCommon.Utility;
 using Data.Processor.Plugin;
 using Data.Processor.TeamChat.GoogleChat;
@@ -10,7 +8,6 @@ using Data.Wrapper;
 using Data.Wrapper.GoogleChat;
 using Data.Wrapper.SlackChat;
 using Data.Wrapper.TeamChat;
-using Data.Wrapper.Teams;
 using Util.Graph;
 
 namespace Data.Processor.TeamChat

@@ -1067,10 +1067,6 @@ namespace Data.Processor.TeamChat
         }
 
         /// <summary>
-        /// Sets the sender from the Slack user lookup. Without a Slack display name it keeps the
-        /// message's From name, or the former-user name, and leaves PostedById unset.
-        /// </summary>
-        /// <summary>
         /// Sets the sender fields as HandleTabFromForSlack does, with the Teams user mapping: a
         /// mapped internal user shows the destination name and id, any other sender keeps its
         /// source name and id.
@@ -1125,6 +1121,10 @@ namespace Data.Processor.TeamChat
             }
         }
 
+        /// <summary>
+        /// Sets the sender from the Slack user lookup. Without a Slack display name it keeps the
+        /// message's From name, or the former-user name, and leaves PostedById unset.
+        /// </summary>
         public virtual void HandleTabFromForSlack(GraphMessage conversation, ConversationTopic item)
         {
             if (conversation.From == null) return;

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net;
-using System.Text;
 using Data.Processor.Plugin;
 using Data.Wrapper;
 using Data.Wrapper.Resource;

@@ -30,10 +30,15 @@ namespace Data.Processor.TeamChat.Slack
             }
 
             var context = pluginContext.ParseObject<TCPluginContext>();
-            var destChat = IsInDestChat(context) ? GetDestinationChat(srcChat, context) : CreatNewDestChat(context.TCService, srcChat);
+            bool isInDestChat = IsInDestChat(context);
+            var destChat = isInDestChat ? GetDestinationChat(srcChat, context) : CreatNewDestChat(context.TCService, srcChat);
             if (destChat == null)
             {
                 return;
+            }
+            if (isInDestChat)
+            {
+                destChat.ActionType = ActionType.Update;
             }
 
             destChat.OriginalObject = srcChat;

@@ -7,8 +7,6 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net;
-using System.Text;
 using Util.ChatUtil;
 using Util.Graph;
 using Util.SlackOfflineAPI.Objects;
