@@ -67,17 +67,31 @@ namespace TeamChat.Tests
             RunTwice(root, tenant, new { }, "GoogleChat", google, "alice@contoso.com", "alice@contoso.com", "Project Falcon.html", "<b>Alice Smith</b>", "<b>bold</b>", "<div class=\"quote\">", "quoting");
         }
 
+        [Fact]
+        public void EachChatCountsOnceWithItsTabAndPage()
+        {
+            string root = JobProcess.NewFolder();
+            string source = JobProcess.Tenant(Path.Combine(root, "source"), "t1", "contoso.com", Alice, Bob);
+            string[] ids = { "19:a", "19:b", "19:c" };
+            JobProcess.WriteJson(Path.Combine(source, "chats.json"), ids.Select(id => new { id, chatType = "group", topic = "Project " + id, createdDateTime = "2024-01-01T09:00:00Z", members = new[] { JobProcess.Member("t1", Alice), JobProcess.Member("t1", Bob) } }));
+            ids.ToList().ForEach(id => JobProcess.WriteJson(Path.Combine(source, "chats", id, "messages.json"), new[] { JobProcess.Message("1", Alice, "<p>hello</p>", "2024-01-02T10:01:00Z") }));
+            string tenant = JobProcess.Tenant(Path.Combine(root, "tenant"), "t2", "contoso.com", Alice, Bob);
+
+            (int exitCode, string output) = JobProcess.Run(HtmlJob(root, tenant, new { }, "Teams", source, "alice@contoso.com", "alice@contoso.com"));
+
+            Assert.True(exitCode == 0, output);
+            Assert.Contains("TotalChatsCount=3 ", output);
+            Assert.Contains("TotalMessagesCount=3 ", output);
+            Assert.Contains("TeamTabCount=3 ", output);
+        }
+
         /// <summary>
         /// Runs the job twice in the HTML mode: the first run writes the page the destination chat's tab shows, with the
         /// expected texts in order; the second leaves the unchanged page out.
         /// </summary>
         private static void RunTwice(string root, string tenant, object policy, string provider, string source, string sourceUser, string destinationUser, string pageName, params string[] expected)
         {
-            string policyFile = Path.Combine(root, "policy.json");
-            JObject policyJson = JObject.FromObject(policy);
-            policyJson["Properties"] = new JObject { ["IsMigrateChatAsHtml"] = true };
-            JobProcess.WriteJson(policyFile, policyJson);
-            string[] args = { "migrate", "--provider", provider, "--source", source, "--source-user", sourceUser, "--destination", tenant, "--destination-user", destinationUser, "--job", Path.Combine(root, "job"), "--policy", policyFile };
+            string[] args = HtmlJob(root, tenant, policy, provider, source, sourceUser, destinationUser);
 
             (int exitCode, string output) = JobProcess.Run(args);
 
@@ -100,6 +114,18 @@ namespace TeamChat.Tests
             Assert.DoesNotContain("MessageHtml " + pageName, secondOutput);
             Assert.Equal(html, File.ReadAllText(page));
             Assert.Equal((string)tab["id"], (string)JobProcess.ReadJson<JArray>(Path.Combine(tenant, "chats", (string)chat["id"], "tabs.json")).Single()["id"]);
+        }
+
+        /// <summary>
+        /// The start's arguments of a migrate job in the HTML mode, with the policy written beside the job.
+        /// </summary>
+        private static string[] HtmlJob(string root, string tenant, object policy, string provider, string source, string sourceUser, string destinationUser)
+        {
+            string policyFile = Path.Combine(root, "policy.json");
+            JObject policyJson = JObject.FromObject(policy);
+            policyJson["Properties"] = new JObject { ["IsMigrateChatAsHtml"] = true };
+            JobProcess.WriteJson(policyFile, policyJson);
+            return new[] { "migrate", "--provider", provider, "--source", source, "--source-user", sourceUser, "--destination", tenant, "--destination-user", destinationUser, "--job", Path.Combine(root, "job"), "--policy", policyFile };
         }
 
         private static object SlackUser(string id, string name, string realName)

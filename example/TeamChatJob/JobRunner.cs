@@ -332,7 +332,7 @@ namespace TeamChatJob
 
         /// <summary>
         /// The job report counts records by a type character: chats, the chat user, members,
-        /// messages, files and tabs.
+        /// messages (with HTML pages), files and tabs (with HTML chats).
         /// </summary>
         private static char ReportType(TCObjectLevel level)
         {
@@ -346,10 +346,12 @@ namespace TeamChatJob
                 case TCObjectLevel.Message:
                 case TCObjectLevel.SlackMessage:
                 case TCObjectLevel.ChatPinMsgs:
+                case TCObjectLevel.MessageHtml:
                     return TCLevel.HtmlComment;
                 case TCObjectLevel.ChatFile:
                     return TCLevel.HtmlAttachment;
                 case TCObjectLevel.ChatTab:
+                case TCObjectLevel.HtmlChat:
                     return TCLevel.TeamsTab;
                 default:
                     return 'c';
