@@ -50,6 +50,29 @@ namespace TeamChat.Tests
         }
 
         [Fact]
+        public void AMistakeAtTheStartEndsInItsMessageOnOneLineAndExitCodeOne()
+        {
+            string missing = Path.Combine(JobProcess.NewFolder(), "missing");
+            string tenant = JobProcess.Tenant(JobProcess.NewFolder(), "t1", "contoso.com", Alice);
+            string[] migrate = { "--source-user", "alice@contoso.com", "--destination", tenant, "--destination-user", "alice@contoso.com", "--job", JobProcess.NewFolder() };
+            (string[] Args, string Expected)[] starts =
+            {
+                (new[] { "analyze", "--source", missing }, missing),
+                (new[] { "migrate", "--provider", "Teamz", "--source", tenant }.Concat(migrate).ToArray(), "'Teamz'"),
+                (new[] { "migrate", "--provider", "Teams", "--source", missing }.Concat(migrate).ToArray(), missing)
+            };
+
+            foreach ((string[] args, string expected) in starts)
+            {
+                var (exitCode, output) = JobProcess.Run(args);
+
+                Assert.Equal(1, exitCode);
+                Assert.Contains(expected, output);
+                Assert.Single(output.Trim().Split('\n'));
+            }
+        }
+
+        [Fact]
         public void JobReportCountsRecordsByTypeAndFinishesWithException()
         {
             ReportCenter.Instance.Database = new DatabaseHelper(Path.Combine(JobProcess.NewFolder(), "job.db"), "", false);

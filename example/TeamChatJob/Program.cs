@@ -13,6 +13,19 @@ namespace TeamChatJob
     {
         public static int Main(string[] args)
         {
+            try
+            {
+                return Run(args);
+            }
+            catch (Exception exception)
+            {
+                Console.Error.WriteLine(((exception as AggregateException)?.GetBaseException() ?? exception).Message);
+                return 1;
+            }
+        }
+
+        private static int Run(string[] args)
+        {
             if (args.Length == 0)
             {
                 return Usage();
