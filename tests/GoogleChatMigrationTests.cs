@@ -29,6 +29,7 @@ namespace TeamChat.Tests
             Assert.Contains("Skipped Member groups/eng", output);
             Assert.Contains("Failed Member carol@contoso.com", output);
             Assert.Contains("Successful ChatFile notes.txt", output);
+            Assert.Contains("DataSize=11 ", output);
             JArray chats = JobProcess.ReadJson<JArray>(Path.Combine(tenant, "chats.json"));
             Assert.Equal(2, chats.Count);
             JToken space = chats.Single(chat => (string)chat["topic"] == "Project Falcon");

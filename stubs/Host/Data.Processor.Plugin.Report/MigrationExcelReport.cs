@@ -1,4 +1,4 @@
-// Stand-in for the job engine's job report (Data.Processor.Plugin.Report.MigrationExcelReport): counters, progress, job status and summary; on finish it writes the summary (JSON) and the sync details (CSV) to ReportFolder.
+// Stand-in for the job engine's job report (Data.Processor.Plugin.Report.MigrationExcelReport): counters, the data size of the items recorded successful, progress, job status and summary; on finish it writes the summary (JSON) and the sync details (CSV) to ReportFolder.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -104,6 +104,14 @@ namespace Data.Processor.Plugin.Report
             lock (Lock)
             {
                 mReports.Add(reportDto);
+            }
+        }
+
+        internal void AddDataSize(long size)
+        {
+            lock (Lock)
+            {
+                mTotalDataSize += size;
             }
         }
 

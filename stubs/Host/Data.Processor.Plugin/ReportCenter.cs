@@ -191,6 +191,11 @@ namespace Data.Processor.Plugin
                     }
                 }
                 JobReport?.AddReport(new JobReportDto { Status = ToDetailStatus(status), Type = ReportTypeResolver(detail.SourceType) });
+                if (status == SyncStatus.Successful)
+                {
+                    // Files and messages carry their Size, on the source or on what was written.
+                    JobReport?.AddDataSize(Math.Max(SizeOf(source), SizeOf(destination)));
+                }
             }
             ReportRecorded?.Invoke(detail);
         }
@@ -203,6 +208,11 @@ namespace Data.Processor.Plugin
                 ?? new ErrorCodeEntity { ErrorCode = code, CommentKey = detail.CommentKey, Comment = detail.Comment };
             errorCode.Count++;
             Database.ReplaceInto(new[] { errorCode }).Wait();
+        }
+
+        private static long SizeOf(DataObject data)
+        {
+            return Convert.ToInt64(data?.GetType().GetProperty("Size")?.GetValue(data) ?? 0L);
         }
 
         private static JobReportDetailStatus ToDetailStatus(SyncStatus status)
