@@ -120,6 +120,28 @@ namespace TeamChat.Tests
             Assert.Equal("0001-01-01T00:00:00Z", (string)chat["members"].Single(member => (string)member["userId"] == "d2")["visibleHistoryStartDateTime"]);
         }
 
+        [Fact]
+        public void LinksIntoAMembersOneDriveInMessagesAndTabsPointToTheMappedUser()
+        {
+            string source = SourceTenant(Bob);
+            Chat(source, "19:group", "group", "Project", Alice, Bob);
+            string bobFile = "https://contoso-my.sharepoint.com/personal/bob_contoso_com/Documents/Microsoft Teams Chat Files/launch-spec.docx";
+            string attachmentId = "5e3f2a64-7f2b-4c8e-9a51-0d6c1b2e3f40";
+            Dictionary<string, object> shared = JobProcess.Message("1", Bob, "<p>Spec</p><attachment id=\"" + attachmentId + "\"></attachment>", "2024-01-02T10:01:00Z");
+            shared["attachments"] = new[] { new { id = attachmentId, contentType = "reference", contentUrl = bobFile, name = "launch-spec.docx" } };
+            JobProcess.WriteJson(Path.Combine(source, "chats", "19:group", "messages.json"), new[] { shared });
+            JobProcess.WriteJson(Path.Combine(source, "chats", "19:group", "tabs.json"), new[] { new { id = "tab1", displayName = "Spec", teamsApp = new { id = "com.microsoft.teamspace.tab.web" }, configuration = new { contentUrl = bobFile, websiteUrl = bobFile } } });
+            string destination = DestinationTenant();
+
+            var (exitCode, output) = Migrate(source, destination, new { DomainMapping, UserMapping = new { Items = new[] { new { SourceValue = "u2", DestinationValue = "d2" } } } });
+
+            Assert.Equal(0, exitCode);
+            string robertFile = "https://fabrikam-my.sharepoint.com/personal/robert_fabrikam_com/Documents/Microsoft Teams Chat Files/launch-spec.docx";
+            JObject chat = DestinationChats(destination).Single();
+            Assert.Equal(robertFile, (string)Messages(destination, chat)[0]["attachments"][0]["contentUrl"]);
+            Assert.Equal(robertFile, (string)Read(Path.Combine(destination, "chats", (string)chat["id"], "tabs.json"))[0]["configuration"]["contentUrl"]);
+        }
+
         private static string SourceTenant(params string[][] others)
         {
             return JobProcess.Tenant(JobProcess.NewFolder(), "t1", "contoso.com", new[] { Alice }.Concat(others).ToArray());

@@ -24,7 +24,8 @@ namespace Data.Processor.TeamChat
         #region
         /// <summary>
         /// Swaps each source member for its mapped destination member with its visible history
-        /// start. Members whose history is not migrated yet are held until the chat's messages are.
+        /// start. Every member but the chat user is held until the chat's messages are complete,
+        /// so that the chat's messages and tabs rewrite links into the members' OneDrives.
         /// </summary>
         public override void BeforeWrite(DataPluginContext pluginContext)
         {
@@ -54,7 +55,8 @@ namespace Data.Processor.TeamChat
 
                 try
                 {
-                    var visibleHistoryStartDateTime = this.ReCalculateVisibleHistoryStartDateTime(context, srcMember);
+                    var visibleHistoryStartDateTime = !srcMember.IsChatUser && srcMember.Parent.MessagesCompleteStatus == MessagesCompleteType.Partial
+                        ? null : this.ReCalculateVisibleHistoryStartDateTime(context, srcMember);
                     if (visibleHistoryStartDateTime == null)
                     {
                         tcService.ChatMembersCache.GetOrAdd(srcMember.ParentUniqueId, key => new List<DataItem>()).Add(srcMember);

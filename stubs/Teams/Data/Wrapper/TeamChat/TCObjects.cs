@@ -101,7 +101,8 @@ namespace Data.Wrapper.TeamChat
             }
         }
 
-        public MessagesCompleteType MessagesCompleteStatus { get; set; }
+        // Partial until the service has read the chat's messages.
+        public MessagesCompleteType MessagesCompleteStatus { get; set; } = MessagesCompleteType.Partial;
 
         [JsonIgnore]
         public Lazy<List<TCPinnedMessage>> PinnedMessages { get; set; }

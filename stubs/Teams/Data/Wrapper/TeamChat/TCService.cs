@@ -238,7 +238,7 @@ namespace Data.Wrapper.TeamChat
 
         public List<TCMessage> GetMessages(TCChat chat)
         {
-            return Store.GetMessages(chat.Id)
+            List<TCMessage> messages = Store.GetMessages(chat.Id)
                 .Where(message => message.Body != null)
                 .OrderBy(message => message.CreateTime)
                 .Select(message =>
@@ -248,6 +248,8 @@ namespace Data.Wrapper.TeamChat
                     return new TCMessage(message, this, chat);
                 })
                 .ToList();
+            chat.MessagesCompleteStatus = messages.Count == 0 ? MessagesCompleteType.NoMessages : MessagesCompleteType.Completed;
+            return messages;
         }
 
         public List<TCChatTab> GetChatTabs(TCChat chat)
