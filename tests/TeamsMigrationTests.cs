@@ -142,6 +142,42 @@ namespace TeamChat.Tests
             Assert.Equal(robertFile, (string)Read(Path.Combine(destination, "chats", (string)chat["id"], "tabs.json"))[0]["configuration"]["contentUrl"]);
         }
 
+        /// <summary>
+        /// A message over 4 MiB goes as an HTML file into the chat user's OneDrive, which the
+        /// destination tenant holds only when it has drives/&lt;user id&gt;/.
+        /// </summary>
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void MessageOver4MiBIsLinkedAsAnHtmlFileInTheChatUsersOneDrive(bool hasOneDrive)
+        {
+            string source = SourceTenant(Carol);
+            Chat(source, "19:group", "group", "Project", Alice, Carol);
+            string text = new string('x', 4 * 1024 * 1024);
+            JobProcess.WriteJson(Path.Combine(source, "chats", "19:group", "messages.json"), new[] { JobProcess.Message("1", Alice, "<p>" + text + "</p>", "2024-01-02T10:01:00Z") });
+            string destination = DestinationTenant();
+            string drive = Path.Combine(destination, "drives", "d1");
+            if (hasOneDrive)
+            {
+                Directory.CreateDirectory(drive);
+            }
+
+            var (exitCode, output) = Migrate(source, destination, new { DomainMapping });
+
+            Assert.Equal(0, exitCode);
+            if (hasOneDrive)
+            {
+                string file = Directory.GetFiles(Path.Combine(drive, "Archived Chat Files"), "*.html").Single();
+                Assert.Contains(text, File.ReadAllText(file));
+                Assert.Contains(Path.GetFileName(file) + "\">", (string)Messages(destination, DestinationChats(destination).Single()).Single()["body"]["content"]);
+            }
+            else
+            {
+                Assert.Contains("Failed Message 1 The OneDrive of the chat user is not found.", output);
+                Assert.False(Directory.Exists(drive));
+            }
+        }
+
         private static string SourceTenant(params string[][] others)
         {
             return JobProcess.Tenant(JobProcess.NewFolder(), "t1", "contoso.com", new[] { Alice }.Concat(others).ToArray());

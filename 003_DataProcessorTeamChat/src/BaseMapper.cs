@@ -12,6 +12,7 @@ using System.Collections;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
@@ -500,17 +501,30 @@ namespace Data.Processor.TeamChat
         }
 
         /// <summary>
-        /// A message still bigger than 4 MiB after its images became links can't be posted, so it
-        /// is reported as unsupported.
+        /// A message still bigger than 4 MiB after its images became links goes as an HTML file
+        /// into the chat user's archived chat files folder, and its body becomes a link to that
+        /// file. Returns true when the chat user has no OneDrive to hold it, so that it is reported
+        /// as unsupported.
         /// </summary>
-        private Task<bool> UploadLargeMessageToSP(RootMessage message, DateTime threadLastModifiedTime)
+        private async Task<bool> UploadLargeMessageToSP(RootMessage message, DateTime threadLastModifiedTime)
         {
-            if (message.GetSize() > 1024 * 4096)
+            if (message.GetSize() <= 1024 * 4096)
             {
-                logger.Warn("Current message of thread modified at {0} is bigger than 4 MB after convert:{1}.", threadLastModifiedTime, message.Body.Content);
-                return Task.FromResult(true);
+                return false;
             }
-            return Task.FromResult(false);
+            if (!this.tcServiceDescriptor.IsScopeUserHasOneDrive)
+            {
+                logger.Warn("Current message of thread modified at {0} is bigger than 4 MB after convert, and the chat user has no OneDrive.", threadLastModifiedTime);
+                return true;
+            }
+            using (var stream = new MemoryStream(Encoding.UTF8.GetBytes(message.Body.Content)))
+            {
+                var file = await SPService.UploadFileStream(this.tcService.Cache.UserSite, stream, this.tcService.Cache.PackageData.ReturnRelativeUrl(), message.Body.Content.StringHash().ToString("N") + ".html");
+                var fileUrl = this.tcService.Cache.UserSite.Url + "/" + file.Url;
+                logger.Info("Current message of thread modified at {0} is bigger than 4 MB after convert, uploaded as {1}.", threadLastModifiedTime, fileUrl);
+                message.Body.Content = string.Format(TCConstant.FileLinkFormat, fileUrl, fileUrl);
+            }
+            return false;
         }
 
         private static string GetPersonalPartUrl(string userPrincipalName)

@@ -9,6 +9,7 @@ using System.Reflection;
 using System.Text;
 using System.Threading.Tasks;
 using RalmeNo.GCommon;
+using RalmeNo.GCommon.Utility;
 using RalmeNo.Wrapper.Common;
 using Data.Wrapper;
 using Data.Wrapper.SlackChat;
@@ -338,15 +339,22 @@ namespace Data.Processor.TeamChat.GoogleChat
 
 
         /// <summary>
-        /// Only logs when the message is still bigger than 4 MiB after its images became links.
+        /// A message still bigger than 4 MiB after its images became links goes as an HTML file
+        /// into the chat user's archived chat files folder, and its body becomes a link to that
+        /// file.
         /// </summary>
-        private Task UploadLargeMessageToSP(RootMessage message)
+        private async Task UploadLargeMessageToSP(RootMessage message)
         {
             if (message.GetSize() > 1024 * 4096)
             {
-                logger.Warn("Current message after convert size is bigger than 4 MB:{0}.", message.Body.Content);
+                using (var stream = new MemoryStream(Encoding.UTF8.GetBytes(message.Body.Content)))
+                {
+                    var file = await SPService.UploadFileStream(tcService.Cache.UserSite, stream, tcService.Cache.PackageData.ReturnRelativeUrl(), message.Body.Content.StringHash().ToString("N") + ".html");
+                    var fileUrl = tcService.Cache.UserSite.Url + "/" + file.Url;
+                    logger.Info($"Current message after convert size is bigger than 4 MB, uploaded as {fileUrl}.");
+                    message.Body.Content = string.Format(SCConstant.FileLinkFormat, fileUrl, fileUrl);
+                }
             }
-            return Task.CompletedTask;
         }
 
         private RootMessage VerifyRootMessage(ConversationItem topic, GCMessage originalMessage

@@ -167,6 +167,8 @@ namespace Data.Wrapper.TeamChat
                 return Task.FromResult<OperationResponse>(new OperationResponse(ErrorCodeCenter.ScopeUserNotFound));
             }
             string driveFolder = Store.DriveFolder(user.Id);
+            // The user has a OneDrive when the tenant folder holds its drive.
+            TCServiceDescriptor.IsScopeUserHasOneDrive = Directory.Exists(driveFolder);
             string siteUrl = LocalWeb.PersonalSiteUrl(Store.Domain, user.UserPrincipalName);
             Cache.UserSite = new LocalWeb(siteUrl, driveFolder);
             Drive drive = new Drive { Id = user.Id, WebUrl = siteUrl + "/Documents" };

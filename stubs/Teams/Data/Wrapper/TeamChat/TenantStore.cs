@@ -288,9 +288,7 @@ namespace Data.Wrapper.TeamChat
 
         public string DriveFolder(string userId)
         {
-            string folder = Path.Combine(Root, "drives", SafeName(userId));
-            Directory.CreateDirectory(folder);
-            return folder;
+            return Path.Combine(Root, "drives", SafeName(userId));
         }
 
         public User FindUser(string idOrName)
