@@ -167,6 +167,8 @@ namespace Data.Wrapper.TeamChat
                 return Task.FromResult<OperationResponse>(new OperationResponse(ErrorCodeCenter.ScopeUserNotFound));
             }
             string driveFolder = Store.DriveFolder(user.Id);
+            // The user has a OneDrive when the tenant folder holds its drive.
+            TCServiceDescriptor.IsScopeUserHasOneDrive = Directory.Exists(driveFolder);
             string siteUrl = LocalWeb.PersonalSiteUrl(Store.Domain, user.UserPrincipalName);
             Cache.UserSite = new LocalWeb(siteUrl, driveFolder);
             Drive drive = new Drive { Id = user.Id, WebUrl = siteUrl + "/Documents" };
@@ -238,7 +240,7 @@ namespace Data.Wrapper.TeamChat
 
         public List<TCMessage> GetMessages(TCChat chat)
         {
-            return Store.GetMessages(chat.Id)
+            List<TCMessage> messages = Store.GetMessages(chat.Id)
                 .Where(message => message.Body != null)
                 .OrderBy(message => message.CreateTime)
                 .Select(message =>
@@ -248,6 +250,8 @@ namespace Data.Wrapper.TeamChat
                     return new TCMessage(message, this, chat);
                 })
                 .ToList();
+            chat.MessagesCompleteStatus = messages.Count == 0 ? MessagesCompleteType.NoMessages : MessagesCompleteType.Completed;
+            return messages;
         }
 
         public List<TCChatTab> GetChatTabs(TCChat chat)
