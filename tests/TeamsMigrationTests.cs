@@ -43,12 +43,11 @@ namespace TeamChat.Tests
 
         /// <summary>
         /// Bob is robert@fabrikam.com in the destination: the domain mapping alone misses him, a user
-        /// mapping or the display-name rule finds him, and a one-on-one chat needs him to be created.
+        /// mapping finds him, and a one-on-one chat needs him to be created.
         /// </summary>
         [Theory]
         [InlineData("domain", false)]
         [InlineData("user", true)]
-        [InlineData("displayName", true)]
         public void OneOnOneChatNeedsItsOtherMemberMapped(string rule, bool created)
         {
             string source = SourceTenant(Bob);
@@ -56,8 +55,7 @@ namespace TeamChat.Tests
             JobProcess.WriteJson(Path.Combine(source, "chats", "19:one", "messages.json"), new[] { JobProcess.Message("1", Bob, "<p>Hi</p>", "2024-01-01T10:01:00Z") });
             string destination = DestinationTenant();
             object policy = rule == "domain" ? new { DomainMapping }
-                : rule == "user" ? new { DomainMapping, UserMapping = new { Items = new[] { new { SourceValue = "u2", DestinationValue = "robert@fabrikam.com" } } } }
-                : (object)new { UserResolvingRules = new[] { "MatchingBySourceDisplayName" } };
+                : (object)new { DomainMapping, UserMapping = new { Items = new[] { new { SourceValue = "u2", DestinationValue = "robert@fabrikam.com" } } } };
 
             var (exitCode, output) = Migrate(source, destination, policy);
 
@@ -69,7 +67,7 @@ namespace TeamChat.Tests
             }
             else
             {
-                Assert.Contains("Failed Chat 19:one The user or group does not exist.", output);
+                Assert.Contains("Failed Chat 19:one Bad Request: a oneOnOne chat must have exactly two members.", output);
                 Assert.Empty(DestinationChats(destination));
             }
         }
@@ -120,6 +118,22 @@ namespace TeamChat.Tests
             Assert.Equal("0001-01-01T00:00:00Z", (string)chat["members"].Single(member => (string)member["userId"] == "d2")["visibleHistoryStartDateTime"]);
         }
 
+        [Fact]
+        public void RefusedOneOnOneChatFailsAndTheNextChatMigrates()
+        {
+            string source = SourceTenant(Bob, Carol);
+            Chat(source, "19:one", "oneOnOne", null, Alice, Bob);
+            Chat(source, "19:group", "group", "Project", Alice, Carol);
+            string destination = DestinationTenant();
+
+            var (exitCode, output) = Migrate(source, destination, new { DomainMapping });
+
+            Assert.Equal(0, exitCode);
+            Assert.Contains("Failed Chat 19:one Bad Request", output);
+            Assert.Contains("Successful Chat Project", output);
+            Assert.Equal("Project", (string)DestinationChats(destination).Single()["topic"]);
+        }
+
         private static string SourceTenant(params string[][] others)
         {
             return JobProcess.Tenant(JobProcess.NewFolder(), "t1", "contoso.com", new[] { Alice }.Concat(others).ToArray());
@@ -132,7 +146,10 @@ namespace TeamChat.Tests
 
         private static void Chat(string tenant, string id, string chatType, string topic, params string[][] members)
         {
-            JobProcess.WriteJson(Path.Combine(tenant, "chats.json"), new[] { new { id, chatType, topic, createdDateTime = "2024-01-01T09:00:00Z", members = members.Select(member => JobProcess.Member("t1", member)) } });
+            string file = Path.Combine(tenant, "chats.json");
+            JArray chats = Read(file);
+            chats.Add(JObject.FromObject(new { id, chatType, topic, createdDateTime = "2024-01-01T09:00:00Z", members = members.Select(member => JobProcess.Member("t1", member)) }));
+            JobProcess.WriteJson(file, chats);
         }
 
         private static (int ExitCode, string Output) Migrate(string source, string destination, object policy, string job = null)

@@ -95,16 +95,6 @@ namespace Data.Processor.TeamChat
                 this.InitDestinationMembers(srcChat, destChat, this.IsMigrateExternalUser(context));
                 destChat.Members = destChat.MembersForReport;
                 destChat.ActionType = ActionType.Add;
-                // A one-on-one chat cannot be created without its other member: the chat fails with
-                // the reason its member's mapping gave.
-                if (srcChat.Chat.ChatType == ChatType.OneOnOne && destChat.Members.Count < 2)
-                {
-                    var unmapped = srcChat.Members.Select(member => TCUserMappingHandler.Instance.GetTargetMappingUser<TCErrorCode>(member.UserId, false)).FirstOrDefault(mapped => mapped.Result != OperationResult.Success);
-                    ReportCenter.Instance.RecordFailedReport(new OperationResponse<DataItem>(srcChat, unmapped?.Error ?? ErrorCodeCenter.UserOrGroupNotFound));
-                    TMSingleBase<LockManager>.Instance.ReleaseLock(srcChat.Id);
-                    context.IsTerminate = true;
-                    return;
-                }
             }
 
             destChat.OriginalObject = srcChat;

@@ -5,6 +5,8 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Http;
 using System.Text.RegularExpressions;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -122,6 +124,11 @@ namespace Data.Wrapper.TeamChat
 
         public Chat CreateChat(Chat request, IEnumerable<TeamUser> members)
         {
+            // Graph answers a one-on-one chat that has not exactly two members with a bad request.
+            if (request.ChatType == ChatType.OneOnOne && members.Count() != 2)
+            {
+                throw new HttpRequestException("Bad Request: a oneOnOne chat must have exactly two members.", null, HttpStatusCode.BadRequest);
+            }
             lock (writeLock)
             {
                 Chat chat = request.Clone<Chat>();
