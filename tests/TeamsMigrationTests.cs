@@ -134,6 +134,25 @@ namespace TeamChat.Tests
             Assert.Equal("Project", (string)DestinationChats(destination).Single()["topic"]);
         }
 
+        [Fact]
+        public void ChatWhoseMessagesCannotBeReadFailsAndTheNextChatMigrates()
+        {
+            string source = SourceTenant(Bob);
+            Chat(source, "19:broken", "group", "Broken", Alice, Bob);
+            Chat(source, "19:group", "group", "Project", Alice, Bob);
+            Directory.CreateDirectory(Path.Combine(source, "chats", "19:broken"));
+            File.WriteAllText(Path.Combine(source, "chats", "19:broken", "messages.json"), "not json");
+            JobProcess.WriteJson(Path.Combine(source, "chats", "19:group", "messages.json"), new[] { JobProcess.Message("1", Alice, "<p>one</p>", "2024-01-02T10:01:00Z") });
+            string destination = DestinationTenant();
+
+            var (exitCode, output) = Migrate(source, destination, new { DomainMapping, UserMapping = new { Items = new[] { new { SourceValue = "u2", DestinationValue = "d2" } } } });
+
+            Assert.Equal(0, exitCode);
+            Assert.Contains("Failed Chat Broken", output);
+            Assert.Contains("Successful Message 1", output);
+            Assert.Single(Messages(destination, DestinationChats(destination).Single(chat => (string)chat["topic"] == "Project")));
+        }
+
         private static string SourceTenant(params string[][] others)
         {
             return JobProcess.Tenant(JobProcess.NewFolder(), "t1", "contoso.com", new[] { Alice }.Concat(others).ToArray());

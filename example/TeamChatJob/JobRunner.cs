@@ -119,6 +119,8 @@ namespace TeamChatJob
             builder = new TCPluginBuilder { message = copyRequest };
             plugins = builder.Build().ToList();
             plugins.ForEach(plugin => plugin.Initialize(Context(destination, null, null)));
+            // What the source cannot read goes to the same error handlers as the destination's.
+            source.OnErrorOccurred = destination.OnErrorOccurred;
 
             OperationResponse failure = Validate(source) ?? Validate(destination);
             if (failure != null)

@@ -162,7 +162,7 @@ namespace Data.Wrapper.SlackChat
 
         public List<SCMessage> GetMessages(SCChat chat)
         {
-            List<SCMessage> messages = SlackChatService.GetMessages(chat.Id).Select(message => new SCMessage(message, this, chat)).ToList();
+            List<SCMessage> messages = ReadChatPart(chat, () => SlackChatService.GetMessages(chat.Id)).Select(message => new SCMessage(message, this, chat)).ToList();
             chat.MessagesCompleteStatus = messages.Count == 0 ? MessagesCompleteType.Complete : MessagesCompleteType.Partial;
             return messages;
         }
@@ -171,7 +171,7 @@ namespace Data.Wrapper.SlackChat
         // the scope user's OneDrive, where the messages link them; another member's files go to that member's OneDrive in their own job.
         public List<SCChatFile> GetChatFiles(SCChat chat)
         {
-            return SlackChatService.GetMessages(chat.Id)
+            return ReadChatPart(chat, () => SlackChatService.GetMessages(chat.Id))
                 .SelectMany(message => (message.Files ?? new List<File>()).Concat((message.Attachments ?? new List<Attachment>()).SelectMany(attachment => attachment.Files ?? new List<File>())))
                 .Where(file => !string.IsNullOrEmpty(file.Id) && !file.IsDeleted() && string.Equals(file.UserId, Cache.ChatUser?.Id, StringComparison.OrdinalIgnoreCase))
                 .GroupBy(file => file.Id, StringComparer.OrdinalIgnoreCase)

@@ -168,7 +168,7 @@ namespace Data.Wrapper.GoogleChat
                     CreateTime = ParseTime(resource["createTime"]),
                     LastActiveTime = ParseTime(resource["lastActiveTime"])
                 };
-                space.Members = ReadMembers(spaceName);
+                space.Members = ReadChatPart(space, () => ReadMembers(spaceName));
                 if (!space.Members.Any(member => !member.IsGroupMember && string.Equals(member.Id, scopeUserId, StringComparison.OrdinalIgnoreCase)))
                 {
                     continue;
@@ -229,7 +229,7 @@ namespace Data.Wrapper.GoogleChat
 
         internal List<GCMessage> ReadMessages(GCSpace space)
         {
-            List<JObject> resources = Store.GetMessages(space.Id)
+            List<JObject> resources = ReadChatPart(space, () => Store.GetMessages(space.Id))
                 .Where(resource => resource["deleteTime"] == null && resource["deletionMetadata"] == null)
                 .OrderBy(resource => ParseTime(resource["createTime"]))
                 .ToList();

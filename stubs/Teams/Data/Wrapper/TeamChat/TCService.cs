@@ -238,7 +238,7 @@ namespace Data.Wrapper.TeamChat
 
         public List<TCMessage> GetMessages(TCChat chat)
         {
-            return Store.GetMessages(chat.Id)
+            return ReadChatPart(chat, () => Store.GetMessages(chat.Id))
                 .Where(message => message.Body != null)
                 .OrderBy(message => message.CreateTime)
                 .Select(message =>
@@ -252,12 +252,27 @@ namespace Data.Wrapper.TeamChat
 
         public List<TCChatTab> GetChatTabs(TCChat chat)
         {
-            return Store.GetTabs(chat.Id).Select(tab => new TCChatTab(tab, this, chat)).ToList();
+            return ReadChatPart(chat, () => Store.GetTabs(chat.Id)).Select(tab => new TCChatTab(tab, this, chat)).ToList();
         }
 
         public List<TCPinnedMessage> GetPinnedMessages(TCChat chat)
         {
-            return chat.PinnedMessages.Value;
+            return ReadChatPart(chat, () => chat.PinnedMessages.Value);
+        }
+
+        // A part of a chat that its folder cannot give is reported through the wrapper's error event, naming the chat, and read as nothing.
+        protected List<T> ReadChatPart<T>(DataObject chat, Func<List<T>> read)
+        {
+            try
+            {
+                return read();
+            }
+            catch (Exception exception) when (exception is IOException || exception is UnauthorizedAccessException || exception is JsonException)
+            {
+                logger.Error("Failed to read a part of {0} from the folder: {1}", chat, exception);
+                RaiseErrorOccurred(new TCExceptionEventArgs { Container = chat, DataLevel = chat.DataType, Exception = exception });
+                return new List<T>();
+            }
         }
 
         // The chat's HTML history page (one per chat, named after the chat), with the Content written before, if any.
