@@ -47,16 +47,6 @@ namespace Data.Processor.Plugin
 
         public string[] JobStatusCommentArgs { get; private set; }
 
-        public IReadOnlyDictionary<DataRole, TimeSpan> ThrottlingTimes
-        {
-            get { return throttlingTimes; }
-        }
-
-        public IReadOnlyDictionary<string, long> APICalls
-        {
-            get { return apiCalls; }
-        }
-
         public IReadOnlyList<TeamChatUserMappingDto> SubJobs
         {
             get

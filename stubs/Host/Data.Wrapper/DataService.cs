@@ -60,19 +60,9 @@ namespace Data.Wrapper
 
         public abstract Task<OperationResponse<DataItem>> InitializeProperties(DataItem item);
 
-        protected void RaiseThrottlingErrorOccurred(TimeSpan waitTime)
-        {
-            OnThrottlingErrorOccurred?.Invoke(this, new ThrottlingErrorEventArgs { WaitTime = waitTime });
-        }
-
         protected void RaiseErrorOccurred(ExceptionEventArgs args)
         {
             OnErrorOccurred?.Invoke(this, args);
-        }
-
-        protected void RaiseAPICalled(HttpRequestMessage request, HttpResponseMessage response)
-        {
-            OnAPICalled?.Invoke(request, response);
         }
     }
 

@@ -503,8 +503,6 @@ namespace Data.Wrapper.TeamChat
 
     public class TCMessageQuery : DataItem
     {
-        public const int HostedContentQuery = 15001;
-
         public const int CodeSnippetQuery = 15002;
 
         public TCMessageQuery(int queryType)
