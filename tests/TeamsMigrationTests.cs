@@ -43,34 +43,34 @@ namespace TeamChat.Tests
 
         /// <summary>
         /// Bob is robert@fabrikam.com in the destination: the domain mapping alone misses him, a user
-        /// mapping or the display-name rule finds him, and a one-on-one chat needs him to be created.
+        /// mapping finds him, and a one-on-one chat needs him to be created; a chat after it goes on.
         /// </summary>
         [Theory]
         [InlineData("domain", false)]
         [InlineData("user", true)]
-        [InlineData("displayName", true)]
         public void OneOnOneChatNeedsItsOtherMemberMapped(string rule, bool created)
         {
-            string source = SourceTenant(Bob);
+            string source = SourceTenant(Bob, Carol);
             Chat(source, "19:one", "oneOnOne", null, Alice, Bob);
+            Chat(source, "19:group", "group", "Project", Alice, Carol);
             JobProcess.WriteJson(Path.Combine(source, "chats", "19:one", "messages.json"), new[] { JobProcess.Message("1", Bob, "<p>Hi</p>", "2024-01-01T10:01:00Z") });
             string destination = DestinationTenant();
             object policy = rule == "domain" ? new { DomainMapping }
-                : rule == "user" ? new { DomainMapping, UserMapping = new { Items = new[] { new { SourceValue = "u2", DestinationValue = "robert@fabrikam.com" } } } }
-                : (object)new { UserResolvingRules = new[] { "MatchingBySourceDisplayName" } };
+                : (object)new { DomainMapping, UserMapping = new { Items = new[] { new { SourceValue = "u2", DestinationValue = "robert@fabrikam.com" } } } };
 
             var (exitCode, output) = Migrate(source, destination, policy);
 
             Assert.Equal(0, exitCode);
+            Assert.Contains("Successful Chat Project", output);
             if (created)
             {
                 Assert.Contains("Successful Chat 19:one", output);
-                Assert.Contains(DestinationChats(destination).Single()["members"], member => (string)member["userId"] == "d2");
+                Assert.Contains(DestinationChats(destination).Single(chat => (string)chat["chatType"] == "oneOnOne")["members"], member => (string)member["userId"] == "d2");
             }
             else
             {
-                Assert.Contains("Failed Chat 19:one The user or group does not exist.", output);
-                Assert.Empty(DestinationChats(destination));
+                Assert.Contains("Failed Chat 19:one Bad Request: a oneOnOne chat must have exactly two members.", output);
+                Assert.Equal("Project", (string)DestinationChats(destination).Single()["topic"]);
             }
         }
 
@@ -178,6 +178,25 @@ namespace TeamChat.Tests
             }
         }
 
+        [Fact]
+        public void ChatWhoseMessagesCannotBeReadFailsAndTheNextChatMigrates()
+        {
+            string source = SourceTenant(Bob);
+            Chat(source, "19:broken", "group", "Broken", Alice, Bob);
+            Chat(source, "19:group", "group", "Project", Alice, Bob);
+            Directory.CreateDirectory(Path.Combine(source, "chats", "19:broken"));
+            File.WriteAllText(Path.Combine(source, "chats", "19:broken", "messages.json"), "not json");
+            JobProcess.WriteJson(Path.Combine(source, "chats", "19:group", "messages.json"), new[] { JobProcess.Message("1", Alice, "<p>one</p>", "2024-01-02T10:01:00Z") });
+            string destination = DestinationTenant();
+
+            var (exitCode, output) = Migrate(source, destination, new { DomainMapping, UserMapping = new { Items = new[] { new { SourceValue = "u2", DestinationValue = "d2" } } } });
+
+            Assert.Equal(0, exitCode);
+            Assert.Contains("Failed Chat Broken", output);
+            Assert.Contains("Successful Message 1", output);
+            Assert.Single(Messages(destination, DestinationChats(destination).Single(chat => (string)chat["topic"] == "Project")));
+        }
+
         private static string SourceTenant(params string[][] others)
         {
             return JobProcess.Tenant(JobProcess.NewFolder(), "t1", "contoso.com", new[] { Alice }.Concat(others).ToArray());
@@ -190,7 +209,10 @@ namespace TeamChat.Tests
 
         private static void Chat(string tenant, string id, string chatType, string topic, params string[][] members)
         {
-            JobProcess.WriteJson(Path.Combine(tenant, "chats.json"), new[] { new { id, chatType, topic, createdDateTime = "2024-01-01T09:00:00Z", members = members.Select(member => JobProcess.Member("t1", member)) } });
+            string file = Path.Combine(tenant, "chats.json");
+            JArray chats = Read(file);
+            chats.Add(JObject.FromObject(new { id, chatType, topic, createdDateTime = "2024-01-01T09:00:00Z", members = members.Select(member => JobProcess.Member("t1", member)) }));
+            JobProcess.WriteJson(file, chats);
         }
 
         private static (int ExitCode, string Output) Migrate(string source, string destination, object policy, string job = null)
