@@ -41,7 +41,8 @@ namespace TeamChat.Tests
             Assert.Contains("<b>bold</b>", first);
             Assert.Contains("<at id=\"0\">Bob Jones</at>", first);
             Assert.Equal("d-bob", (string)posts[0]["mentions"][0]["mentioned"]["user"]["id"]);
-            Assert.All(posts.Skip(1), post => Assert.Contains(post["attachments"], attachment => (string)attachment["contentType"] == "messageReference" && (string)attachment["id"] == "spaces/AAA/messages/m1"));
+            Assert.All(posts.Skip(1), post => Assert.Contains(post["attachments"], attachment => (string)attachment["contentType"] == "messageReference" && (string)attachment["id"] == (string)posts[0]["id"]));
+            Assert.All(posts.Skip(1), post => Assert.Contains("<attachment id=\"" + (string)posts[0]["id"] + "\"></attachment>", (string)post["body"]["content"]));
             JToken file = posts[1]["attachments"].Single(attachment => (string)attachment["contentType"] == "reference");
             Assert.EndsWith("/Archived Chat Files/notes(att1).txt", (string)file["contentUrl"]);
             Assert.Contains("<attachment id=\"" + (string)file["id"] + "\"></attachment>", (string)posts[1]["body"]["content"]);

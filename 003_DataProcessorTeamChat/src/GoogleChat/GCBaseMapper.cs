@@ -320,6 +320,7 @@ namespace Data.Processor.TeamChat.GoogleChat
                     tcMessage.CurrentThreadLastedModifiedTime = message.CreateTime;// this is not assured.
                     tcMessage.OriginalObject = chatMessage;
                     tcMessage.NeedReplacedObjects = new(topic.ReplacedObjects);
+                    tcMessage.ReplaceIds = new List<string>(topic.ReplaceIds);
                     tcMessage.CurrentThreadPostTime = topic.IsDeleted ? "" : topic.PostedTime;// this cause incorrect order
                     // large message will be saved as html to sharepoint, and then replace the content
                     if (tcMessage.ActionType == ActionType.Add)

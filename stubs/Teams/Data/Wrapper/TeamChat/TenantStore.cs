@@ -22,6 +22,8 @@ namespace Data.Wrapper.TeamChat
 
         private static readonly Regex mentionTag = new Regex(@"<at\s+id=""(?<id>\d+)""", RegexOptions.Compiled | RegexOptions.IgnoreCase);
 
+        private static readonly Regex attachmentTag = new Regex(@"<attachment\s+id=""(?<id>[^""]*)""", RegexOptions.Compiled | RegexOptions.IgnoreCase);
+
         private readonly object writeLock = new object();
 
         private readonly List<User> users;
@@ -191,6 +193,11 @@ namespace Data.Wrapper.TeamChat
                     {
                         throw new InvalidOperationException("The message body mentions id " + tag.Groups["id"].Value + " that the mentions list does not carry.");
                     }
+                }
+                HashSet<string> bodyAttachmentIds = new HashSet<string>(attachmentTag.Matches(content).Select(tag => tag.Groups["id"].Value), StringComparer.OrdinalIgnoreCase);
+                if (!bodyAttachmentIds.SetEquals((request.Attachments ?? new List<GraphMessageAttachment>()).Select(attachment => attachment.Id)))
+                {
+                    throw new InvalidOperationException("The attachment ids of the message body and of its attachments differ.");
                 }
                 JObject message = JObject.FromObject(request);
                 message.Remove("hostedContents");
