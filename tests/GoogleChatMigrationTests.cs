@@ -84,6 +84,27 @@ namespace TeamChat.Tests
             Assert.Equal(string.Empty, GoogleMarkdown.Instance().ToHtml(string.Empty));
         }
 
+        [Fact]
+        public void AttachmentsLinkToTheirSendersMappedOneDriveAndOnlyTheChatUsersOwnAreUploaded()
+        {
+            string root = JobProcess.NewFolder();
+            string source = GoogleChatFolder(Path.Combine(root, "google"));
+            string tenant = JobProcess.Tenant(Path.Combine(root, "tenant"), "tenant-2", "fabrikam.com", new[] { "d-alicia", "Alicia Smith", "alicia@fabrikam.com" }, new[] { "d-robert", "Robert Jones", "robert@fabrikam.com" });
+            Directory.CreateDirectory(Path.Combine(tenant, "drives", "d-robert"));
+            string policy = Path.Combine(root, "policy.json");
+            JobProcess.WriteJson(policy, new { UserMapping = new { Items = new[] { new { SourceValue = "alice@contoso.com", DestinationValue = "alicia@fabrikam.com" }, new { SourceValue = "bob@contoso.com", DestinationValue = "robert@fabrikam.com" } } } });
+
+            (int exitCode, string output) = JobProcess.Run("migrate", "--provider", "GoogleChat", "--source", source, "--source-user", "bob@contoso.com", "--destination", tenant, "--destination-user", "robert@fabrikam.com", "--job", Path.Combine(root, "job"), "--policy", policy);
+
+            Assert.True(exitCode == 0, output);
+            Assert.DoesNotContain("ChatFile notes.txt", output);
+            List<JToken> posts = Messages(tenant, JobProcess.ReadJson<JArray>(Path.Combine(tenant, "chats.json")).Single()).ToList();
+            string FileLink(JToken post) => (string)post["attachments"].Single(attachment => (string)attachment["contentType"] == "reference")["contentUrl"];
+            Assert.EndsWith("/personal/alicia_fabrikam_com/Documents/Archived Chat Files/notes(att1).txt", FileLink(posts[1]));
+            Assert.EndsWith("/personal/robert_fabrikam_com/Documents/Archived Chat Files/plan(att2).pdf", FileLink(posts[2]));
+            Assert.Equal("plan bytes", File.ReadAllText(Path.Combine(tenant, "drives", "d-robert", "Archived Chat Files", "plan(att2).pdf")));
+        }
+
         private static IEnumerable<JToken> Messages(string tenant, JToken chat)
         {
             return JobProcess.ReadJson<JArray>(Path.Combine(tenant, "chats", (string)chat["id"], "messages.json"));
@@ -91,8 +112,8 @@ namespace TeamChat.Tests
 
         /// <summary>
         /// A Google Chat folder: a space (formatting, a mention, a thread reply with an uploaded
-        /// file, a quote with a card, a group member) and a direct message with Carol, whom the
-        /// destination lacks.
+        /// file of Alice's, a quote with a card and a file of Bob's, a group member) and a direct
+        /// message with Carol, whom the destination lacks.
         /// </summary>
         private static string GoogleChatFolder(string root)
         {
@@ -118,7 +139,8 @@ namespace TeamChat.Tests
                     new
                     {
                         name = "spaces/AAA/messages/m3", sender = new { name = "users/222", type = "HUMAN" }, createTime = "2024-01-06T09:00:00Z", thread = new { name = "spaces/AAA/threads/t3" },
-                        text = "quoting", quotedMessageMetadata = new { name = "spaces/AAA/messages/m1" }, cardsV2 = new[] { new { cardId = "c1", card = new { header = new { title = "Build", subtitle = "passed" } } } }
+                        text = "quoting", quotedMessageMetadata = new { name = "spaces/AAA/messages/m1" }, cardsV2 = new[] { new { cardId = "c1", card = new { header = new { title = "Build", subtitle = "passed" } } } },
+                        attachment = new[] { new { name = "spaces/AAA/messages/m3/attachments/att2", contentName = "plan.pdf", contentType = "application/pdf", attachmentDataRef = new { resourceName = "res-att2" }, source = "UPLOADED_CONTENT" } }
                     }
                 }
             });
@@ -132,6 +154,7 @@ namespace TeamChat.Tests
             });
             Directory.CreateDirectory(Path.Combine(root, "attachments"));
             File.WriteAllText(Path.Combine(root, "attachments", "res-att1"), "notes bytes");
+            File.WriteAllText(Path.Combine(root, "attachments", "res-att2"), "plan bytes");
             return root;
         }
 

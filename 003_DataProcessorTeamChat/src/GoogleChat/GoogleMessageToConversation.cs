@@ -63,12 +63,11 @@ namespace Data.Processor.TeamChat.GoogleChat
             {
                 Dictionary<string, string> needReplace = new Dictionary<string, string>();
                 ConversationTopic item = GenerateItem(isReply);
-                // Runs first so PostedBy/PostedById are set before the body is built.
-                HandleTabFrom(msg, item);
+                // Runs first so PostedBy/PostedById are set before the body is built. The sender's
+                // mapped user is shared by the attachment and link handling, so both resolve URLs
+                // against the sender's OneDrive.
+                var userResult = HandleTabFrom(msg, item);
                 item.Body = GenerateBody(msg);
-                // Fetched once and shared by the attachment and link handling, so both resolve
-                // URLs against the same destination user.
-                var userResult = GetDestinationUser();
 
                 HandleMentionUsers(msg, item);
                 HandleTabAttachment(msg, userResult, item, needReplace);
@@ -386,7 +385,7 @@ namespace Data.Processor.TeamChat.GoogleChat
                         {
                             // File links found in the quote are still registered on this post's
                             // ReplacedObjects, marked as in-message references.
-                            quotedMessagePlainText = ReplaceLinks(quotedMessagePlainText, quotedMessage, topic.ReplacedObjects, GetDestinationUser(), true);
+                            quotedMessagePlainText = ReplaceLinks(quotedMessagePlainText, quotedMessage, topic.ReplacedObjects, userResult, true);
                         }
 
                         if (quotedMessage.Mentions.IsNotNullOrEmpty())
@@ -631,17 +630,17 @@ namespace Data.Processor.TeamChat.GoogleChat
         }
 
         /// <summary>
-        /// An attachment lives in the archived chat files folder of its sender's OneDrive, whose
-        /// address takes the destination user's domain. The second value is the URL measured
-        /// against the length limit.
+        /// An attachment lives in the archived chat files folder of its sender's OneDrive: that of
+        /// the sender's mapped destination user. The second value is the URL measured against the
+        /// length limit.
         /// </summary>
         private (string, string) GetAttachmentSPURL(OperationResponse<User> userResult, string sourceMail, string attachmentName)
         {
             var url = targetService.Cache.ChatUser.UserDrive.WebUrl + "/" + TCConstant.ArchivedChatFileFolder + "/" + attachmentName;
             var destinationUpn = userResult?.DataObject?.UserPrincipalName;
-            if (userResult.Result != OperationResult.Failed && !string.IsNullOrEmpty(sourceMail) && !string.IsNullOrEmpty(destinationUpn))
+            if (userResult.Result != OperationResult.Failed && !string.IsNullOrEmpty(destinationUpn))
             {
-                url = GenerateOneDrive(url, sourceMail, destinationUpn.Substring(destinationUpn.IndexOf('@') + 1));
+                url = GenerateOneDrive(url, destinationUpn, destinationUpn.Substring(destinationUpn.IndexOf('@') + 1));
             }
             return (url, url);
         }
@@ -658,11 +657,6 @@ namespace Data.Processor.TeamChat.GoogleChat
                 return Regex.Replace(url, pattern, personalPartUrl);
             }
             return url;
-        }
-
-        private OperationResponse<User> GetDestinationUser()
-        {
-            return UserMappingHandler.SrcUserMappingInstance.EnsureDestUser<GCErrorCode>(targetService.Cache.ChatUser.User.UserPrincipalName);
         }
 
         private string GetPersonalPartUrl(string userPrincipalName)

@@ -198,12 +198,15 @@ namespace Data.Wrapper.GoogleChat
             return messages;
         }
 
+        // The attachments the scope user sent in the space: they go to the scope user's OneDrive, where the messages link them;
+        // another member's attachments go to that member's OneDrive in their own job.
         public List<GCChatFile> GetChatFiles(GCSpace space)
         {
+            string scopeUserId = SourceUser?.Id ?? TCGlobalCache.SourceUserId;
             string securityHash = HashCodeHelper.ToMD5HashCode(string.Join(";", space.Members.Select(member => member.Id + ":" + member.Role).OrderBy(value => value, StringComparer.OrdinalIgnoreCase)));
             string downloadFolder = Path.Combine(TCGlobalCache.JobFolder ?? Path.GetTempPath(), "GoogleChatDownloads");
             List<GCChatFile> files = new List<GCChatFile>();
-            foreach (GCMessage message in GetMessages(space))
+            foreach (GCMessage message in GetMessages(space).Where(message => string.Equals(message.Sender?.Id, scopeUserId, StringComparison.OrdinalIgnoreCase)))
             {
                 foreach (ChatAttachment attachment in message.Attachments)
                 {
