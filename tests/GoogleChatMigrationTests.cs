@@ -19,6 +19,7 @@ namespace TeamChat.Tests
             string root = JobProcess.NewFolder();
             string source = GoogleChatFolder(Path.Combine(root, "google"));
             string tenant = JobProcess.Tenant(Path.Combine(root, "tenant"), "tenant-1", "contoso.com", Alice, Bob);
+            Directory.CreateDirectory(Path.Combine(tenant, "drives", "d-alice"));
             string[] args = { "migrate", "--provider", "GoogleChat", "--source", source, "--source-user", "alice@contoso.com", "--destination", tenant, "--destination-user", "alice@contoso.com", "--job", Path.Combine(root, "job") };
 
             (int exitCode, string output) = JobProcess.Run(args);
@@ -106,6 +107,28 @@ namespace TeamChat.Tests
             Assert.Equal("plan bytes", File.ReadAllText(Path.Combine(tenant, "drives", "d-robert", "Archived Chat Files", "plan(att2).pdf")));
         }
 
+        [Fact]
+        public void MessageOver4MiBIsLinkedAsAnHtmlFileInTheChatUsersOneDrive()
+        {
+            string root = JobProcess.NewFolder();
+            string source = Path.Combine(root, "google");
+            JobProcess.WriteJson(Path.Combine(source, "users.json"), new { users = new[] { GoogleUser("111", "alice@contoso.com", "Alice Smith") } });
+            JobProcess.WriteJson(Path.Combine(source, "spaces.json"), new { spaces = new[] { new { name = "spaces/AAA", spaceType = "SPACE", displayName = "Project Falcon" } } });
+            JobProcess.WriteJson(Path.Combine(source, "spaces", "AAA", "members.json"), new { memberships = new[] { Membership("111") } });
+            string text = new string('x', 4 * 1024 * 1024);
+            JobProcess.WriteJson(Path.Combine(source, "spaces", "AAA", "messages.json"), new { messages = new[] { new { name = "spaces/AAA/messages/m1", sender = new { name = "users/111", type = "HUMAN" }, createTime = "2024-01-05T09:00:00Z", text } } });
+            string tenant = JobProcess.Tenant(Path.Combine(root, "tenant"), "tenant-1", "contoso.com", Alice);
+            string drive = Path.Combine(tenant, "drives", "d-alice");
+            Directory.CreateDirectory(drive);
+
+            (int exitCode, string output) = JobProcess.Run("migrate", "--provider", "GoogleChat", "--source", source, "--source-user", "alice@contoso.com", "--destination", tenant, "--destination-user", "alice@contoso.com", "--job", Path.Combine(root, "job"));
+
+            Assert.Equal(0, exitCode);
+            string file = Directory.GetFiles(Path.Combine(drive, "Archived Chat Files"), "*.html").Single();
+            Assert.Contains(text, File.ReadAllText(file));
+            Assert.Contains(Path.GetFileName(file) + "\">", (string)Messages(tenant, JobProcess.ReadJson<JArray>(Path.Combine(tenant, "chats.json")).Single()).Single()["body"]["content"]);
+        }
+
         private static IEnumerable<JToken> Messages(string tenant, JToken chat)
         {
             return JobProcess.ReadJson<JArray>(Path.Combine(tenant, "chats", (string)chat["id"], "messages.json"));
@@ -167,28 +190,6 @@ namespace TeamChat.Tests
         private static object Membership(string userId)
         {
             return new { name = "spaces/x/members/" + userId, state = "JOINED", member = new { name = "users/" + userId, type = "HUMAN" } };
-        }
-
-        [Fact]
-        public void MessageOver4MiBIsLinkedAsAnHtmlFileInTheChatUsersOneDrive()
-        {
-            string root = JobProcess.NewFolder();
-            string source = Path.Combine(root, "google");
-            JobProcess.WriteJson(Path.Combine(source, "users.json"), new { users = new[] { GoogleUser("111", "alice@contoso.com", "Alice Smith") } });
-            JobProcess.WriteJson(Path.Combine(source, "spaces.json"), new { spaces = new[] { new { name = "spaces/AAA", spaceType = "SPACE", displayName = "Project Falcon" } } });
-            JobProcess.WriteJson(Path.Combine(source, "spaces", "AAA", "members.json"), new { memberships = new[] { Membership("111") } });
-            string text = new string('x', 4 * 1024 * 1024);
-            JobProcess.WriteJson(Path.Combine(source, "spaces", "AAA", "messages.json"), new { messages = new[] { new { name = "spaces/AAA/messages/m1", sender = new { name = "users/111", type = "HUMAN" }, createTime = "2024-01-05T09:00:00Z", text } } });
-            string tenant = JobProcess.Tenant(Path.Combine(root, "tenant"), "tenant-1", "contoso.com", Alice);
-            string drive = Path.Combine(tenant, "drives", "d-alice");
-            Directory.CreateDirectory(drive);
-
-            (int exitCode, string output) = JobProcess.Run("migrate", "--provider", "GoogleChat", "--source", source, "--source-user", "alice@contoso.com", "--destination", tenant, "--destination-user", "alice@contoso.com", "--job", Path.Combine(root, "job"));
-
-            Assert.Equal(0, exitCode);
-            string file = Directory.GetFiles(Path.Combine(drive, "Archived Chat Files"), "*.html").Single();
-            Assert.Contains(text, File.ReadAllText(file));
-            Assert.Contains(Path.GetFileName(file) + "\">", (string)Messages(tenant, JobProcess.ReadJson<JArray>(Path.Combine(tenant, "chats.json")).Single()).Single()["body"]["content"]);
         }
     }
 }

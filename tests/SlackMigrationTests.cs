@@ -25,6 +25,7 @@ namespace TeamChat.Tests
             string root = JobProcess.NewFolder();
             string export = Export(Path.Combine(root, "export"), true);
             string tenant = JobProcess.Tenant(Path.Combine(root, "tenant"), "tid-1", "contoso.com", Alice, Bob);
+            Directory.CreateDirectory(Path.Combine(tenant, "drives", "a-1"));
             string policy = Path.Combine(root, "policy.json");
             JobProcess.WriteJson(policy, new { DomainMapping = new { Items = new[] { new { SourceValue = "example.com", DestinationValue = "contoso.com" } } } });
             string[] args = { "migrate", "--provider", "Slack", "--source", export, "--source-user", "alice@example.com", "--destination", tenant, "--destination-user", "alice@contoso.com", "--job", Path.Combine(root, "job"), "--policy", policy };
@@ -125,6 +126,7 @@ namespace TeamChat.Tests
             string root = JobProcess.NewFolder();
             string export = Export(Path.Combine(root, "export"), true);
             string tenant = JobProcess.Tenant(Path.Combine(root, "tenant"), "tid-1", "contoso.com", Alice, Bob);
+            Directory.CreateDirectory(Path.Combine(tenant, "drives", "a-1"));
             string policy = Path.Combine(root, "policy.json");
             JobProcess.WriteJson(policy, new { DomainMapping = new { Items = new[] { new { SourceValue = "example.com", DestinationValue = "contoso.com" } } }, Properties = new { IsMergeMessages = true } });
 

@@ -152,6 +152,10 @@ namespace RalmeNo.Wrapper.Common
         // Takes a server-relative URL, an absolute URL of the site or a site-relative "Documents/..." URL.
         public string LocalPath(string serverRelativeUrl)
         {
+            if (!Directory.Exists(DriveFolder))
+            {
+                throw new DirectoryNotFoundException("The OneDrive of " + Url + " is not found.");
+            }
             string url = serverRelativeUrl ?? string.Empty;
             if (url.StartsWith("https://", StringComparison.OrdinalIgnoreCase) || url.StartsWith("http://", StringComparison.OrdinalIgnoreCase))
             {
