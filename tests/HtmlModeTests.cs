@@ -87,7 +87,7 @@ namespace TeamChat.Tests
 
         /// <summary>
         /// Runs the job twice in the HTML mode: the first run writes the page the destination chat's tab shows, with the
-        /// expected texts in order; the second leaves the unchanged page out.
+        /// expected texts in order; the second leaves the unchanged page and the chat as they were.
         /// </summary>
         private static void RunTwice(string root, string tenant, object policy, string provider, string source, string sourceUser, string destinationUser, string pageName, params string[] expected)
         {
@@ -97,6 +97,7 @@ namespace TeamChat.Tests
 
             Assert.True(exitCode == 0, output);
             Assert.Contains("Successful MessageHtml " + pageName, output);
+            string chats = File.ReadAllText(Path.Combine(tenant, "chats.json"));
             JToken chat = JobProcess.ReadJson<JArray>(Path.Combine(tenant, "chats.json")).Single();
             Assert.False(File.Exists(Path.Combine(tenant, "chats", (string)chat["id"], "messages.json")));
             JToken tab = JobProcess.ReadJson<JArray>(Path.Combine(tenant, "chats", (string)chat["id"], "tabs.json")).Single();
@@ -113,6 +114,7 @@ namespace TeamChat.Tests
             Assert.Contains("Successful HtmlChat", secondOutput);
             Assert.DoesNotContain("MessageHtml " + pageName, secondOutput);
             Assert.Equal(html, File.ReadAllText(page));
+            Assert.Equal(chats, File.ReadAllText(Path.Combine(tenant, "chats.json")));
             Assert.Equal((string)tab["id"], (string)JobProcess.ReadJson<JArray>(Path.Combine(tenant, "chats", (string)chat["id"], "tabs.json")).Single()["id"]);
         }
 

@@ -226,6 +226,10 @@ namespace Data.Wrapper.SlackChat
         // The Teams provider this one derives from opens a tenant folder; the export folder stands as its (chat-less) tenant.
         private static SCServiceDescriptor WithTenantFolder(SCServiceDescriptor descriptor)
         {
+            if (!Directory.Exists(descriptor.ExportPath ?? string.Empty))
+            {
+                throw new DirectoryNotFoundException("The Slack export folder is not found: " + descriptor.ExportPath);
+            }
             descriptor.TenantFolder = descriptor.TenantFolder ?? descriptor.ExportPath;
             descriptor.DataRole = DataRole.Source;
             return descriptor;

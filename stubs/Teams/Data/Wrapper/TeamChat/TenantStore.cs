@@ -418,7 +418,11 @@ namespace Data.Wrapper.TeamChat
             {
                 return new List<T>();
             }
-            JToken token = JToken.Parse(File.ReadAllText(file));
+            JToken token;
+            using (JsonTextReader reader = new JsonTextReader(new StreamReader(file)) { DateParseHandling = DateParseHandling.None })
+            {
+                token = JToken.ReadFrom(reader);
+            }
             if (token is JObject wrapper && wrapper["value"] is JArray values)
             {
                 token = values;
