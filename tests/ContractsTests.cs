@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
+using System.ServiceModel.Description;
 using RalmeNo.Adonis.CentralAdmin;
 using RalmeNo.Adonis.PlatformRecovery.Interface;
 using RalmeNo.Adonis.PlatformRecovery.NetApp.DTO;
@@ -18,6 +19,7 @@ using RalmeNo.GCommon.Contract.Server.Common.Monitor.Object;
 using RalmeNo.GCommon.Contract.Server.Common.Monitor.Object.Detail;
 using RalmeNo.GCommon.Contract.Server.Common.Monitor.Object.Report;
 using RalmeNo.GCommon.Contract.Server.Common.Profile.Object;
+using RalmeNo.GCommon.Contract.Server.ControlPanel.HostManager;
 using RalmeNo.GCommon.Contract.Server.ControlPanel.RoleManager.Object;
 using RalmeNo.GCommon.Contract.Server.Job.Object;
 using RalmeNo.GCommon.Contract.Storage.Entity;
@@ -397,6 +399,7 @@ namespace TeamChat.Tests
             PRTreeBlobDataNodeDto blobNode = Assert.IsType<PRTreeBlobDataNodeDto>(node);
             Assert.Equal("p1", blobNode.PlanId);
             Assert.Equal("C1-name", blobNode.BackupedBlobRecords[0].internalConnector.PhysicalDeviceDto.Name);
+            Assert.All(new[] { typeof(IMMPlatformExecuterService), typeof(IAVMHostProfileValidateService) }, contract => Assert.NotEmpty(ContractDescription.GetContract(contract).Operations));
         }
     }
 }

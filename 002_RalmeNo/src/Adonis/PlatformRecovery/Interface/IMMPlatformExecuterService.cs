@@ -11,6 +11,7 @@ namespace RalmeNo.Adonis.PlatformRecovery.Interface
     /// Service contract the executer host exposes to the manager, and every remote snapshot,
     /// mirror, vault, share and cleanup step goes through it.
     /// </summary>
+    [ServiceContract]
     public interface IMMPlatformExecuterService
     {
         /// <summary>
