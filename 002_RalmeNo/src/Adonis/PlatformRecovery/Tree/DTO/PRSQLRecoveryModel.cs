@@ -12,7 +12,7 @@ namespace RalmeNo.Adonis.PlatformRecovery.Tree.DTO
         [DataMember]
         public static string Full = "FULL";
         [DataMember]
-        public static string BulkLogged = "BULK-LOGGED";
+        public static string BulkLogged = "BULK_LOGGED";
         [DataMember]
         public static string Simple = "SIMPLE";
     }
