@@ -2,6 +2,7 @@ using System.ServiceModel;
 using RalmeNo.GCommon.Contract.Server.ControlPanel.HostManager.Object;
 namespace RalmeNo.GCommon.Contract.Server.ControlPanel.HostManager
 {
+    [ServiceContract]
     public interface IAVMHostProfileValidateService
     {
         /// <summary>
