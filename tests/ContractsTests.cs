@@ -20,6 +20,7 @@ using RalmeNo.GCommon.Contract.Server.Common.Monitor.Object.Detail;
 using RalmeNo.GCommon.Contract.Server.Common.Monitor.Object.Report;
 using RalmeNo.GCommon.Contract.Server.Common.Profile.Object;
 using RalmeNo.GCommon.Contract.Server.ControlPanel.HostManager;
+using RalmeNo.GCommon.Contract.Server.ControlPanel.Office365;
 using RalmeNo.GCommon.Contract.Server.ControlPanel.RoleManager.Object;
 using RalmeNo.GCommon.Contract.Server.Job.Object;
 using RalmeNo.GCommon.Contract.Storage.Entity;
@@ -399,6 +400,7 @@ namespace TeamChat.Tests
             PRTreeBlobDataNodeDto blobNode = Assert.IsType<PRTreeBlobDataNodeDto>(node);
             Assert.Equal("p1", blobNode.PlanId);
             Assert.Equal("C1-name", blobNode.BackupedBlobRecords[0].internalConnector.PhysicalDeviceDto.Name);
+            Assert.Equal(RegisterSitesResultState.Skipped, RoundTrip(RegisterSitesResultState.Skipped));
             Assert.All(new[] { typeof(IMMPlatformExecuterService), typeof(IAVMHostProfileValidateService) }, contract => Assert.NotEmpty(ContractDescription.GetContract(contract).Operations));
         }
     }

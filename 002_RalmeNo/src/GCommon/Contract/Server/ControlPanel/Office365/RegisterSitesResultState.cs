@@ -30,13 +30,16 @@ namespace RalmeNo.GCommon.Contract.Server.ControlPanel.Office365
         /// <summary>
         /// register several sites, except no available agent, failed to register due to other reasons.
         /// </summary>
+        [EnumMember]
         SuccessfulWithFailed,
 
+        [EnumMember]
         Skipped,
 
         /// <summary>
         /// Exception: There are some log that access sp is pending. UiRequired Exception.
         /// </summary>
+        [EnumMember]
         UiRequiredException,
     }
 }
