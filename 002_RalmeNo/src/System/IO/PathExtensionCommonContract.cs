@@ -40,8 +40,8 @@ namespace System.IO
         }
 
         /// <summary>
-        /// Checks a sub-path meant to go under a base: it must be non-null, not rooted, and not
-        /// start with a dot.
+        /// Checks a sub-path meant to go under a base: it must be non-null, not rooted, not
+        /// start with a dot, and hold no ".." part.
         /// </summary>
         public static void ValidUnBasePath(string path)
         {
@@ -53,8 +53,9 @@ namespace System.IO
             {
                 throw new ArgumentException("Remains paths must not be root path:" + path);
             }
-            // Any leading dot is refused, so ".." and "." as well as names like ".hidden" fail.
-            if (path.StartsWith("."))
+            // Any leading dot is refused, so ".." and "." as well as names like ".hidden" fail, and
+            // so does a ".." part further on, as in "a/../../x".
+            if (path.StartsWith(".") || Array.IndexOf(path.Split(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar), "..") >= 0)
             {
                 throw new ArgumentException("Remains paths must not be safe:" + path);
             }
