@@ -243,7 +243,7 @@ namespace Data.Processor.TeamChat
                     modifiedHtml.LoadHtml(realContent);
                     // Rewrites the <at> tags in this message's HTML so that they point at the
                     // renumbered ids.
-                    foreach (var item in modifiedHtml.DocumentNode.SelectNodes("//at"))
+                    foreach (var item in modifiedHtml.DocumentNode.SelectNodes("//at") ?? Enumerable.Empty<HtmlNode>())
                     {
                         string attributeValue = item.GetAttributeValue("id", null);
                         int modifiedValue;
@@ -359,7 +359,10 @@ namespace Data.Processor.TeamChat
                 convertedTcMessage.Message.ChatId = this.dstChat.Id;
                 using (var conversation = converter.Convert(chatMesasge.Message, replaceMapping))
                 {
-                    chatMesasge.Size = conversation.Size;
+                    if (conversation != null)
+                    {
+                        chatMesasge.Size = conversation.Size;
+                    }
                     // Deleted conversations produce no message and no failure report.
                     if (conversation == null || conversation.IsDeleted)
                     {

@@ -422,7 +422,7 @@ namespace Data.Processor.TeamChat.Slack
                     htmlDocument.LoadHtml(tempContent);
                     // The <at> tags in the body are rewritten to the new ids so each still matches
                     // its mention entry.
-                    foreach (var ele in htmlDocument.DocumentNode.SelectNodes("//at"))
+                    foreach (var ele in htmlDocument.DocumentNode.SelectNodes("//at") ?? Enumerable.Empty<HtmlNode>())
                     {
                         string tempId = ele.GetAttributeValue("id", null);
                         if (!string.IsNullOrEmpty(tempId) && mapIds.TryGetValue(int.Parse(tempId), out int newId))
