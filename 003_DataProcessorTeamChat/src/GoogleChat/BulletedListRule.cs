@@ -32,7 +32,7 @@ namespace Data.Processor.TeamChat.GoogleChat
             foreach (string line in linesArr)
             {
                 // Each line becomes an item holding its text with the bullet marker removed.
-                listElement.Elements.Add(new PendingElement(line.TrimStart('*').Trim() ));
+                listElement.Elements.Add(new PendingElement(line.TrimStart().TrimStart('*').Trim() ));
             } 
             return listElement;
         } 
