@@ -48,8 +48,9 @@ namespace Data.Processor.TeamChat.GoogleChat
                 var actualMessage = StandardTaskService.CacheManager.GetMessage(srcChat, originalMessage.QuotedMessageId);
                 if (actualMessage != null)
                 {
-                    Convert(actualMessage, false).Body = TCConstant.GoogleReplyMessage;
-                    conversationReply.ReplyToMessage = new List<ConversationItem>() { Convert(actualMessage, false) };
+                    var quotedItem = Convert(actualMessage, false);
+                    quotedItem.Body = TCConstant.GoogleReplyMessage;
+                    conversationReply.ReplyToMessage = new List<ConversationItem>() { quotedItem };
                 }
                 else
                 {
