@@ -1019,9 +1019,8 @@ namespace Data.Processor.TeamChat
             {
                 if (node.Attributes.Contains("src") && !string.IsNullOrEmpty(node.Attributes["src"].Value) && node.Attributes["src"].Value.Contains("graph.microsoft.") && node.Attributes["src"].Value.Contains("hostedContents"))
                 {
-                    // Properties.Add throws on a repeated src. That exception is outside the
-                    // per-image catch and propagates to the caller.
-                    tCMessageQuery.Properties.Add(node.Attributes["src"].Value, null);
+                    // A repeated src is queried only once.
+                    tCMessageQuery.Properties.TryAdd(node.Attributes["src"].Value, null);
                     imgNodes.TryAdd(node.Attributes["src"].Value, node);
                 }
             }
