@@ -8,7 +8,7 @@ namespace Data.Processor.TeamChat
         public long Version { get; set; } = 1;
 
         /// <summary>
-        /// Identity is SrcId concatenated with DestId; Version is not part of it.
+        /// Identity is the pair of SrcId and DestId; Version is not part of it.
         /// </summary>
         public override int GetHashCode()
         {
@@ -19,7 +19,8 @@ namespace Data.Processor.TeamChat
         {
             // Null and other types are never equal.
             if (obj == null || !(obj is MessageMappingCacheInfo)) return false;
-            return GetHashCode().Equals(obj.GetHashCode());
+            var other = (MessageMappingCacheInfo)obj;
+            return object.Equals(SrcId, other.SrcId) && object.Equals(DestId, other.DestId);
         }
     }
 }
