@@ -113,6 +113,7 @@ namespace TeamChat.Tests
 
         [Theory]
         [InlineData("{'type':'message','subtype':'bot_message','username':'deploy','bot_id':'B1','text':'*done*'}", "<b>done</b>")]
+        [InlineData("{'type':'message','subtype':'bot_message','bot_id':'B1','text':'','blocks':[{'type':'section','text':{'type':'mrkdwn','text':'*built*'}}]}", "<b>built</b>")]
         [InlineData("{'type':'message','subtype':'channel_purpose','text':'set the purpose','purpose':'ship it'}", "purpose")]
         [InlineData("{'type':'message','subtype':'some_future_subtype','text':'mystery'}", "some_future_subtype")]
         public void Messages_RenderBySubtype(string json, string expected)

@@ -26,7 +26,7 @@ namespace Data.Processor.TeamChat.Slack
 
             //Message content
             var messageText = obj.Text;
-            if (!string.IsNullOrEmpty(obj.Text))
+            if (!string.IsNullOrEmpty(obj.Text) || (obj.Blocks != null && obj.Blocks.Count > 0))
             {
                 if (obj.Blocks != null && obj.Blocks.Count > 0)
                 {
