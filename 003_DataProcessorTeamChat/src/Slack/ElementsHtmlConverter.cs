@@ -15,15 +15,27 @@ namespace Data.Processor.TeamChat.Slack
 
         private static SCService _scService;
 
+        private static readonly object _instanceLock = new object();
+
+        private static ElementsHtmlConverter _current;
+
+        private SCService _service;
+
         public static ElementsHtmlConverter Instance(SCService slackService)
         {
-            _scService = slackService;
-            return _lazy.Value;
+            lock (_instanceLock)
+            {
+                _scService = slackService;
+                if (_current == null || !ReferenceEquals(_current._service, slackService))
+                    _current = !_lazy.IsValueCreated ? _lazy.Value : new ElementsHtmlConverter();
+                return _current;
+            }
         }
 
         private Dictionary<string, IHtmlConverter<Element>> _converters = new Dictionary<string, IHtmlConverter<Element>>(StringComparer.OrdinalIgnoreCase);
         public ElementsHtmlConverter()
         {
+            _service = _scService;
             _converters = new Dictionary<string, IHtmlConverter<Element>>(StringComparer.OrdinalIgnoreCase)
             {
                 ["multi_channels_select"] = new MultiChannelsSelectActionElementHtmlConverter(),
