@@ -20,9 +20,9 @@ namespace Data.Processor.TeamChat.Slack
             {
                 foreach (var id in obj.MemberIds)
                 {
-                    var userName = UserReplace.GetInstance(this.SlackService).ReplaceUserName(id, obj.Text);
+                    var userName = UserReplace.GetInstance(this.SlackService).ReplaceUserName(id, strBuilder.ToString());
 
-                    strBuilder.Append(userName);
+                    strBuilder.Clear().Append(userName);
                 }
             }
 
