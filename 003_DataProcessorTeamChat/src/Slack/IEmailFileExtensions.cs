@@ -20,7 +20,7 @@ namespace Data.Processor.TeamChat.Slack
                 Append(file.Cc?.ToHtml("CC"));
             if (!string.IsNullOrEmpty(file.Subject))
             {
-                var subject = file.Subject.Replace("&", "&amp;").Replace("<", "&lt;").Replace(">", "&gt;");
+                var subject = file.Subject.Replace("&", "&amp;").Replace("<", "&lt;").Replace(">", "&gt;").Replace("\"", "&quot;");
                 subject = ParseEmoji(subject);
                 sb.Append("<tr><td style='padding-right:15px;min-width:50px;'>Subject</td><td><span title=\"" + subject + "\" style=\"text-overflow:ellipsis;overflow:hidden;width:500px;display:block;white-space:nowrap;\">" + subject + "</span></td></tr>");
             }
