@@ -138,6 +138,25 @@ namespace TeamChat.Tests
             Assert.Contains("TotalMessagesCount=6 SuccessfulChatMessagesCount=6", output);
         }
 
+        [Fact]
+        public void SlackJob_KeepsAMessageWhoseFileHasNoDownloadUrl()
+        {
+            string root = JobProcess.NewFolder();
+            string export = Export(Path.Combine(root, "export"), true);
+            object file = new { id = "F300", created = 1700200000, name = "plan.pdf", title = "plan.pdf", filetype = "pdf", user = "U001", mode = "hosted", url_private = "https://files.slack.com/files-pri/T001-F300/plan.pdf", permalink = "https://example.slack.com/files/U002/F300/plan.pdf" };
+            JobProcess.WriteJson(Path.Combine(export, "D100", "2023-11-17.json"), new object[] { new { type = "message", user = "U001", client_msg_id = "c-5", ts = "1700200000.000100", text = "the plan", files = new[] { file } } });
+            string tenant = JobProcess.Tenant(Path.Combine(root, "tenant"), "tid-1", "contoso.com", Alice, Bob);
+            Directory.CreateDirectory(Path.Combine(tenant, "drives", "a-1"));
+            string policy = Path.Combine(root, "policy.json");
+            JobProcess.WriteJson(policy, new { DomainMapping = new { Items = new[] { new { SourceValue = "example.com", DestinationValue = "contoso.com" } } } });
+
+            (int exitCode, string output) = JobProcess.Run("migrate", "--provider", "Slack", "--source", export, "--source-user", "alice@example.com", "--destination", tenant, "--destination-user", "alice@contoso.com", "--job", Path.Combine(root, "job"), "--policy", policy);
+
+            Assert.True(exitCode == 0, output);
+            Assert.Contains("Successful SlackMessage 1700200000.000100", output);
+            Assert.Contains("Failed ChatFile plan.pdf The file cannot be downloaded.", output);
+        }
+
         /// <summary>
         /// A Slack export: Alice and Bob in a DM with a formatted thread, Alice's file with its
         /// bytes, and a group DM with Dave (whom the destination lacks), his join message and an

@@ -228,7 +228,7 @@ namespace Data.Processor.TeamChat.Slack
                                     // A file already linked in the text is skipped to avoid a
                                     // duplicate, unless it is an image or an email, which are
                                     // still converted.
-                                    if (message.Text.Contains(file.Permalink) || message.Text.Contains(file.UrlPrivateDownload))
+                                    if (message.Text.Contains(file.Permalink) || (!string.IsNullOrEmpty(file.UrlPrivateDownload) && message.Text.Contains(file.UrlPrivateDownload)))
                                     {
                                         if (string.IsNullOrEmpty(file.Name) || !ImageHelper.IsImageFile(file.Name))
                                         {

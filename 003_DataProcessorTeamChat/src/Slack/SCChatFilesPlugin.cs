@@ -389,7 +389,7 @@ namespace Data.Processor.TeamChat.Slack
             // The download URL must contain this token marker, compared case-insensitively. Files
             // without it are reported as FileCannotDownload and return before the DB check, so
             // they never get a skip mapping.
-            if (!tcFile.SlackFile.UrlPrivateDownload.ToLower().Contains("?t=xoxe-"))
+            if (tcFile.SlackFile.UrlPrivateDownload?.ToLower().Contains("?t=xoxe-") != true)
             {
                 logger.Warn("Can not download the file," + tcFile.SlackFile.UrlPrivate + ",and will skip it.");
                 ReportCenter.Instance.RecordFailedReport(new OperationResponse<DataItem>(tcFile.OriginalObject as SCChatFile,TCErrorCode.FileCannotDownload));
