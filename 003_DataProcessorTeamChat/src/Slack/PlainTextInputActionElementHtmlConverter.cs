@@ -1,5 +1,6 @@
 using System.Net;
 using System.Text;
+using System.Text.RegularExpressions;
 using Util.SlackOfflineAPI.Objects;
 
 namespace Data.Processor.TeamChat.Slack
@@ -11,7 +12,7 @@ namespace Data.Processor.TeamChat.Slack
             HtmlTag htmlTag = HtmlTag.Span();
             StringBuilder stringBuilder = new StringBuilder();
             stringBuilder.Append(obj.Placeholder?.ToHtml(this.SlackService));
-            string value = string.IsNullOrEmpty(obj.InitialValue) ? stringBuilder.ToString() : obj.InitialValue;
+            string value = string.IsNullOrEmpty(obj.InitialValue) ? WebUtility.HtmlDecode(Regex.Replace(stringBuilder.ToString(), "<[^>]*>", string.Empty)) : obj.InitialValue;
             htmlTag.Value = $"<input type=\"text\"  value=\"{WebUtility.HtmlEncode(value)}\"/ min=\"{obj.MinLength}\" max=\"{obj.MaxLength}\">";
             return htmlTag;
         }
