@@ -34,16 +34,18 @@ namespace Data.Processor.TeamChat.Slack
             Regex rgxStartFalse = new Regex(postFileCheckboxStartFalse, RegexOptions.IgnoreCase);
             Regex rgxEnd = new Regex(postFileCheckboxEnd, RegexOptions.IgnoreCase);
             // Each match converts one opening tag and then the first closing </li> found from just
-            // after the old match position. Checked items are done first, then unchecked ones.
+            // after the converted opening tag. Checked items are done first, then unchecked ones.
             foreach (Match match in rgxStartTrue.Matches(content))
             {
-                content = rgxStartTrue.Replace(content, htmlCheckboxStartTrue, 1, match.Index); 
-                content = rgxEnd.Replace(content, htmlCheckboxEnd, 1, match.Index+match.Length);
+                Match current = rgxStartTrue.Match(content);
+                content = rgxStartTrue.Replace(content, htmlCheckboxStartTrue, 1, current.Index); 
+                content = rgxEnd.Replace(content, htmlCheckboxEnd, 1, current.Index + htmlCheckboxStartTrue.Length);
             }
             foreach (Match match in rgxStartFalse.Matches(content))
             {
-                content = rgxStartFalse.Replace(content, htmlCheckboxStartFalse, 1, match.Index);
-                content = rgxEnd.Replace(content, htmlCheckboxEnd, 1, match.Index+match.Length);
+                Match current = rgxStartFalse.Match(content);
+                content = rgxStartFalse.Replace(content, htmlCheckboxStartFalse, 1, current.Index);
+                content = rgxEnd.Replace(content, htmlCheckboxEnd, 1, current.Index + htmlCheckboxStartFalse.Length);
             }
             // Every self-closing break becomes a plain <br>.
             content = content.Replace(@"<br/>", @"<br>");
