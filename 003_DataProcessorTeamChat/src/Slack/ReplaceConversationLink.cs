@@ -806,14 +806,16 @@ namespace Data.Processor.TeamChat.Slack
                 {
                     foreach (var file in replyMessage.Files)
                     {
+                        var start = newRootMessage.Body.Content.Length;
                         var temp = CommonConverter.Convert(file, newRootMessage, new ConvertFilesToAttachment());
+                        var added = newRootMessage.Body.Content.Substring(start);
                         if (temp.Status == Status.Skipped)
                         {
-                            builder.Append("<div style=\"font-size:15px;padding:0 12px;\">" + newRootMessage.Body.Content + "</div>");
+                            builder.Append("<div style=\"font-size:15px;padding:0 12px;\">" + added + "</div>");
                         }
                         else
                         {
-                            builder.Append("<div style=\"font-size:15px;font-weight:900;padding:0 12px;\">" + newRootMessage.Body.Content + "</div>");
+                            builder.Append("<div style=\"font-size:15px;font-weight:900;padding:0 12px;\">" + added + "</div>");
                         }
                     }
                 }
