@@ -173,8 +173,8 @@ namespace Data.Processor.TeamChat.Slack
                 }
             }
 
-            // Unknown user: DisplayName is the raw id. The nickname, or the id when the nickname
-            // is empty, fills RealName, UserId and BotId.
+            // Unknown user: the nickname, or the id when the nickname is empty, fills DisplayName
+            // and RealName. UserId and BotId keep the ids.
             if (u == null)
             {
                 if (string.IsNullOrEmpty(botNickName))
@@ -184,10 +184,10 @@ namespace Data.Processor.TeamChat.Slack
                 return new SlackUserInfo()
                 {
                     IsBot = false,
-                    DisplayName = userId,
+                    DisplayName = botNickName,
                     RealName = botNickName,
-                    UserId = botNickName,
-                    BotId = botNickName,
+                    UserId = userId,
+                    BotId = botId,
                     Email = "",
                 };
             }
