@@ -385,7 +385,7 @@ namespace Data.Processor.TeamChat.Slack
             System.Text.RegularExpressions.Regex regx = new System.Text.RegularExpressions.Regex("<@([^|>]+)(\\|([^>]*))?>|<slack://user\\?.*?id=(.*?)\\|.*?>");
             foreach (System.Text.RegularExpressions.Match m1 in regx.Matches(text))
             {
-                result.Add(m1.Groups[1].Value);
+                result.Add(m1.Groups[1].Success ? m1.Groups[1].Value : m1.Groups[4].Value);
             }
             return result;
         }
