@@ -389,7 +389,7 @@ namespace Data.Processor.TeamChat.Slack
                 src = src.Replace(item.Key, item.Value);
             }
 
-            src.Replace(" " + stash + "s` ", stash + "s`").Replace(" `" + stash + "e ", "`" + stash + "e").
+            src = src.Replace(" " + stash + "s` ", stash + "s`").Replace(" `" + stash + "e ", "`" + stash + "e").
             Replace(" " + stash + "s~ ", stash + "s~").Replace(" ~" + stash + "e ", "~" + stash + "e").
             Replace(" " + stash + "s* ", stash + "s*").Replace(" *" + stash + "e ", "*" + stash + "e");
 
