@@ -6,16 +6,17 @@ using Util.SlackOfflineAPI.Objects;
 namespace Data.Processor.TeamChat.Slack
 {
     /// <summary>
-    /// Picks an HTML converter by the text object's Type. One shared instance serves every caller.
+    /// Picks an HTML converter by the text object's Type. Each Instance call returns a converter bound to the given service.
     /// </summary>
     public class TextHtmlConverter : IHtmlConverter<TextBase>
     {
+        [ThreadStatic]
         private static SCService _service;
 
         public static TextHtmlConverter Instance(SCService slackChatService)
         {
             _service = slackChatService;
-            return _lazy.Value;
+            return new TextHtmlConverter();
         }
 
         /// <summary>
@@ -26,11 +27,6 @@ namespace Data.Processor.TeamChat.Slack
         /// Case-insensitive, so "MRKDWN" and "mrkdwn" select the same converter.
         /// </summary>
         private Dictionary<string, IHtmlConverter<TextBase>> _textConverters = new Dictionary<string, IHtmlConverter<TextBase>>(StringComparer.OrdinalIgnoreCase);
-        /// <summary>
-        /// Thread-safe lazy creation: the constructor runs once, on the first Instance call.
-        /// </summary>
-        private static readonly Lazy<TextHtmlConverter> _lazy = new Lazy<TextHtmlConverter>(() => { return new TextHtmlConverter(); }, true);
-
         private TextHtmlConverter()
         {
             _textConverters.Add("plain_text", new PlainTextConverter());
