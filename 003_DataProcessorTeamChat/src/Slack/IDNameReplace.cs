@@ -23,7 +23,7 @@ namespace Data.Processor.TeamChat.Slack
         {
             lock (locker)
             {
-                if (uniqueInstance == null)
+                if (uniqueInstance == null || _service != slackService)
                 {
                     uniqueInstance = new IdNameReplace(slackService);
                 }

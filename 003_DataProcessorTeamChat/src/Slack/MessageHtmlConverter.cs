@@ -16,8 +16,6 @@ namespace Data.Processor.TeamChat.Slack
 
         private static SCService _scService;
 
-        private static readonly Lazy<MessageHtmlConverter> _lazy = new Lazy<MessageHtmlConverter>(() => { return new MessageHtmlConverter(); }, true);
-
         private const string GeneralMessageKey = "||General||";
 
         private const string UnknownMessageKey = "||Unknown||";
@@ -30,7 +28,7 @@ namespace Data.Processor.TeamChat.Slack
         public static MessageHtmlConverter Instance(SCService slackService)
         {
             _scService = slackService;
-            return _lazy.Value;
+            return new MessageHtmlConverter();
         }
 
         private Dictionary<string, IHtmlConverter<MessageBase>> _converters = new Dictionary<string, IHtmlConverter<MessageBase>>(StringComparer.OrdinalIgnoreCase);

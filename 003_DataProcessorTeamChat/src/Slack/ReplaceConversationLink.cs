@@ -46,7 +46,7 @@ namespace Data.Processor.TeamChat.Slack
         {
             lock (locker)
             {
-                if (uniqueInstance == null)
+                if (uniqueInstance == null || uniqueInstance.SlackService != slackService)
                 {
                     uniqueInstance = new ReplaceConversationLink(slackService);
                 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Net;
 using System.Text.RegularExpressions;
 using Data.Wrapper.SlackChat;
 using Util.Graph;
@@ -22,7 +23,7 @@ namespace Data.Processor.TeamChat.Slack
         {
             lock (locker)
             {
-                if (uniqueInstance == null)
+                if (uniqueInstance == null || uniqueInstance._scService != slackService)
                 {
                     uniqueInstance = new UserReplace(slackService);
                 }
@@ -50,7 +51,7 @@ namespace Data.Processor.TeamChat.Slack
                         displayeName += " (Guest)";
                     }
                 }
-                var mentionRedpCard = string.IsNullOrEmpty(displayeName) ? "<at id=\"" + userId + "\">" + userId + "</at>" : "<at id=\"" + userId + "\">" + displayeName + "</at>";
+                var mentionRedpCard = string.IsNullOrEmpty(displayeName) ? "<at id=\"" + userId + "\">" + userId + "</at>" : "<at id=\"" + userId + "\">" + WebUtility.HtmlEncode(displayeName) + "</at>";
                 if (text?.Contains("<@" + userId + ">") == true)
                 {
                     return text?.Replace("<@" + userId + ">", mentionRedpCard);
@@ -89,7 +90,7 @@ namespace Data.Processor.TeamChat.Slack
                         {
                             U = teamUser.DataObject;
                         }
-                        string mentionUser = string.IsNullOrEmpty(U?.DisplayName) ? "<span style=color:#6264a7;>" + user + "</span>" : "<span style=color:#6264a7;>" + U.DisplayName + "</span>";
+                        string mentionUser = string.IsNullOrEmpty(U?.DisplayName) ? "<span style=color:#6264a7;>" + user + "</span>" : "<span style=color:#6264a7;>" + WebUtility.HtmlEncode(U.DisplayName) + "</span>";
                         if (result?.Contains("<@" + user + ">") == true)
                         {
                             result = result.Replace("<@" + user + ">", mentionUser);
