@@ -130,8 +130,11 @@ namespace TeamChat.Tests
             Dictionary<string, object> shared = JobProcess.Message("1", Bob, "<p>Spec</p><attachment id=\"" + attachmentId + "\"></attachment>", "2024-01-02T10:01:00Z");
             shared["attachments"] = new[] { new { id = attachmentId, contentType = "reference", contentUrl = bobFile, name = "launch-spec.docx" } };
             JobProcess.WriteJson(Path.Combine(source, "chats", "19:group", "messages.json"), new[] { shared });
-            JobProcess.WriteJson(Path.Combine(source, "chats", "19:group", "tabs.json"), new[] { new { id = "tab1", displayName = "Spec", teamsApp = new { id = "com.microsoft.teamspace.tab.web" }, configuration = new { contentUrl = bobFile, websiteUrl = bobFile } } });
+            JobProcess.WriteJson(Path.Combine(source, "chats", "19:group", "tabs.json"), new object[] { new { id = "tab1", displayName = "Spec", teamsApp = new { id = "com.microsoft.teamspace.tab.web" }, configuration = new { contentUrl = bobFile, websiteUrl = bobFile } }, new { id = "tab2", displayName = "Notes", teamsApp = new { id = "0d820ecd-def2-4297-adad-78056cde7c78" }, configuration = new { contentUrl = "https://contoso.sharepoint.com/sites/eng/Notes.aspx?a=1%262&notebookSelfUrl=n" } } });
             string destination = DestinationTenant();
+            JArray users = Read(Path.Combine(destination, "users.json"));
+            users[0]["mySite"] = "https://fabrikam-my.sharepoint.com/personal/alice_fabrikam_com";
+            File.WriteAllText(Path.Combine(destination, "users.json"), users.ToString());
 
             var (exitCode, output) = Migrate(source, destination, new { DomainMapping, UserMapping = new { Items = new[] { new { SourceValue = "u2", DestinationValue = "d2" } } } });
 
@@ -140,6 +143,7 @@ namespace TeamChat.Tests
             JObject chat = DestinationChats(destination).Single();
             Assert.Equal(robertFile, (string)Messages(destination, chat)[0]["attachments"][0]["contentUrl"]);
             Assert.Equal(robertFile, (string)Read(Path.Combine(destination, "chats", (string)chat["id"], "tabs.json"))[0]["configuration"]["contentUrl"]);
+            Assert.Equal("https://fabrikam.sharepoint.com/sites/eng/Notes.aspx?a=1%262", (string)Read(Path.Combine(destination, "chats", (string)chat["id"], "tabs.json"))[1]["configuration"]["contentUrl"]);
         }
 
         /// <summary>

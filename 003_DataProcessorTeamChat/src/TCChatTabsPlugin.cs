@@ -170,7 +170,7 @@ namespace Data.Processor.TeamChat
                                     teamTabCreationInfo.Configuration.ContentUrl = teamTabCreationInfo.Configuration.ContentUrl
                                         .Replace($"&{mypageurl}", "");
                                 }
-                                teamTabCreationInfo.Configuration.ContentUrl = teamTabCreationInfo.Configuration.ContentUrl.Replace(sourceSharepointUrl, destsharepointUrl);
+                                teamTabCreationInfo.Configuration.ContentUrl = teamTabCreationInfo.Configuration.ContentUrl.Replace(guid, "%26").Replace(sourceSharepointUrl, destsharepointUrl);
                                 #endregion
 
                                 break;
@@ -358,7 +358,7 @@ namespace Data.Processor.TeamChat
                                     chatTab.ActionType = ActionType.Replace;
                                 }
                             }
-                            else if (!string.IsNullOrEmpty(orgOriginalChat.CurrentChatTab.TeamsApp.Id) && orgOriginalChat.CurrentChatTab.TeamsApp.Id.Contains(destTab.Configuration.EntityId, StringComparison.OrdinalIgnoreCase))
+                            else if (!string.IsNullOrEmpty(orgOriginalChat.CurrentChatTab.TeamsApp.Id) && destTab.Configuration.EntityId != null && orgOriginalChat.CurrentChatTab.TeamsApp.Id.Contains(destTab.Configuration.EntityId, StringComparison.OrdinalIgnoreCase))
                             {
                                 if (!destTab.Configuration.ContentUrl.EqualsIgnoreCase(chatTab.CreationInfo.Configuration.ContentUrl) || isChangeTabName)
                                 {
