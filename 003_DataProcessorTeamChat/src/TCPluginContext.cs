@@ -50,10 +50,9 @@ namespace Data.Processor.TeamChat
                     }
                     else if (OriginalDataObject is IEnumerable<DataObject>)
                     {
-                        // An empty sequence yields null here, and the cast below then throws
-                        // InvalidOperationException.
+                        // An empty sequence yields null here, and Tenant is then kept.
                         int? type = (OriginalDataObject as IEnumerable<DataObject>)?.FirstOrDefault()?.DataType;
-                        tcDataType = (TCObjectLevel)type;
+                        tcDataType = type.HasValue ? (TCObjectLevel)type.Value : TCObjectLevel.Tenant;
                     }
                 }
                 return tcDataType;
