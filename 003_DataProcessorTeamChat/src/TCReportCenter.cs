@@ -58,6 +58,8 @@ namespace Data.Processor.TeamChat
 
 		private readonly object dbLocker;
 
+		private static readonly object sharedDbLocker = new object();
+
 		/// <summary>
 		/// Static, so every instance shares this one buffer. Only SaveOrUpdateMapping empties it,
 		/// and only after all of its writes have returned.
@@ -80,7 +82,7 @@ namespace Data.Processor.TeamChat
 
 		public TCReportCenter(DataProviderType type)
 		{
-			dbLocker = new object();
+			dbLocker = sharedDbLocker;
 			// PlatformType is static, so each new instance changes the platform, and so the file
 			// naming, for all instances.
 			PlatformType = type;
