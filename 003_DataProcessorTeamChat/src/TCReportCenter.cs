@@ -91,22 +91,22 @@ namespace Data.Processor.TeamChat
 			{
 			case DataProviderType.GoogleChat:
 			{
-				IMGoogleChatMigrationIncrementalService managerService2 = WcfUtility.GetManagerService<IMGoogleChatMigrationIncrementalService>();
-				SaveChatMappingDelegate = new Action<SaveChatMappingRequest>(managerService2.SaveChatMapping);
-				GetChatMappingAndMessageDelegate = new Func<GetChatMappingAndMessageRequest, GetChatMappingAndMessageResponse>(managerService2.GetChatMappingAndMessage);
-				SaveChatMessageDBFileDelegate = new Action<SaveChatMessageDBFileRequest>(managerService2.SaveChatMessageDBFile);
-				GetSyncTokenDelegate = new Func<GetSyncTokenRequest, GetSyncTokenResponse>(managerService2.GetSyncToken);
-				ReleaseTokenDelegate = new Action<ReleaseTokenRequest>(managerService2.ReleaseToken);
+				IMGoogleChatMigrationIncrementalService googleChatManagerService = WcfUtility.GetManagerService<IMGoogleChatMigrationIncrementalService>();
+				SaveChatMappingDelegate = new Action<SaveChatMappingRequest>(googleChatManagerService.SaveChatMapping);
+				GetChatMappingAndMessageDelegate = new Func<GetChatMappingAndMessageRequest, GetChatMappingAndMessageResponse>(googleChatManagerService.GetChatMappingAndMessage);
+				SaveChatMessageDBFileDelegate = new Action<SaveChatMessageDBFileRequest>(googleChatManagerService.SaveChatMessageDBFile);
+				GetSyncTokenDelegate = new Func<GetSyncTokenRequest, GetSyncTokenResponse>(googleChatManagerService.GetSyncToken);
+				ReleaseTokenDelegate = new Action<ReleaseTokenRequest>(googleChatManagerService.ReleaseToken);
 				break;
 			}
 			case DataProviderType.SlackChat:
 			{
-				IMSlackChatMigrationIncrementalService managerService3 = WcfUtility.GetManagerService<IMSlackChatMigrationIncrementalService>();
-				SaveChatMappingDelegate = new Action<SaveChatMappingRequest>(managerService3.SaveChatMapping);
-				GetChatMappingAndMessageDelegate = new Func<GetChatMappingAndMessageRequest, GetChatMappingAndMessageResponse>(managerService3.GetChatMappingAndMessage);
-				SaveChatMessageDBFileDelegate = new Action<SaveChatMessageDBFileRequest>(managerService3.SaveChatMessageDBFile);
-				GetSyncTokenDelegate = new Func<GetSyncTokenRequest, GetSyncTokenResponse>(managerService3.GetSyncToken);
-				ReleaseTokenDelegate = new Action<ReleaseTokenRequest>(managerService3.ReleaseToken);
+				IMSlackChatMigrationIncrementalService slackChatManagerService = WcfUtility.GetManagerService<IMSlackChatMigrationIncrementalService>();
+				SaveChatMappingDelegate = new Action<SaveChatMappingRequest>(slackChatManagerService.SaveChatMapping);
+				GetChatMappingAndMessageDelegate = new Func<GetChatMappingAndMessageRequest, GetChatMappingAndMessageResponse>(slackChatManagerService.GetChatMappingAndMessage);
+				SaveChatMessageDBFileDelegate = new Action<SaveChatMessageDBFileRequest>(slackChatManagerService.SaveChatMessageDBFile);
+				GetSyncTokenDelegate = new Func<GetSyncTokenRequest, GetSyncTokenResponse>(slackChatManagerService.GetSyncToken);
+				ReleaseTokenDelegate = new Action<ReleaseTokenRequest>(slackChatManagerService.ReleaseToken);
 				break;
 			}
 			case DataProviderType.Teams:
@@ -182,13 +182,13 @@ namespace Data.Processor.TeamChat
 		private void SaveOrUpdateMapping()
 		{
 			logger.Debug("Start to save mappings to inc db");
-			Dictionary<string, List<ChatMessageMappingEntity>> dictionary = new Dictionary<string, List<ChatMessageMappingEntity>>();
-			List<HtmlChatMappingEntity> list = new List<HtmlChatMappingEntity>();
-			List<ChatMessageHtmlMappingEntity> list2 = new List<ChatMessageHtmlMappingEntity>();
-			List<ChatFileMappingEntity> list3 = new List<ChatFileMappingEntity>();
+			Dictionary<string, List<ChatMessageMappingEntity>> messageMappingsByChat = new Dictionary<string, List<ChatMessageMappingEntity>>();
+			List<HtmlChatMappingEntity> htmlChatMappings = new List<HtmlChatMappingEntity>();
+			List<ChatMessageHtmlMappingEntity> messageHtmlMappings = new List<ChatMessageHtmlMappingEntity>();
+			List<ChatFileMappingEntity> fileMappings = new List<ChatFileMappingEntity>();
 			// Tab groups match chat ids ignoring case. Message groups use the default comparer,
 			// and lookups in TenantLeavelDatabases are case-sensitive.
-			Dictionary<string, List<ChatTabMappingEntity>> dictionary2 = new Dictionary<string, List<ChatTabMappingEntity>>(StringComparer.OrdinalIgnoreCase);
+			Dictionary<string, List<ChatTabMappingEntity>> tabMappingsByChat = new Dictionary<string, List<ChatTabMappingEntity>>(StringComparer.OrdinalIgnoreCase);
 			// A row that throws while being sorted is logged and skipped, so the rest of the batch
 			// is still saved.
 			foreach (ChatMappingBaseEntity item in cachedRecord)
@@ -198,68 +198,68 @@ namespace Data.Processor.TeamChat
 					if (item is ChatMessageMappingEntity)
 					{
 						ChatMessageMappingEntity chatMessageMappingEntity = item as ChatMessageMappingEntity;
-						if (dictionary.ContainsKey(chatMessageMappingEntity.SrcChatId))
+						if (messageMappingsByChat.ContainsKey(chatMessageMappingEntity.SrcChatId))
 						{
-							dictionary[chatMessageMappingEntity.SrcChatId].Add(chatMessageMappingEntity);
+							messageMappingsByChat[chatMessageMappingEntity.SrcChatId].Add(chatMessageMappingEntity);
 							continue;
 						}
-						List<ChatMessageMappingEntity> list4 = new List<ChatMessageMappingEntity>();
-						list4.Add(chatMessageMappingEntity);
-						dictionary.Add(chatMessageMappingEntity.SrcChatId, list4);
+						List<ChatMessageMappingEntity> chatMessageMappings = new List<ChatMessageMappingEntity>();
+						chatMessageMappings.Add(chatMessageMappingEntity);
+						messageMappingsByChat.Add(chatMessageMappingEntity.SrcChatId, chatMessageMappings);
 					}
 					else if (item is HtmlChatMappingEntity)
 					{
-						list.Add(item as HtmlChatMappingEntity);
+						htmlChatMappings.Add(item as HtmlChatMappingEntity);
 					}
 					else if (item is ChatMessageHtmlMappingEntity)
 					{
 						(item as ChatMessageHtmlMappingEntity).MessageHtmlName=(item as ChatMessageHtmlMappingEntity).MessageHtmlName.IllegalCharReplace();
-						list2.Add(item as ChatMessageHtmlMappingEntity);
+						messageHtmlMappings.Add(item as ChatMessageHtmlMappingEntity);
 					}
 					else if (item is ChatFileMappingEntity)
 					{
-						list3.Add(item as ChatFileMappingEntity);
+						fileMappings.Add(item as ChatFileMappingEntity);
 					}
 					else if (item is ChatTabMappingEntity)
 					{
 						ChatTabMappingEntity chatTabMappingEntity = item as ChatTabMappingEntity;
-						if (dictionary2.ContainsKey(chatTabMappingEntity.SrcChatId))
+						if (tabMappingsByChat.ContainsKey(chatTabMappingEntity.SrcChatId))
 						{
-							dictionary2[chatTabMappingEntity.SrcChatId].Add(chatTabMappingEntity);
+							tabMappingsByChat[chatTabMappingEntity.SrcChatId].Add(chatTabMappingEntity);
 							continue;
 						}
-						List<ChatTabMappingEntity> list5 = new List<ChatTabMappingEntity>();
-						list5.Add(chatTabMappingEntity);
-						dictionary2.Add(chatTabMappingEntity.SrcChatId, list5);
+						List<ChatTabMappingEntity> chatTabMappings = new List<ChatTabMappingEntity>();
+						chatTabMappings.Add(chatTabMappingEntity);
+						tabMappingsByChat.Add(chatTabMappingEntity.SrcChatId, chatTabMappings);
 					}
 				}
-				catch (Exception data)
+				catch (Exception ex)
 				{
-					logger.Error("Save mapping {0} exception {1}", JsonConvert.SerializeObject(item), data);
+					logger.Error("Save mapping {0} exception {1}", JsonConvert.SerializeObject(item), ex);
 				}
 			}
 			// If any ReplaceInto here throws, the Clear below is not reached, and the same rows
 			// are written again on the next flush.
-			ReportCenter.Instance.Database.ReplaceInto(list).Wait();
-			ReportCenter.Instance.Database.ReplaceInto(list2).Wait();
-			ReportCenter.Instance.Database.ReplaceInto(list3).Wait();
-			foreach (KeyValuePair<string, List<ChatTabMappingEntity>> item2 in dictionary2)
+			ReportCenter.Instance.Database.ReplaceInto(htmlChatMappings).Wait();
+			ReportCenter.Instance.Database.ReplaceInto(messageHtmlMappings).Wait();
+			ReportCenter.Instance.Database.ReplaceInto(fileMappings).Wait();
+			foreach (KeyValuePair<string, List<ChatTabMappingEntity>> tabGroup in tabMappingsByChat)
 			{
-				if (TenantLeavelDatabases.ContainsKey(item2.Key))
+				if (TenantLeavelDatabases.ContainsKey(tabGroup.Key))
 				{
-					TenantLeavelDatabases[item2.Key].ReplaceInto(item2.Value).Wait();
+					TenantLeavelDatabases[tabGroup.Key].ReplaceInto(tabGroup.Value).Wait();
 					continue;
 				}
-				logger.Error("Can not find chat tab " + item2.Key + " TentantLeavelDatabase");
+				logger.Error("Can not find chat tab " + tabGroup.Key + " TentantLeavelDatabase");
 			}
-			foreach (KeyValuePair<string, List<ChatMessageMappingEntity>> item3 in dictionary)
+			foreach (KeyValuePair<string, List<ChatMessageMappingEntity>> messageGroup in messageMappingsByChat)
 			{
-				if (TenantLeavelDatabases.ContainsKey(item3.Key))
+				if (TenantLeavelDatabases.ContainsKey(messageGroup.Key))
 				{
-					TenantLeavelDatabases[item3.Key].ReplaceInto(item3.Value).Wait();
+					TenantLeavelDatabases[messageGroup.Key].ReplaceInto(messageGroup.Value).Wait();
 					continue;
 				}
-				logger.Error("Can not find chat " + item3.Key + " TentantLeavelDatabase");
+				logger.Error("Can not find chat " + messageGroup.Key + " TentantLeavelDatabase");
 			}
 			// Rows whose chat had no open database were only logged, and are lost here.
 			cachedRecord.Clear();
@@ -335,11 +335,11 @@ namespace Data.Processor.TeamChat
 			}
 			if (mapping is ChatMessageMappingEntity)
 			{
-				ChatMessageMappingEntity obj2 = mapping as ChatMessageMappingEntity;
+				ChatMessageMappingEntity messageMapping = mapping as ChatMessageMappingEntity;
 				// The in-memory source-to-destination id map is updated at once, before the row
 				// reaches any database.
-				TMSingleBase<TCMappingCache>.Instance.MessageMapping[obj2.SrcId] = obj2.DestId;
-				SaveOrUpdateDBRecord(obj2);
+				TMSingleBase<TCMappingCache>.Instance.MessageMapping[messageMapping.SrcId] = messageMapping.DestId;
+				SaveOrUpdateDBRecord(messageMapping);
 				return;
 			}
 			if (mapping is ChatFileMappingEntity)
@@ -349,9 +349,9 @@ namespace Data.Processor.TeamChat
 			}
 			if (mapping is ChatTabMappingEntity)
 			{
-				ChatTabMappingEntity obj3 = mapping as ChatTabMappingEntity;
-				TMSingleBase<TCMappingCache>.Instance.MessageMapping[obj3.SrcId] = obj3.DestId;
-				SaveOrUpdateDBRecord(mapping as ChatTabMappingEntity);
+				ChatTabMappingEntity tabMapping = mapping as ChatTabMappingEntity;
+				TMSingleBase<TCMappingCache>.Instance.MessageMapping[tabMapping.SrcId] = tabMapping.DestId;
+				SaveOrUpdateDBRecord(tabMapping);
 			}
 		}
 
@@ -422,9 +422,9 @@ namespace Data.Processor.TeamChat
 				// completely.
 				ReportCenter.Instance.Database.DeleteAll<SyncDetailEntity>("WHERE Status = @Status", dictionary);
 			}
-			catch (Exception arg)
+			catch (Exception ex)
 			{
-				logger.Error(string.Format("Failed to reset message state for advanced mode, detail:{0}", arg));
+				logger.Error(string.Format("Failed to reset message state for advanced mode, detail:{0}", ex));
 			}
 		}
 
@@ -500,20 +500,20 @@ namespace Data.Processor.TeamChat
 					// for that message.
 					TMSingleBase<TCMappingCache>.Instance.MessageMapping.AddOrUpdate(item.SrcId, item.DestId, (string key, string oldValue) => oldValue = item.DestId);
 				}
-				foreach (ChatTabMappingEntity item2 in databaseHelper.LoadAll<ChatTabMappingEntity>())
+				foreach (ChatTabMappingEntity tabMapping in databaseHelper.LoadAll<ChatTabMappingEntity>())
 				{
 					// TryAdd keeps an existing cache entry, so a tab already cached is not
 					// replaced by its stored row.
-					CommonCache.ChatTabsMappingDBCache.TryAdd(item2.SrcUniqueId, item2);
+					CommonCache.ChatTabsMappingDBCache.TryAdd(tabMapping.SrcUniqueId, tabMapping);
 				}
 				// New logic reads the chat mapping from the downloaded database. Old logic builds
 				// it from the service response, and only when that response has a DestId.
 				if (TMSingleBase<LockManager>.Instance.IsNewLogic)
 				{
-					foreach (ChatMappingEntity item3 in databaseHelper.LoadAll<ChatMappingEntity>())
+					foreach (ChatMappingEntity chatMapping in databaseHelper.LoadAll<ChatMappingEntity>())
 					{
-						CommonCache.ChatMappingDBCache.TryAdd(item3.SrcId, item3);
-						TMSingleBase<TCMappingCache>.Instance.SrcToDstIdMapping.TryAdd(chatId, item3.DestId);
+						CommonCache.ChatMappingDBCache.TryAdd(chatMapping.SrcId, chatMapping);
+						TMSingleBase<TCMappingCache>.Instance.SrcToDstIdMapping.TryAdd(chatId, chatMapping.DestId);
 					}
 				}
 				else if (!string.IsNullOrEmpty(getChatMappingAndMessageResponse.DestId))
@@ -623,9 +623,9 @@ namespace Data.Processor.TeamChat
 					// guessed as now plus the requested span.
 					return new TCRefreshLock(false, DateTimeOffset.UtcNow.Add(expiresTimeSpan));
 				}
-				catch (Exception data)
+				catch (Exception ex)
 				{
-					logger.Error(string.Format("Update SyncToken failed, ID:{0}. Detail:{1}", id, data));
+					logger.Error(string.Format("Update SyncToken failed, ID:{0}. Detail:{1}", id, ex));
 					return new TCRefreshLock(false, DateTimeOffset.UtcNow.Add(expiresTimeSpan));
 				}
 			}
@@ -686,9 +686,9 @@ namespace Data.Processor.TeamChat
 					ReleaseTokenDelegate(releaseTokenRequest);
 				}
 			}
-			catch (Exception arg)
+			catch (Exception ex)
 			{
-				logger.Error($"Failed to release SyncToken Detail:{arg}");
+				logger.Error($"Failed to release SyncToken Detail:{ex}");
 			}
 		}
 
