@@ -62,14 +62,14 @@ namespace Data.Processor.TeamChat
 
             // One entity per DataType; TotalSize stays 0 and only the count of items in the group
             // is reported.
-            await foreach (var result2 in results.GroupBy(sub => sub.DataType))
+            await foreach (var typeGroup in results.GroupBy(sub => sub.DataType))
             {
                 AnalyzeObjectTypeEntity analyzeObjectTypeEntity = new AnalyzeObjectTypeEntity
                 {
                     Provider = this.Message.DataSource.Provider,
-                    Type = result2.Key,
+                    Type = typeGroup.Key,
                     TotalSize = 0,
-                    TotalCount = result2.Count()
+                    TotalCount = typeGroup.Count()
                 };
 
                 yield return analyzeObjectTypeEntity;

@@ -89,16 +89,16 @@ namespace Data.Processor.TeamChat
                 switch (TCReportCenter.PlatformType)
                 {
                     case DataProviderType.TeamChat:
-                        var response1 =
+                        var teamsMappingResponse =
                             TCUserMappingHandler.Instance.GetTargetMappingUser<TCErrorCode>(
                                 TCGlobalCache.SourceUserId);
                         // Any result other than Failed counts as a match. A match to a different
                         // destination id, compared case-insensitively, becomes
                         // ScopeUserMappingConflict.
-                        if (response1.Result != OperationResult.Failed &&
+                        if (teamsMappingResponse.Result != OperationResult.Failed &&
                             !string.Equals(
                                 TCGlobalCache.DestinationUserId,
-                                response1.DataObject.Id,
+                                teamsMappingResponse.DataObject.Id,
                                 StringComparison.OrdinalIgnoreCase))
                         {
                             pluginContext.OriginalDataObject =
@@ -109,27 +109,27 @@ namespace Data.Processor.TeamChat
                         {
                             // Validate source user mapping
                             // Give feedback result
-                            pluginContext.OriginalDataObject = response1;
+                            pluginContext.OriginalDataObject = teamsMappingResponse;
                             // Message keys are matched by substring, and the first hit wins. A
                             // failure with any other key is passed on as returned.
-                            if (response1.MessageKey != null &&
-                                response1.MessageKey.Contains("TC_MatchMultipleUser"))
+                            if (teamsMappingResponse.MessageKey != null &&
+                                teamsMappingResponse.MessageKey.Contains("TC_MatchMultipleUser"))
                             {
                                 pluginContext.OriginalDataObject =
                                     new OperationResponse<User>(
                                         new User(),
                                         Wrapper.ErrorCodeCenter.MatchMultipleChatUser);
                             }
-                            else if (response1.MessageKey != null &&
-                                     response1.MessageKey.Contains("TC_SourceMemberNotFound"))
+                            else if (teamsMappingResponse.MessageKey != null &&
+                                     teamsMappingResponse.MessageKey.Contains("TC_SourceMemberNotFound"))
                             {
                                 pluginContext.OriginalDataObject =
                                     new OperationResponse<User>(
                                         new User(),
                                         Wrapper.ErrorCodeCenter.ScopeUserNotFound);
                             }
-                                else if (response1.MessageKey != null &&
-                                         response1.MessageKey.Contains("UserNotExist"))
+                                else if (teamsMappingResponse.MessageKey != null &&
+                                         teamsMappingResponse.MessageKey.Contains("UserNotExist"))
                                 {
                                     pluginContext.OriginalDataObject =
                                         new OperationResponse<User>(
@@ -186,18 +186,18 @@ namespace Data.Processor.TeamChat
 
                         // The source user is looked up by the scope user name given in the run
                         // parameters.
-                        var response2 = TCUserMappingHandler.Instance.GetSCMappedUser<TCErrorCode>(
+                        var slackMappingResponse = TCUserMappingHandler.Instance.GetSCMappedUser<TCErrorCode>(
                             offlineService,
                             string.Empty,
                             pluginContext.OperateParams[CommonSchema.SourceScopeUserName].ToString());
 
-                        if (response2.Result != OperationResult.Failed)
+                        if (slackMappingResponse.Result != OperationResult.Failed)
                         {
                             // A conflict is recorded here, yet the top-level ids below are still
                             // stored.
                             if (!string.Equals(
                                     TCGlobalCache.DestinationUserId,
-                                    response2.DataObject.Id,
+                                    slackMappingResponse.DataObject.Id,
                                     StringComparison.OrdinalIgnoreCase))
                             {
                                 pluginContext.OriginalDataObject =
@@ -217,27 +217,27 @@ namespace Data.Processor.TeamChat
                         {
                             // Validate source user mapping
                             // Give feedback result
-                            pluginContext.OriginalDataObject = response2;
+                            pluginContext.OriginalDataObject = slackMappingResponse;
                             // This is the same message-key translation as in the TeamChat case
                             // above.
-                            if (response2.MessageKey != null &&
-                                response2.MessageKey.Contains("TC_MatchMultipleUser"))
+                            if (slackMappingResponse.MessageKey != null &&
+                                slackMappingResponse.MessageKey.Contains("TC_MatchMultipleUser"))
                             {
                                 pluginContext.OriginalDataObject =
                                     new OperationResponse<User>(
                                         new User(),
                                         Wrapper.ErrorCodeCenter.MatchMultipleChatUser);
                             }
-                            else if (response2.MessageKey != null &&
-                                     response2.MessageKey.Contains("TC_SourceMemberNotFound"))
+                            else if (slackMappingResponse.MessageKey != null &&
+                                     slackMappingResponse.MessageKey.Contains("TC_SourceMemberNotFound"))
                             {
                                 pluginContext.OriginalDataObject =
                                     new OperationResponse<User>(
                                         new User(),
                                         Wrapper.ErrorCodeCenter.ScopeUserNotFound);
                             }
-                            else if (response2.MessageKey != null &&
-                                     response2.MessageKey.Contains("UserNotExist"))
+                            else if (slackMappingResponse.MessageKey != null &&
+                                     slackMappingResponse.MessageKey.Contains("UserNotExist"))
                             {
                                 pluginContext.OriginalDataObject =
                                     new OperationResponse<User>(

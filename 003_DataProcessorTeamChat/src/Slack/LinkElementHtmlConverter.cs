@@ -24,20 +24,20 @@ namespace Data.Processor.TeamChat.Slack
 
             var text = FileTextFormat(obj);
 
-            var result2 = ReplaceSlackFileUrl(obj, text);
+            var fileUrlResult = ReplaceSlackFileUrl(obj, text);
 
-            if (result2.Status == Status.Success)
+            if (fileUrlResult.Status == Status.Success)
             {
-                tag.Value = result2.Extention as string;
+                tag.Value = fileUrlResult.Extention as string;
                 return tag;
             }
 
             if (obj.Style == null || obj.Style.Code == false)
             {
-                var result3 = ReplaceSlackConversationUrl(obj);
-                if (result3.Status == Status.Success)
+                var conversationUrlResult = ReplaceSlackConversationUrl(obj);
+                if (conversationUrlResult.Status == Status.Success)
                 {
-                    tag.Value = result3.Extention as string;
+                    tag.Value = conversationUrlResult.Extention as string;
                     return tag;
                 }
             }
