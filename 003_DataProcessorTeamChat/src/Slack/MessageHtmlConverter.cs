@@ -110,7 +110,7 @@ namespace Data.Processor.TeamChat.Slack
             catch (Exception ex)
             {
                 _logger.Error($"Failed to convert the message to Html. Exception:{ex}");
-                _logger.Error($"Message:{((object)msg).ToJson()}");
+                _logger.Error($"Message:{msg.ToJson()}");
                 throw;
             }
         }

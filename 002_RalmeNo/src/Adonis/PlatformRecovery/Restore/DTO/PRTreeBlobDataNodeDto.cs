@@ -88,7 +88,7 @@ namespace RalmeNo.Adonis.PlatformRecovery.Restore.DTO
                 if (index == SourcePhysicalDeviceIds.Count)
                 {
                     SourcePhysicalDeviceIds.Add(sourceDeviceId);
-                    DestinationPhysicalDeviceDtos.Add((PhysicalDeviceDto)null);
+                    DestinationPhysicalDeviceDtos.Add(null);
                 }
 
                 DestinationPhysicalDeviceDtos[index] = value;
@@ -126,7 +126,7 @@ namespace RalmeNo.Adonis.PlatformRecovery.Restore.DTO
                     {
                         SourcePhysicalDeviceIds.Add(item.internalConnector.PhysicalDeviceDto.Id);
                         SourcePhysicalDeviceNames.Add(item.internalConnector.PhysicalDeviceDto.Name);
-                        DestinationPhysicalDeviceDtos.Add((PhysicalDeviceDto)null);
+                        DestinationPhysicalDeviceDtos.Add(null);
                     }
                 }
                 else if (item.internalExtender != null)
@@ -138,7 +138,7 @@ namespace RalmeNo.Adonis.PlatformRecovery.Restore.DTO
                         SourcePhysicalDeviceNames.Add(item.internalExtender.PhysicalDeviceDto.Name);
                         // Reserves a destination slot for the new source device, to be filled
                         // later through the indexer.
-                        DestinationPhysicalDeviceDtos.Add((PhysicalDeviceDto)null);
+                        DestinationPhysicalDeviceDtos.Add(null);
                     }
                 }
             }
