@@ -498,7 +498,7 @@ namespace Data.Processor.TeamChat
 					TMSingleBase<TCMessageCache>.Instance.AddMessageMapping(newMapping);
 					// The id stored in the chat database overwrites any id already held in memory
 					// for that message.
-					TMSingleBase<TCMappingCache>.Instance.MessageMapping.AddOrUpdate(item.SrcId, item.DestId, (string key, string oldValue) => oldValue = item.DestId);
+					TMSingleBase<TCMappingCache>.Instance.MessageMapping.AddOrUpdate(item.SrcId, item.DestId, (key, oldValue) => item.DestId);
 				}
 				foreach (ChatTabMappingEntity tabMapping in databaseHelper.LoadAll<ChatTabMappingEntity>())
 				{
@@ -529,7 +529,7 @@ namespace Data.Processor.TeamChat
 				}
 				// Replaces any helper already open for this chat, so later flushes write to this
 				// file.
-				TenantLeavelDatabases.AddOrUpdate(chatId, databaseHelper, (string key, DatabaseHelper oldValue) => oldValue = databaseHelper);
+				TenantLeavelDatabases.AddOrUpdate(chatId, databaseHelper, (key, oldValue) => databaseHelper);
 				logger.Debug("Get history message mapping from contol for chat:" + chatId + " finish.");
 		
 		}
