@@ -1,90 +1,68 @@
+using System;
+using System.Collections.Generic;
+using Data.Wrapper.SlackChat;
+using Util.SlackOfflineAPI.Objects;
+
 namespace Data.Processor.TeamChat.Slack
 {
-    using System;
-    using Util.SlackOfflineAPI;
-    using Util.SlackOfflineAPI.Objects;
-
     /// <summary>
-    /// Defines the <see cref="MarkdownTextConverter" />.
+    /// Picks an HTML converter by the text object's Type. Each Instance call returns a converter bound to the given service.
     /// </summary>
-    internal class MarkdownTextConverter : BaseAttributeConverter, IHtmlConverter<TextBase>, IHtmlConverter<MarkdownText>
+    public class TextHtmlConverter : IHtmlConverter<TextBase>
     {
-        /// <summary>
-        /// The Convert.
-        /// </summary>
-        /// <param name="obj">The obj<see cref="TextBase"/>.</param>
-        /// <returns>The <see cref="HtmlTag"/>.</returns>
-        public HtmlTag Convert(TextBase obj)
+        [ThreadStatic]
+        private static SCService _service;
+
+        public static TextHtmlConverter Instance(SCService slackChatService)
         {
-            CodeContract.Require(obj is MarkdownText, "The object should be MarkdownText.");
-            return this.Convert(obj as MarkdownText);
+            _service = slackChatService;
+            return new TextHtmlConverter();
         }
 
         /// <summary>
-        /// The Convert.
+        /// Key used when Type is null, empty or not registered.
         /// </summary>
-        /// <param name="obj">The obj<see cref="MarkdownText"/>.</param>
-        /// <returns>The <see cref="HtmlTag"/>.</returns>
-        public HtmlTag Convert(MarkdownText obj)
+        private const string Unknown = "||Unknown||";
+        /// <summary>
+        /// Case-insensitive, so "MRKDWN" and "mrkdwn" select the same converter.
+        /// </summary>
+        private Dictionary<string, IHtmlConverter<TextBase>> _textConverters = new Dictionary<string, IHtmlConverter<TextBase>>(StringComparer.OrdinalIgnoreCase);
+        private TextHtmlConverter()
         {
-            HtmlTag result = HtmlTag.Empty();
+            _textConverters.Add("plain_text", new PlainTextConverter());
+            _textConverters.Add("mrkdwn", new MarkdownTextConverter() { SlackService = _service });
+            _textConverters.Add(Unknown, new UnsupportedTextConverter());
+        }
 
-            if (obj.Text != null)
+        public HtmlTag Convert(TextBase obj)
+        {
+            if (obj == null)
             {
-                result.Value = SlackMarkdown.Instance(SlackService).ToHtml(obj.Text);
+                return HtmlTag.Empty();
             }
 
-            return result;
+            IHtmlConverter<TextBase> converter = null;
+            var key = string.IsNullOrEmpty(obj.Type) ? Unknown : obj.Type;
+            // Unregistered types also fall back to the Unknown converter rather than failing.
+            if (!_textConverters.TryGetValue(key, out converter))
+            {
+                converter = _textConverters[Unknown];
+            }
+            if (converter == null)
+            {
+                return null;
+            }
+
+            return converter.Convert(obj);
         }
     }
 
-    /// <summary>
-    /// Defines the <see cref="PlainTextConverter" />.
-    /// </summary>
-    internal class PlainTextConverter : IHtmlConverter<TextBase>, IHtmlConverter<PlainText>
+    public static class TextHtmlExtension
     {
-        /// <summary>
-        /// The Convert.
-        /// </summary>
-        /// <param name="obj">The obj<see cref="TextBase"/>.</param>
-        /// <returns>The <see cref="HtmlTag"/>.</returns>
-        public HtmlTag Convert(TextBase obj)
+        public static string ToHtml(this TextBase element, SCService scService)
         {
-            CodeContract.Require(obj is PlainText, "The object should be PlainText.");
-            return this.Convert(obj as PlainText);
-        }
-
-        /// <summary>
-        /// The Convert.
-        /// </summary>
-        /// <param name="obj">The obj<see cref="PlainText"/>.</param>
-        /// <returns>The <see cref="HtmlTag"/>.</returns>
-        public HtmlTag Convert(PlainText obj)
-        {
-            var style = string.Empty;
-
-            return HtmlTag.Span(obj.ShouldParseEmoji == true ? this.ParseEmoji(obj.Text) : obj.Text, style);
-        }
-
-        private string ParseEmoji(string text)
-        {
-            string result = text;
-            string pattern = @"(?<=:).*?(?=:)";
-            var matches = System.Text.RegularExpressions.Regex.Matches(text, pattern);
-            foreach (var match in matches)
-            {
-                var matchStr = match?.ToString();
-                if (!string.IsNullOrEmpty(matchStr))
-                {
-                    var emojiName = ":" + matchStr + ":";
-                    if (BuiltInEmoji.Instance.Emojis.ContainsKey(emojiName))
-                    {
-                        result = result.Replace(emojiName, BuiltInEmoji.Instance.Emojis[emojiName]?.ToHtmlString(true));
-                    }
-                }
-            }
-
-            return result;
+            var raw = TextHtmlConverter.Instance(scService).Convert(element);
+            return raw.StartTag + raw.Value + raw.EndTag;
         }
     }
 }
