@@ -7,32 +7,39 @@ namespace Data.Processor.TeamChat.Slack
 {
     public class BlockHtmlConverter : IHtmlConverter<Block>
     {
+        private static readonly object _instanceLock = new object();
+
+        private static BlockHtmlConverter _current;
+
         public static BlockHtmlConverter Instance(Data.Wrapper.SlackChat.SCService slackService)
         {
-            _scService = slackService;
-            return new BlockHtmlConverter(slackService);
+            lock (_instanceLock)
+            {
+                if (_current == null || _scService != slackService)
+                {
+                    _scService = slackService;
+                    _current = new BlockHtmlConverter();
+                }
+                return _current;
+            }
         }
 
         private Dictionary<string, IHtmlConverter<Block>> _blockConverters = new Dictionary<string, IHtmlConverter<Block>>();
 
-        public BlockHtmlConverter() : this(_scService)
-        {
-        }
-
-        private BlockHtmlConverter(Data.Wrapper.SlackChat.SCService slackService)
+        public BlockHtmlConverter()
         {
             _blockConverters = new Dictionary<string, IHtmlConverter<Block>>(StringComparer.OrdinalIgnoreCase)
             {
-                { "actions", new ActionsBlockHtmlConverter(){ SlackService = slackService} },
-                { "context", new ContextBlockHtmlConverter(){ SlackService = slackService} },
-                { "divider", new DividerBlockHtmlConverter(){ SlackService = slackService} },
-                { "file", new FileBlockHtmlConverter(){ SlackService = slackService} },
-                { "header", new HeaderBlockHtmlConverter(){ SlackService = slackService} },
-                { "image", new ImageBlockHtmlConverter(){SlackService = slackService} },
-                { "input", new InputBlockHtmlConverter(){ SlackService = slackService} },
-                { "rich_text", new RichTextBlockHtmlConverter(){ SlackService = slackService} },
-                { "section", new SectionBlockHtmlConverter(){ SlackService = slackService} },
-                { UnknownType, new UnkownBlockHtmlConverter(){ SlackService = slackService} }
+                { "actions", new ActionsBlockHtmlConverter(){ SlackService = _scService} },
+                { "context", new ContextBlockHtmlConverter(){ SlackService = _scService} },
+                { "divider", new DividerBlockHtmlConverter(){ SlackService = _scService} },
+                { "file", new FileBlockHtmlConverter(){ SlackService = _scService} },
+                { "header", new HeaderBlockHtmlConverter(){ SlackService = _scService} },
+                { "image", new ImageBlockHtmlConverter(){SlackService = _scService} },
+                { "input", new InputBlockHtmlConverter(){ SlackService = _scService} },
+                { "rich_text", new RichTextBlockHtmlConverter(){ SlackService = _scService} },
+                { "section", new SectionBlockHtmlConverter(){ SlackService = _scService} },
+                { UnknownType, new UnkownBlockHtmlConverter(){ SlackService = _scService} }
             };
         }
 

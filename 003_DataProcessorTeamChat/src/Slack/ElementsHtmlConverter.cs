@@ -11,23 +11,21 @@ namespace Data.Processor.TeamChat.Slack
     {
         private const string UnknownType = "||unknown||";
 
-        private static readonly Lazy<ElementsHtmlConverter> _lazy = new Lazy<ElementsHtmlConverter>(() => new ElementsHtmlConverter(), true);
-
         private static SCService _scService;
 
         private static readonly object _instanceLock = new object();
 
         private static ElementsHtmlConverter _current;
 
-        private SCService _service;
-
         public static ElementsHtmlConverter Instance(SCService slackService)
         {
             lock (_instanceLock)
             {
-                _scService = slackService;
-                if (_current == null || !ReferenceEquals(_current._service, slackService))
-                    _current = !_lazy.IsValueCreated ? _lazy.Value : new ElementsHtmlConverter();
+                if (_current == null || _scService != slackService)
+                {
+                    _scService = slackService;
+                    _current = new ElementsHtmlConverter();
+                }
                 return _current;
             }
         }
@@ -35,7 +33,6 @@ namespace Data.Processor.TeamChat.Slack
         private Dictionary<string, IHtmlConverter<Element>> _converters = new Dictionary<string, IHtmlConverter<Element>>(StringComparer.OrdinalIgnoreCase);
         public ElementsHtmlConverter()
         {
-            _service = _scService;
             _converters = new Dictionary<string, IHtmlConverter<Element>>(StringComparer.OrdinalIgnoreCase)
             {
                 ["multi_channels_select"] = new MultiChannelsSelectActionElementHtmlConverter(),

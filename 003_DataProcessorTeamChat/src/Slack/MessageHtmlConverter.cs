@@ -16,6 +16,10 @@ namespace Data.Processor.TeamChat.Slack
 
         private static SCService _scService;
 
+        private static readonly object _instanceLock = new object();
+
+        private static MessageHtmlConverter _current;
+
         private const string GeneralMessageKey = "||General||";
 
         private const string UnknownMessageKey = "||Unknown||";
@@ -27,8 +31,15 @@ namespace Data.Processor.TeamChat.Slack
         /// <returns>The <see cref="MessageHtmlConverter"/>.</returns>
         public static MessageHtmlConverter Instance(SCService slackService)
         {
-            _scService = slackService;
-            return new MessageHtmlConverter();
+            lock (_instanceLock)
+            {
+                if (_current == null || _scService != slackService)
+                {
+                    _scService = slackService;
+                    _current = new MessageHtmlConverter();
+                }
+                return _current;
+            }
         }
 
         private Dictionary<string, IHtmlConverter<MessageBase>> _converters = new Dictionary<string, IHtmlConverter<MessageBase>>(StringComparer.OrdinalIgnoreCase);

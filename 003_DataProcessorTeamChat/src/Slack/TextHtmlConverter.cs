@@ -6,17 +6,28 @@ using Util.SlackOfflineAPI.Objects;
 namespace Data.Processor.TeamChat.Slack
 {
     /// <summary>
-    /// Picks an HTML converter by the text object's Type. Each Instance call returns a converter bound to the given service.
+    /// Picks an HTML converter by the text object's Type. Instance keeps one converter and builds a new one when it is
+    /// called with another service.
     /// </summary>
     public class TextHtmlConverter : IHtmlConverter<TextBase>
     {
-        [ThreadStatic]
         private static SCService _service;
+
+        private static readonly object _instanceLock = new object();
+
+        private static TextHtmlConverter _current;
 
         public static TextHtmlConverter Instance(SCService slackChatService)
         {
-            _service = slackChatService;
-            return new TextHtmlConverter();
+            lock (_instanceLock)
+            {
+                if (_current == null || _service != slackChatService)
+                {
+                    _service = slackChatService;
+                    _current = new TextHtmlConverter();
+                }
+                return _current;
+            }
         }
 
         /// <summary>
