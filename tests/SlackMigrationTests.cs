@@ -1,7 +1,10 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
+using Data.Processor.Utility;
 using Data.Processor.TeamChat.Slack;
+using Data.Wrapper.TeamChat;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Util.SlackOfflineAPI.Objects;
@@ -93,6 +96,17 @@ namespace TeamChat.Tests
             Assert.Contains(expected, SlackMarkdown.Instance(null).ToHtml(text));
         }
 
+        [Fact]
+        public void StyleRule_ParsesEachOfItsMatchesBackIntoStyledText()
+        {
+            StyleRule rule = new StyleRule();
+
+            List<Element> parts = rule.Matches("a _x *bb* y_z").Cast<Match>().SelectMany(match => ((RichTextSectionElement)rule.Parse(match)).Elements).ToList();
+
+            Assert.Equal(new[] { " _x ", "bb", " y_" }, parts.Cast<PendingElement>().Select(part => part.Text));
+            Assert.True(((PendingElement)parts[1]).Style.Bold);
+        }
+
         [Theory]
         [InlineData("{'type':'rich_text','elements':[{'type':'rich_text_list','style':'bullet','elements':[{'type':'rich_text_section','elements':[{'type':'text','text':'one'}]}]}]}", "<ul")]
         [InlineData("{'type':'rich_text','elements':[{'type':'rich_text_list','style':'ordered','elements':[{'type':'rich_text_section','elements':[{'type':'text','text':'one'}]}]}]}", "<ol")]
@@ -136,6 +150,8 @@ namespace TeamChat.Tests
             Assert.True(exitCode == 0, output);
             Assert.Contains("Successful SlackMessage 1700000005.000200", output);
             Assert.Contains("TotalMessagesCount=6 SuccessfulChatMessagesCount=6", output);
+            string mappings = Directory.GetFiles(Path.Combine(root, "job", "manager"), "D100.db", SearchOption.AllDirectories).Single();
+            Assert.Contains(new DatabaseHelper(mappings, "", true).LoadAll<ChatMessageMappingEntity>(), mapping => mapping.SrcId == "1700000005.000200");
         }
 
         [Fact]

@@ -302,12 +302,12 @@ namespace Data.Processor.TeamChat
             if (mergedMessage.MergedMessages != null)
             {
                 var replyMessage = new List<TCMessage>();
-                // The same RelyMessages list is appended once per merged message. With 3 merged
-                // messages and 2 replies, replyMessage holds 6 entries.
+                // Each merged message's own replies are gathered, as RecordMergeMseeage reports
+                // them.
                 mergedMessage.MergedMessages?.ForEach(m =>
                 {
                     mergedMessage.OriginalObject = m.OriginalObject;
-                    replyMessage.AddRange(mergedMessage.RelyMessages);
+                    replyMessage.AddRange(m.RelyMessages);
                 });
                 // Top-level messages are mapped before their replies.
                 RecordSlackMessageMapping(mergedMessage.MergedMessages, chatReportCenter);

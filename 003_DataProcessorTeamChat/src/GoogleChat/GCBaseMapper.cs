@@ -44,7 +44,7 @@ namespace Data.Processor.TeamChat.GoogleChat
             tcService = service;
             srcChat = srcSpace;
             // Blocks until the mapping lookup finishes. A missing mapping is only logged, and
-            // construction continues with a null destination.
+            // construction continues with a null destination, for which Map returns nothing.
             var dstChat = service.Cache.GetMappedChatAsync(srcChat.Id).Result;
             if (dstChat == null)
             {
@@ -71,9 +71,9 @@ namespace Data.Processor.TeamChat.GoogleChat
             logger.Info($"{srcChat}, Message Count:{dataItems.Count()}, before filter:{migrateConversationTime:o}.");
             var messages = GetNeedPostMessages(dataItems.OfType<GCMessage>().ToList());
             logger.Info($"[Convert message], chat name:{srcChat.Name}, Message Count:{messages.Count}");
-            // When nothing passes the time filter, nothing is converted and an empty result is
-            // returned.
-            if(messages.Count==0)
+            // When nothing passes the time filter, or the space has no destination chat, nothing
+            // is converted and an empty result is returned.
+            if(messages.Count==0 || dstChat == null)
             {
                 return Enumerable.Empty<TCMessage>();
             }

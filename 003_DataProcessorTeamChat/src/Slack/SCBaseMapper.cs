@@ -52,7 +52,7 @@ namespace Data.Processor.TeamChat.Slack
             this.tcService = service;
             this.srcChat = scChat;
             // Blocks on the cache lookup. A missing mapping is only logged, and dstChat stays
-            // null.
+            // null, for which Map returns nothing.
             TCChat tempChat = service.Cache.GetMappedChatAsync(srcChat.Id).Result;
             if (tempChat is null)
             {
@@ -73,8 +73,8 @@ namespace Data.Processor.TeamChat.Slack
             logger.Info($"{srcChat}, Message Count:{dataItems.Count()}, before filter:{migrateConversationTime.ToString("o")}.");
             var backupMessages = GetNeedPostMessages(dataItems.OfType<SCMessage>().ToList());
             logger.Info($"[Convert message], chat name:{srcChat.Name}, Message Count:{backupMessages.Count}");
-            // With nothing to post, no conversion runs at all.
-            if (backupMessages.Count == 0) { return Enumerable.Empty<TCMessage>(); }
+            // With nothing to post, or no destination chat, no conversion runs at all.
+            if (backupMessages.Count == 0 || dstChat == null) { return Enumerable.Empty<TCMessage>(); }
             var enumerable = MapMessages(backupMessages);
             // Merging groups neighbouring items, so the order must be fixed here. The sort is on
             // the CurrentThreadPostTime string, and an empty value sorts first.

@@ -28,6 +28,11 @@ namespace Data.Processor.TeamChat.Slack
         /// </summary>
         protected Regex _italicRegex = new Regex(@"(^|\W)_([^_]+?)_($|\W)");
 
+        /// <summary>
+        /// The marker GUID of Matches, which Parse(Match) reads back from each match.
+        /// </summary>
+        private readonly string matchStash = Guid.NewGuid().ToString();
+
         private Regex _allRegex = new Regex(@"(^| )~[^~]([^~]+?)[^ ]~\B|(^| )\*[^\*]([^\*]+?)\*\B|(^| )_[^_]([^_]+?)_");
 
         /// <summary>
@@ -59,7 +64,7 @@ namespace Data.Processor.TeamChat.Slack
         /// </summary>
         public MatchCollection Matches(string src)
         {
-            string stash = Guid.NewGuid().ToString();
+            string stash = matchStash;
             Dictionary<string, string> stashes = new Dictionary<string, string>();
             Dictionary<string, string> stashes1 = new Dictionary<string, string>();
             StringBuilder sb = new StringBuilder();
@@ -401,7 +406,7 @@ namespace Data.Processor.TeamChat.Slack
         {
             string matchedText = match.Value;
 
-            string stash = "";
+            string stash = matchStash;
 
             RichTextSectionElement element = new RichTextSectionElement();
             element.Elements = new List<Element>();
